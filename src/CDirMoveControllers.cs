@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class CDirMoveControllers : MonoBehaviour {
+
+	// Use this for initialization
+	public Vector3 dir;
+
+	private long strarttimer;
+	void Start () {
+		strarttimer = (System.DateTime.Now).Ticks / 10000;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		bool start = false;
+		
+		if(!CUVAni.Instance.isdone){
+			start =true;
+		}
+		
+		if(!start){
+			// The move is scaled by elapsed milliseconds; dir is negated, so objects travel
+			// opposite to dir.
+			transform.position += dir * -0.003f * ((System.DateTime.Now).Ticks / 10000 - strarttimer);
+		}
+		strarttimer = (System.DateTime.Now).Ticks / 10000;
+	}
+}

@@ -1,0 +1,67 @@
+using UnityEngine;
+
+/// <summary>
+/// Spawns Fx_CG copies under this object every gentime seconds, repeatcount times in all.
+/// </summary>
+public class CElectricSparkController : CTriggerConstruct {
+
+	//각 오브젝트마다 fx가 재생되는 시간
+	public float gentime = 5;
+	
+	private bool isactive;
+	//발생 개수
+	private int repeatc;
+	
+	private double settimer;
+	private double starttimer;
+	private GameObject fx;
+	// Use this for initialization
+	void Start () {
+		starttimer = (System.DateTime.Now).Ticks / 10000;
+		settimer = gentime * 1000;
+		fx = transform.parent.FindChild("Fx_CG").gameObject;
+		isactive = isauto;
+		repeatc = repeatcount;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		bool start = false;
+		if(!CUVAni.Instance.isdone){
+			start =true;
+		}
+		
+		if(!start){
+			if (repeatc > 0 && isactive) {
+				if (settimer <= 0) {
+					// The first spark comes only after gentime has run out, since the timer starts
+					// full.
+					GameObject fire = (GameObject)Instantiate (fx);
+					fire.transform.parent = transform;
+					fire.transform.localPosition = new Vector3(0, -8, 0);
+					fire.SetActive (true);
+					
+					settimer = gentime * 1000;
+					repeatc--;
+				}
+				// settimer counts down in milliseconds from gentime times 1000.
+				settimer -= (System.DateTime.Now).Ticks / 10000 - starttimer; 
+			}
+			starttimer = (System.DateTime.Now).Ticks / 10000;
+		}
+	}
+	public override bool isOn(){
+		return isactive;
+	}
+	
+	public override void on(string s){
+		if (s.Equals ("Blue")) {
+			isactive = true;
+		}
+	}
+	public override void off(string s){
+		if (s.Equals ("Blue")) {
+			isactive = false;
+		}
+	}
+}
