@@ -56,6 +56,7 @@ public class CNetWork : MonoBehaviour {
 	public string lanague = "KO";
 	public string stagename = "stage1";
 	
+	public string serveraddress = "ws://gameserver.example:8000/";
 	WebSocketSharp.WebSocket client;
 	bool isConnected = false;
 	long connecttimer = 0;
@@ -163,7 +164,7 @@ public class CNetWork : MonoBehaviour {
 		{
 			networkstate = DisConneted;
 			isConnected = false;
-			client = new WebSocketSharp.WebSocket("ws://gameserver.example:8000/");
+			client = new WebSocketSharp.WebSocket(serveraddress);
 			client.OnMessage += (sender, e) =>
 			{
 				string returnstring = AES_decrypt(e.Data);
@@ -257,6 +258,7 @@ public class CNetWork : MonoBehaviour {
 						else
 						{
 							checkver = false;
+							networkstate = DisConneted;//a refused version does not reconnect, so the splash stops
 							client.Close();
 						}
 					}
@@ -593,7 +595,7 @@ public class CNetWork : MonoBehaviour {
 
 			if ((DateTime.Now.Ticks / 10000) - connecttimer > 5000)
 			{
-				client.ConnectAsync();
+				System.Threading.Tasks.Task.Run(() => client.Connect());// the package's ConnectAsync needs delegate BeginInvoke, which .NET lacks
 				connecttimer = (DateTime.Now.Ticks/10000);
 				publishkeycode = "PLACEHOLDER_PUBLISH_KEY_32_BYTES";
 			}

@@ -7,7 +7,7 @@ using UnityEngine;
 public abstract class CTriggerConstruct : MonoBehaviour
 {
     
-	protected double 	az;
+	protected long 	az;
 	public float		speed;
 	public Vector2		startpostion;
 	public Vector3		direction;
