@@ -37,6 +37,38 @@ public static class Scene
 	}
 
 	public static T Make<T>(string path) where T : Component { return Make(path).AddComponent<T>(); }
+
+	/// <summary>An orthographic camera at the place, looking toward +z (tag "MainCamera" for Camera.main).</summary>
+	public static Camera Camera(string path, Vector3 place, string tag = "Untagged")
+	{
+		Camera cam = Make<Camera>(path);
+		cam.transform.position = place;
+		cam.tag = tag;
+		return cam;
+	}
+
+	/// <summary>Puts the pointer over a world point as the camera sees it.</summary>
+	public static void Point(Camera cam, Vector3 world) { Input.mousePosition = cam.WorldToScreenPoint(world); }
+
+	/// <summary>A press (GetButtonDown "Fire1") in one frame and a release (GetButtonUp) in the next, over the object.</summary>
+	public static void Tap(Camera cam, GameObject target)
+	{
+		Point(cam, target.transform.position);
+		Input.Press("Fire1");
+		Host.Frame();
+		Point(cam, target.transform.position);
+		Input.Release("Fire1");
+		Host.Frame();
+	}
+
+	/// <summary>An object with a box collider, for taps and contacts.</summary>
+	public static GameObject Box(string path, Vector3 place, Vector3 size)
+	{
+		GameObject go = Make(path);
+		go.transform.position = place;
+		go.AddComponent<BoxCollider>().size = size;
+		return go;
+	}
 }
 
 /// <summary>Scene 0 as CControllCI looks it up, and a NetWork object pointed at the server stand-in.</summary>
@@ -65,6 +97,34 @@ public class Splash : IDisposable
 	}
 
 	public bool Shown(string child) { return root && root.transform.FindChild(child).gameObject.activeSelf; }
+	public int Sent(string request) { return server.Requests.FindAll(r => r == request).Count; }
+	public void Dispose() { Host.Clear(); server.Dispose(); }
+}
+
+/// <summary>CNetWork connected to the server stand-in, as the splash leaves it: the version check sent.
+/// Data reaches it only through Push, as the protocol allows.</summary>
+public class Online : IDisposable
+{
+	public readonly GameServer.Server server = new GameServer.Server();
+	public readonly CNetWork net;
+
+	public Online()
+	{
+		server.Start();
+		net = Scene.Make<CNetWork>("NetWork");
+		net.serveraddress = server.Address;
+		UnityEngine.Object.DontDestroyOnLoad(net);
+		net.Init();
+		Host.RunUntil(() => server.Requests.Count > 0);
+	}
+
+	/// <summary>Pushes the messages and runs frames until the condition holds (false if it never did).</summary>
+	public bool Push(Func<bool> until, params string[] messages)
+	{
+		foreach (string m in messages) server.Push(m);
+		return Host.RunUntil(until);
+	}
+
 	public int Sent(string request) { return server.Requests.FindAll(r => r == request).Count; }
 	public void Dispose() { Host.Clear(); server.Dispose(); }
 }
