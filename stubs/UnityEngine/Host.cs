@@ -26,6 +26,9 @@ namespace UnityEngine
 		/// <summary>Exceptions thrown by the scripts' messages, in order; the frames went on.</summary>
 		public static List<Exception> Errors = new List<Exception>();
 		public static int Frames;
+		/// <summary>Called each frame right after FixedUpdate, where the engine's physics step sends
+		/// OnTriggerStay/OnCollisionStay: lasting contacts are sent from here.</summary>
+		public static Action Contacts;
 
 		public static void RegisterLevel(int index, string name, Action builder)
 		{
@@ -121,6 +124,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours())
 				if (b.enabledValue && !b.started && !b.destroyed) { b.started = true; Call(b, "Start"); }
 			Each("FixedUpdate", b => b.enabledValue && b.started);
+			Contacts?.Invoke();
 			Each("Update", b => b.enabledValue && b.started);
 			foreach (GameObject go in objects.ToArray())
 				if (!go.destroyed && go.activeInHierarchy)
@@ -211,6 +215,7 @@ namespace UnityEngine
 			levelNames.Clear();
 			builders.Clear();
 			Errors.Clear();
+			Contacts = null;
 			pendingLevel = -1;
 			pendingAsync = null;
 			lastFrame = 0;
