@@ -399,7 +399,7 @@ private bool isonplayer, ismoving, ridingplayer, isarcadeend;
 			}
 			// After each turn the lift pauses waittime seconds before Update moves it again.
 			checktimer = System.DateTime.Now.Ticks/10000 + 100;
-			waittimer = System.DateTime.Now.Ticks/10000 + waittime*1000;
+			waittimer = System.DateTime.Now.Ticks/10000 + waittime*1000d;
 		} else if (coll.name.Equals ("endpoint") && isonplayer) {
 			if(GameObject.Find("Player").GetComponent<CCharacterController>().centercamera){
 				GameObject.Find("Player").GetComponent<CCharacterController>().centercamera = false;

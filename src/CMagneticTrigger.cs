@@ -109,7 +109,7 @@ public class CMagneticTrigger : CTriggerConstruct {
 			ismoving = false;
 			cranestate = 1;
 			// Blue opens a grab window of waittimer seconds, counted in ms.
-			waittime = (System.DateTime.Now.Ticks/10000)+(waittimer * 1000);
+			waittime = (System.DateTime.Now.Ticks/10000)+(waittimer * 1000d);
 		}
 		if (s.Equals ("Yellow") || s.Equals ("Green")) {
 			ismoving = true;

@@ -23,6 +23,7 @@ public class CMoveFloor : CTriggerConstruct {
 		// Checkpoints are ignored for the first 100 ms, and again for 100 ms after each one.
 		checktimer = DateTime.Now.Ticks/10000L+100;
 		dir = direction;
+		repeatc = repeatcount;
 		startpos = new Vector3 (transform.position.x, transform.position.y, transform.position.z);
 		prevpos = startpos;
 		ads = GetComponents<AudioSource> ();

@@ -56,7 +56,7 @@ public class CTriggerUpDown : CTriggerConstruct {
 	}
 	public override void off(string s){
 		if(s.Equals("Blue")){
-			ison = true;
+			ison = false;
 	
 		}
 	}
