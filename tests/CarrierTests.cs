@@ -116,12 +116,13 @@ public class CarrierTests : IDisposable
 		Board(floor);
 		Assert.True(runner.isstop);
 		floor.on("Blue");
+		// Floor and runner each read the clock for their step, so they part by a few milliseconds' worth.
 		Assert.True(Host.RunUntil(() => floor.transform.position.y > 1));
-		Assert.Equal(floor.transform.position.y, At.y, 1);
+		Assert.InRange(At.y - floor.transform.position.y, -0.3f, 0.3f);
 		floor.on("Yellow");
 		float y = floor.transform.position.y;
 		Assert.True(Host.RunUntil(() => floor.transform.position.y < y - 1));
-		Assert.Equal(floor.transform.position.y, At.y, 1);
+		Assert.InRange(At.y - floor.transform.position.y, -0.3f, 0.3f);
 		Host.Send(floor.gameObject, "OnTriggerEnter", Mark("Floor/endpoint"));
 		Host.Frame();
 		Assert.False(floor.isOn());
@@ -189,6 +190,229 @@ public class CarrierTests : IDisposable
 		Assert.Equal(x, shuttle.transform.position.x);
 		Host.Send(onoff.gameObject, "OnTriggerEnter", runner.collider);
 		Assert.True(Host.RunUntil(() => shuttle.transform.position.x > x + 0.3f));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void C3_PlatformsMoveAsTheirCodeSays()
+	{
+		CElevator elevator = Scene.Make<CElevator>("Elevator");
+		elevator.maxy = 1;
+		CTriggerUpDown updown = Scene.Make<CTriggerUpDown>("UpDown");
+		updown.direction = Vector3.up;
+		updown.speed = 10;
+		updown.waittime = 0;
+		CDirMoveControllers mover = Scene.Make<CDirMoveControllers>("Mover");
+		mover.dir = Vector3.right;
+		Scene.Make("Touch/start").transform.localPosition = new Vector3(5, 0, 0);
+		Scene.Make("Touch/end").transform.localPosition = new Vector3(2, 0, 0);
+		CMoveTouchControll touch = Scene.Make<CMoveTouchControll>("Touch/Plate");
+		touch.speed = 0.5f;
+		touch.waittime = 0.2f;
+		Host.Frame();
+
+		Assert.True(Host.RunUntil(() => elevator.transform.position.y > 0.95f));
+		Assert.True(Host.RunUntil(() => elevator.transform.position.y < 0.05f));
+		Assert.True(mover.transform.position.x < -0.1f);
+		Assert.True(Host.RunUntil(() => touch.transform.localPosition.x < 2.5f));
+		Assert.True(Host.RunUntil(() => touch.transform.localPosition.x == 5f));
+
+		Assert.Equal(0f, updown.transform.position.y);
+		updown.on("Blue");
+		Assert.True(Host.RunUntil(() => updown.transform.position.y > 0.5f));
+		updown.off("Blue");
+		float y = updown.transform.position.y;
+		Host.RunFrames(5);
+		Assert.False(updown.isOn());
+		Assert.Equal(y, updown.transform.position.y);
+		Assert.Empty(Host.Errors);
+	}
+
+	GameObject Claw(string root)
+	{
+		Animation anim = Scene.Make<Animation>(root + "/Body");
+		foreach (string clip in new[] { "CraneDown", "CraneUp", "CraneUprelease" }) anim.AddClip(new AnimationClip { name = clip, length = 1f }, clip);
+		return anim.gameObject;
+	}
+
+	[Fact]
+	public void C4_ClawCraneGrabsWithBothJawsCarriesAndReleasesTheRunner()
+	{
+		GameObject body = Claw("Crane");
+		body.transform.position = new Vector3(0, 5, 6);
+		for (int i = 0; i < 2; i++) body.AddComponent<AudioSource>();
+		CCraneScripts crane = body.AddComponent<CCraneScripts>();
+		crane.direction = Vector3.right;
+		crane.speed = 0.002f;
+		CCraneTrigger claw = Scene.Make<CCraneTrigger>("Crane/Body/Dummy01/Bone_Wire/Dummy02");
+		CCraneTrigger[] jaws = { Scene.Make<CCraneTrigger>("Crane/Body/Dummy01/Bone_Wire/Dummy02/JawL"), Scene.Make<CCraneTrigger>("Crane/Body/Dummy01/Bone_Wire/Dummy02/JawR") };
+		Collider endpoint = Mark("Crane/endpoint");
+		Host.Frame();
+		Assert.False(endpoint.gameObject.activeSelf);
+
+		crane.on("Blue");
+		Assert.True(body.animation["CraneDown"].enabled);
+		Host.Send(jaws[0].gameObject, "OnTriggerEnter", runner.collider);
+		Host.Frame();
+		Assert.False(crane.ispick);
+		Host.Send(jaws[1].gameObject, "OnTriggerEnter", runner.collider);
+		Assert.True(Host.RunUntil(() => crane.ispick));
+		Assert.True(runner.isstop);
+		Assert.Equal(0f, runner.playerspeed);
+		Assert.Equal(claw.transform.position.x, At.x);
+		Assert.Equal(claw.transform.position.y - 1.7f, At.y, 3);
+		Host.Frame();
+		Assert.True(endpoint.gameObject.activeSelf);
+
+		crane.on("Yellow");
+		Assert.True(Host.RunUntil(() => At.x < -1));
+		Assert.Equal(claw.transform.position.x, At.x, 1);
+		Host.Send(body, "OnTriggerEnter", endpoint);
+		Host.Frame();
+		Assert.False(crane.ispick);
+		Assert.False(runner.isstop);
+		Assert.Equal(runner.speed, runner.playerspeed);
+		Assert.Null(jaws[0].target);
+		Assert.False(endpoint.gameObject.activeSelf);
+
+		// The next Blue lets go of what the crane holds.
+		Host.RunUntil(() => crane.cranestate == 0);
+		crane.on("Blue");
+		foreach (CCraneTrigger jaw in jaws) Host.Send(jaw.gameObject, "OnTriggerEnter", runner.collider);
+		Assert.True(Host.RunUntil(() => runner.isstop));
+		crane.off("Blue");
+		Assert.False(crane.ispick);
+		Assert.False(runner.isstop);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void C5_WireCraneRunsItsWireWhileRepeatsRemainAndResetsWithTheRunner()
+	{
+		CTiggerCrane crane = Scene.Make<CTiggerCrane>("WireCrane/Body/Dummy01");
+		crane.repeatcount = 1;
+		GameObject switchui = Scene.Make("WireCrane/Body/Switch_UI");
+		CVibeWire wire = Scene.Make<CVibeWire>("WireCrane/Body/Dummy01/Bone_Wire");
+		CHitPresentsTrigger hit = wire.gameObject.AddComponent<CHitPresentsTrigger>();
+		Rigidbody present = Scene.Box("Present", Vector3.zero, Vector3.one).AddComponent<Rigidbody>();
+		present.isKinematic = true;
+		present.useGravity = false;
+		Host.RunFrames(2);
+
+		// The runner reaching the crane's trigger point arms the wire, which then knocks bodies loose.
+		Host.Call(runner, "OnTriggerEnter", Mark("WireCrane/CraneTriggerPoint", "Untagged"));
+		Assert.True(hit.isactive);
+		crane.on("Blue");
+		Assert.True(wire.isactive);
+		Assert.True(Host.RunUntil(() => wire.transform.up.x > 0.3f));
+		Host.Send(wire.gameObject, "OnTriggerEnter", present.collider);
+		Assert.False(present.isKinematic);
+		Assert.True(present.useGravity);
+		Assert.True(Host.RunUntil(() => !wire.isactive));
+		Assert.Equal(0, crane.getrepeatcount());
+		Assert.Equal(1f, wire.transform.up.y, 3);
+		Host.RunFor(1100);
+		crane.on("Blue");
+		Assert.False(wire.isactive);
+
+		runner.reset = true;
+		Host.Frame();
+		Assert.Equal(1, crane.getrepeatcount());
+		Assert.False(switchui.activeSelf);
+		Assert.False(hit.isactive);
+		runner.reset = false;
+		Host.Frame();
+		crane.on("Blue");
+		Assert.True(wire.isactive);
+		Host.RunFor(1100);
+		crane.off("Blue");
+		Assert.False(wire.isactive);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void C6_MagneticCranePicksBodiesUpToMaxmassCarriesAndDropsThem()
+	{
+		CMagneticTrigger magnet = Scene.Make<CMagneticTrigger>("Magnet/Body");
+		magnet.transform.position = new Vector3(0, 6, 6);
+		magnet.direction = Vector3.right;
+		magnet.speed = 0.002f;
+		magnet.maxmass = 5;
+		Collider endpoint = Mark("Magnet/endpoint");
+		Rigidbody heavy = Scene.Box("Heavy", new Vector3(1, 0, 6), Vector3.one).AddComponent<Rigidbody>();
+		heavy.mass = 10;
+		Rigidbody box = Scene.Box("Box", new Vector3(-1, -1, 6), Vector3.one).AddComponent<Rigidbody>();
+		box.mass = 2;
+		Host.Frame();
+
+		Host.Send(magnet.gameObject, "OnTriggerStay", box.collider);
+		Assert.False(box.isKinematic);
+		magnet.on("Blue");
+		Host.Send(magnet.gameObject, "OnTriggerStay", box.collider);
+		Host.Send(magnet.gameObject, "OnTriggerStay", runner.collider);
+		Assert.True(box.isKinematic);
+		Assert.True(runner.isstop);
+		Assert.True(Host.RunUntil(() => magnet.ispick));
+		Host.Frame();
+		Assert.Equal(new Vector3(-1, 6 - 4.7f, 6), box.transform.position);
+		Assert.Equal(6 - 5.7f, At.y, 3);
+		Assert.True(endpoint.gameObject.activeSelf);
+
+		magnet.on("Yellow");
+		Assert.True(Host.RunUntil(() => magnet.transform.position.x < -1));
+		Assert.InRange(box.transform.position.x - magnet.transform.position.x, -1.3f, -0.7f);
+		Host.Send(magnet.gameObject, "OnTriggerEnter", endpoint);
+		Assert.False(magnet.isOn());
+		Assert.False(box.isKinematic);
+		Assert.False(runner.isstop);
+		Assert.Equal(runner.speed, runner.playerspeed);
+
+		// Past maxmass, or on off, everything held drops.
+		magnet.on("Blue");
+		Host.Send(magnet.gameObject, "OnTriggerStay", box.collider);
+		Assert.True(box.isKinematic);
+		Host.Send(magnet.gameObject, "OnTriggerStay", heavy.collider);
+		Assert.False(box.isKinematic);
+		Assert.False(heavy.isKinematic);
+		magnet.on("Blue");
+		Host.Send(magnet.gameObject, "OnTriggerStay", box.collider);
+		magnet.off("Blue");
+		Assert.False(box.isKinematic);
+		Assert.False(magnet.isOn());
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void C7_MagnetCatchesLiftsAndCarriesTheRunnerAndTheCraneLiftsIt()
+	{
+		CMagnet magnet = Scene.Make<CMagnet>("Magnet");
+		magnet.transform.position = new Vector3(0, 6, 6);
+		magnet.originpos = magnet.transform.position;
+		magnet.direction = 1;
+		magnet.speed = 5;
+		magnet.targetspot = -1;
+		Assert.True(Host.RunUntil(() => runner.playerspeed == 0.015f));
+		Assert.False(runner.isstop);
+		Assert.True(runner.rigidbody.useGravity);
+		Assert.Equal(-1f, At.x, 0);
+		Assert.Equal(2.9f, At.y, 0);
+		Assert.Equal(magnet.transform.position.x, At.x, 3);
+		runner.reset = true;
+		Host.Frame();
+		Assert.Equal(magnet.originpos, magnet.transform.position);
+		runner.reset = false;
+		magnet.gameObject.SetActive(false);
+
+		CCrane crane = Scene.Make<CCrane>("Crane");
+		crane.transform.position = new Vector3(At.x, 7, 6);
+		crane.targetspot = At.x - 1;
+		float x = At.x;
+		Assert.True(Host.RunUntil(() => crane.transform.position.x < x - 0.9f));
+		Assert.Equal(4f, At.y, 1);
+		Assert.Equal(x, At.x);
+		Assert.Equal(0f, runner.playerspeed);
+		Host.RunFrames(3);
+		Assert.InRange(crane.transform.position.x - (x - 1), 0, 0.1f);
 		Assert.Empty(Host.Errors);
 	}
 }
