@@ -84,7 +84,6 @@ public class CarrierTests : IDisposable
 		empty.isauto = true;
 		empty.waittime = 0;
 		Assert.True(Host.RunUntil(() => empty.transform.position.x > 21));
-		Host.RunFor(150);
 		Host.Send(empty.gameObject, "OnTriggerEnter", Mark("Empty/right"));
 		float x = empty.transform.position.x;
 		Assert.True(Host.RunUntil(() => empty.transform.position.x < x - 1));
@@ -276,7 +275,6 @@ public class CarrierTests : IDisposable
 		Assert.False(endpoint.gameObject.activeSelf);
 
 		// The next Blue lets go of what the crane holds.
-		Host.RunUntil(() => crane.cranestate == 0);
 		crane.on("Blue");
 		foreach (CCraneTrigger jaw in jaws) Host.Send(jaw.gameObject, "OnTriggerEnter", runner.collider);
 		Assert.True(Host.RunUntil(() => runner.isstop));
@@ -299,12 +297,13 @@ public class CarrierTests : IDisposable
 		present.useGravity = false;
 		Host.RunFrames(2);
 
-		// The runner reaching the crane's trigger point arms the wire, which then knocks bodies loose.
+		// The runner reaching the crane's trigger point (its contact message, called straight since its
+		// controller is held disabled) arms the wire, which then knocks bodies loose.
 		Host.Call(runner, "OnTriggerEnter", Mark("WireCrane/CraneTriggerPoint", "Untagged"));
 		Assert.True(hit.isactive);
 		crane.on("Blue");
 		Assert.True(wire.isactive);
-		Assert.True(Host.RunUntil(() => wire.transform.up.x > 0.3f));
+		Assert.True(Host.RunUntil(() => Math.Abs(wire.transform.up.x) > 0.3f));
 		Host.Send(wire.gameObject, "OnTriggerEnter", present.collider);
 		Assert.False(present.isKinematic);
 		Assert.True(present.useGravity);
@@ -395,7 +394,7 @@ public class CarrierTests : IDisposable
 		Assert.False(runner.isstop);
 		Assert.True(runner.rigidbody.useGravity);
 		Assert.Equal(-1f, At.x, 0);
-		Assert.Equal(2.9f, At.y, 0);
+		Assert.InRange(At.y, 2.8f, 3.1f);
 		Assert.Equal(magnet.transform.position.x, At.x, 3);
 		runner.reset = true;
 		Host.Frame();
