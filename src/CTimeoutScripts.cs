@@ -35,9 +35,9 @@ public class CTimeoutScripts : MonoBehaviour
 			if(isactive)
 			{
 				remaintime -= System.DateTime.Now.Ticks/10000 - starttime;
-				starttime = System.DateTime.Now.Ticks/10000;
 			}
 		}
+		starttime = System.DateTime.Now.Ticks/10000;
 	}
 
 	void OnCollisionEnter(Collision coll)
