@@ -20,6 +20,33 @@ public class PropTests : IDisposable
 		return runner;
 	}
 
+	/// <summary>A runner that runs: the children, clips, sounds, UI and stage marks CCharacterController looks up, held still.</summary>
+	static CCharacterController Running(Vector3 at)
+	{
+		Scene.Camera("Main", at + new Vector3(0, 0, -10), "MainCamera");
+		Scene.Make("Uicam");
+		Scene.Make<CGameEndPoint>("End");
+		Scene.Make("UI/Tutorial_Text");
+		Scene.Make<CDisplayNavy>("UI/omega").enabled = false;
+		Scene.Make<CBoostItemManage>("UI/result/items").enabled = false;
+		for (int i = 1; i < 6; i++) { Scene.Make("UI/result/items/boost_items" + i + "/Black"); Scene.Make("UI/result/items/boost_items" + i + "/buttons"); }
+		GameObject.Find("UI/result").SetActive(false);
+		CStageInfo stage = Scene.Make<CStageInfo>("stage1");
+		stage.enabled = false;
+		CNetWork.Instance.info = new[] { stage };
+		CNetWork.Instance.stagename = "stage1";
+		GameObject player = Scene.Box("Player", at, Vector3.one);
+		player.tag = "Player";
+		player.AddComponent<Rigidbody>();
+		Clips(player, 1, "Idle", "Player_Run");
+		for (int i = 0; i < 4; i++) player.AddComponent<AudioSource>();
+		foreach (string part in new[] { "Balloon", "Prop_Booster", "JetPack", "Shadow", "FlyPointac", "ShadowPoint", "Fx_CG_TraceDust", "Dummy01", "Unit_RobotA01" }) Scene.Make("Player/" + part);
+		foreach (string part in new[] { "Unit_RobotA01_Pressed", "Unit_RobotA01_Crashed", "Unit_RobotA01_FallOff", "Uint_RobotA01_BurnDie" }) Scene.Make("Player/" + part).SetActive(false);
+		CCharacterController runner = player.AddComponent<CCharacterController>();
+		runner.isstop = true;
+		return runner;
+	}
+
 	static GameObject Body(string path, Vector3 at, string tag = "Untagged")
 	{
 		GameObject go = Scene.Box(path, at, Vector3.one);
@@ -141,15 +168,13 @@ public class PropTests : IDisposable
 	[Fact]
 	public void PressFallsAndFlattensTheRunnerUnderIt()
 	{
-		CCharacterController runner = Runner(new Vector3(0, 1, 0));
-		foreach (string part in new[] { "Unit_RobotA01", "Shadow", "Dummy01", "Unit_RobotA01_Pressed" }) Scene.Make("Player/" + part);
-		GameObject pressed = GameObject.Find("Player/Unit_RobotA01_Pressed");
-		pressed.SetActive(false);
+		CCharacterController runner = Running(new Vector3(0, 1, 0));
+		GameObject pressed = runner.transform.FindChild("Unit_RobotA01_Pressed").gameObject;
 		GameObject press = Scene.Make("Press/Body");
 		press.transform.position = new Vector3(0, 5, 0);
 		press.AddComponent<AudioSource>();
 		CTriggerPressnPush pusher = press.AddComponent<CTriggerPressnPush>();
-		pusher.speed = 1;
+		pusher.speed = 4;
 		Collider endpoint = Scene.Box("endpoint", new Vector3(0, 2, 0), Vector3.one).GetComponent<Collider>();
 		Collider startpoint = Scene.Box("startpoint", new Vector3(0, 5, 0), Vector3.one).GetComponent<Collider>();
 		Host.RunFrames(1);
@@ -165,11 +190,17 @@ public class PropTests : IDisposable
 		Assert.False(runner.transform.FindChild("Unit_RobotA01").gameObject.activeSelf);
 		Assert.True(pusher.isdirecting);
 
-		float low = press.transform.position.y;
-		Host.RunFrames(3);
-		Assert.True(press.transform.position.y > low);
+		Assert.True(Host.RunUntil(() => press.transform.position.y > 5, 8000));
+		Assert.True(Mathf.Abs(press.transform.position.y - 6 - runner.transform.position.y) < 0.1f);
 		Host.Send(press, "OnTriggerEnter", startpoint);
 		Assert.False(pusher.isdirecting);
+		float flattened = runner.transform.position.y;
+		Host.RunFrames(3);
+		Assert.True(runner.transform.position.y < flattened);
+		Assert.False(GameObject.Find("UI").transform.FindChild("result").gameObject.activeSelf);
+		Host.Send(runner.gameObject, "OnTriggerEnter", endpoint);
+		Host.RunFrames(1);
+		Assert.True(GameObject.Find("UI/result").activeSelf);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -321,7 +352,7 @@ public class PropTests : IDisposable
 	public void PistonDescendsWaitsRisesTurnsAndRepeats()
 	{
 		CTickTickTickController piston = Scene.Make<CTickTickTickController>("Piston");
-		piston.waittime = 0.3f;
+		piston.waittime = 1;
 		piston.anglespeed = 30;
 		piston.anglesetting = 90;
 		Collider downline = Scene.Box("downline", Vector3.zero, Vector3.one).GetComponent<Collider>();
@@ -435,12 +466,12 @@ public class PropTests : IDisposable
 	{
 		CCharacterController runner = Runner(new Vector3(-20, 0, 0));
 		CTimeoutScripts timeout = Scene.Make<CTimeoutScripts>("Floor");
-		timeout.timer = 0.6f;
+		timeout.timer = 1;
 		Host.RunFrames(1);
 		Host.Send(timeout.gameObject, "OnCollisionEnter", new Collision(runner.gameObject));
 		Host.RunFor(100);
 		CUVAni.Instance.isdone = false;
-		Host.RunFor(1000);
+		Host.RunFor(1500);
 		Assert.True(timeout != null);
 		CUVAni.Instance.isdone = true;
 		Host.RunFrames(3);
@@ -475,14 +506,16 @@ public class PropTests : IDisposable
 		Assert.True(first == null);
 
 		Host.Send(second, "OnTriggerEnter", runner.collider);
+		long shown = DateTime.Now.Ticks / 10000;
 		Assert.True(emoticon.activeSelf);
 		Host.RunFor(500);
+		long left = 8000 - (DateTime.Now.Ticks / 10000 - shown);
 		CUVAni.Instance.pause();
 		Host.RunFor(1000);
 		CUVAni.Instance.resume();
 		long resumed = DateTime.Now.Ticks / 10000;
 		Assert.True(Host.RunUntil(() => !emoticon.activeSelf, 10000));
-		Assert.InRange(DateTime.Now.Ticks / 10000 - resumed, 6800, 7800);
+		Assert.InRange(DateTime.Now.Ticks / 10000 - resumed, left - 300, left + 600);
 		Assert.Empty(Host.Errors);
 	}
 
