@@ -12,10 +12,7 @@ public class PropTests : IDisposable
 	/// <summary>The runner as the gadgets read it: tag, body and controller fields (its own messages need a whole stage, so it is off).</summary>
 	static CCharacterController Runner(Vector3 at)
 	{
-		GameObject player = Scene.Box("Player", at, Vector3.one);
-		player.tag = "Player";
-		player.AddComponent<Rigidbody>();
-		CCharacterController runner = player.AddComponent<CCharacterController>();
+		CCharacterController runner = Body("Player", at, "Player").AddComponent<CCharacterController>();
 		runner.enabled = false;
 		return runner;
 	}
@@ -35,9 +32,7 @@ public class PropTests : IDisposable
 		stage.enabled = false;
 		CNetWork.Instance.info = new[] { stage };
 		CNetWork.Instance.stagename = "stage1";
-		GameObject player = Scene.Box("Player", at, Vector3.one);
-		player.tag = "Player";
-		player.AddComponent<Rigidbody>();
+		GameObject player = Body("Player", at, "Player");
 		Clips(player, 1, "Idle", "Player_Run");
 		for (int i = 0; i < 4; i++) player.AddComponent<AudioSource>();
 		foreach (string part in new[] { "Balloon", "Prop_Booster", "JetPack", "Shadow", "FlyPointac", "ShadowPoint", "Fx_CG_TraceDust", "Dummy01", "Unit_RobotA01" }) Scene.Make("Player/" + part);
