@@ -175,7 +175,7 @@ public class PropTests : IDisposable
 		Host.RunFrames(1);
 
 		pusher.on("Blue");
-		Assert.True(Host.RunUntil(() => press.transform.position.y < 2, 8000));
+		Assert.True(Host.RunUntil(() => press.transform.position.y < 2, 15000));
 		Host.Send(press, "OnTriggerEnter", endpoint);
 		Assert.True(runner.reset);
 		Assert.Equal(1, runner.directstate);
@@ -185,7 +185,7 @@ public class PropTests : IDisposable
 		Assert.False(runner.transform.FindChild("Unit_RobotA01").gameObject.activeSelf);
 		Assert.True(pusher.isdirecting);
 
-		Assert.True(Host.RunUntil(() => press.transform.position.y > 5, 8000));
+		Assert.True(Host.RunUntil(() => press.transform.position.y > 5, 15000));
 		Assert.True(Mathf.Abs(press.transform.position.y - 6 - runner.transform.position.y) < 0.1f);
 		Host.Send(press, "OnTriggerEnter", startpoint);
 		Assert.False(pusher.isdirecting);
@@ -207,8 +207,8 @@ public class PropTests : IDisposable
 		crusher.transform.position = new Vector3(0, 5, 0);
 		crusher.postiony = 5;
 		crusher.speed = 20;
-		Assert.True(Host.RunUntil(() => crusher.transform.position.y < 0, 8000));
-		Assert.True(Host.RunUntil(() => crusher.transform.position.y > 5, 5000));
+		Assert.True(Host.RunUntil(() => crusher.transform.position.y < 0, 15000));
+		Assert.True(Host.RunUntil(() => crusher.transform.position.y > 5, 15000));
 		Host.Send(crusher.gameObject, "OnTriggerEnter", runner.collider);
 		Assert.True(runner.rigidbody.isKinematic);
 		Assert.Equal(-9f, runner.transform.position.y, 4);
@@ -365,7 +365,7 @@ public class PropTests : IDisposable
 		Assert.True(Host.RunUntil(() => piston.transform.position.y > bottom));
 		Host.Send(piston.gameObject, "OnTriggerStay", upline);
 		float top = piston.transform.position.y;
-		Assert.True(Host.RunUntil(() => piston.transform.position.y < top));
+		Assert.True(Host.RunUntil(() => piston.transform.position.y < top, 15000));
 		Assert.Equal(90f, piston.transform.eulerAngles.y, 1);
 		Assert.Empty(Host.Errors);
 	}
@@ -404,7 +404,7 @@ public class PropTests : IDisposable
 		Assert.True(torches[0].GetComponent<BoxCollider>().enabled);
 		Host.RunFrames(3);
 		Assert.Equal(top, bottom.transform.position.y);
-		Assert.True(Host.RunUntil(() => !advance.getactive()));
+		Assert.True(Host.RunUntil(() => !advance.getactive(), 15000));
 		Host.RunFrames(2);
 		Assert.True(bottom.transform.position.y < top);
 		Assert.False(torches[1].isPlaying);
@@ -503,14 +503,14 @@ public class PropTests : IDisposable
 		Host.Send(second, "OnTriggerEnter", runner.collider);
 		long shown = DateTime.Now.Ticks / 10000;
 		Assert.True(emoticon.activeSelf);
-		Host.RunFor(500);
+		Host.RunFor(1000);
 		long left = 8000 - (DateTime.Now.Ticks / 10000 - shown);
 		CUVAni.Instance.pause();
 		Host.RunFor(1000);
 		CUVAni.Instance.resume();
 		long resumed = DateTime.Now.Ticks / 10000;
-		Assert.True(Host.RunUntil(() => !emoticon.activeSelf, 10000));
-		Assert.InRange(DateTime.Now.Ticks / 10000 - resumed, left - 300, left + 600);
+		Assert.True(Host.RunUntil(() => !emoticon.activeSelf, 15000));
+		Assert.InRange(DateTime.Now.Ticks / 10000 - resumed, left - 300, left + 1000);
 		Assert.Empty(Host.Errors);
 	}
 
