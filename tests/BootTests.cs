@@ -29,10 +29,11 @@ public class BootTests
 	[Fact]
 	public void RefusedVersionShowsTheVersionPanel()
 	{
-		using Splash s = new Splash();
+		using Splash s = new Splash(2f);
 		s.server.Version = "0.0.1";
 		Assert.True(Host.RunUntil(() => s.Shown("Version")));
-		Host.RunFor(500);
+		Assert.True(Host.RunUntil(() => s.Shown("Notice")));
+		Host.RunFor(300);
 		Assert.Equal(0, Application.loadedLevel);
 	}
 
