@@ -21,7 +21,7 @@ public class CEmotion : MonoBehaviour {
 		// remain 3000 at pause means 3000 ms still left on resume.
 		if(!CUVAni.Instance.isdone){
 			isend=true;
-			timer = 8000-remain+System.DateTime.Now.Ticks/10000;
+			timer = remain-8000+System.DateTime.Now.Ticks/10000;
 		}else{
 			remain = (timer+8000-System.DateTime.Now.Ticks/10000);
 		}
