@@ -65,7 +65,8 @@ public class EnemyTests : IDisposable
 	{
 		GameObject go = Thing(name, place);
 		go.tag = "Enemy";
-		Clips(go, 0.3f, "Idle", "Attack", "Run", "Flopdown", "Fly");
+		Clips(go, 0.3f, "Idle", "Attack", "Run", "Fly");
+		Clips(go, 1f, "Flopdown");
 		foreach (string child in new[] { "Shadow", "FlyPoint", "ShadowPoint", "Fx_CG_TraceDust", "Dummy01/Bip01/Bip01 Pelvis" }) Scene.Make(name + "/" + child);
 		Scene.Make(name + "/emoticon").SetActive(false);
 		for (int i = 0; i < 3; i++) go.AddComponent<AudioSource>();
@@ -146,7 +147,8 @@ public class EnemyTests : IDisposable
 		Assert.Equal(0, enemy.pointindex);
 		player.transform.position = new Vector3(5, 0, 6);
 		Host.Frame();
-		Assert.Equal(0, walker.transform.position.x, 1);
+		Assert.Equal(1, enemy.pointindex);
+		Assert.Equal(7, walker.transform.position.y);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -161,10 +163,15 @@ public class EnemyTests : IDisposable
 		Assert.False(enemy.isactive);
 		GameObject navy = Scene.Make("UI").GetComponentsInChildren<CDisplayNavy>().Single(n => n.gameObject.activeSelf).gameObject;
 
-		player.transform.position = new Vector3(5, 0, 6);
-		Assert.True(Host.RunUntil(() => enemy.isactive));
+		Assert.False(go.transform.FindChild("emoticon").gameObject.activeSelf);
+
+		player.transform.position = new Vector3(12, 0, 6);
+		Host.Frame();
 		Assert.True(go.transform.FindChild("emoticon").gameObject.activeSelf);
 		Assert.Contains(UnityEngine.Object.FindObjectsOfType(typeof(CEmotion)), e => ((CEmotion)e).enabled);
+		Assert.False(enemy.isactive);
+		player.transform.position = new Vector3(5, 0, 6);
+		Assert.True(Host.RunUntil(() => enemy.isactive));
 		Assert.True(navy.transform.FindChild("active").gameObject.activeSelf);
 		Assert.True(go.animation["Run"].enabled);
 		Assert.True(Host.RunUntil(() => go.transform.position.x < 9.8f));
@@ -350,7 +357,7 @@ public class EnemyTests : IDisposable
 	[Fact]
 	public void RobotAttackThrowsTheRunnerAndAHeavyBodyItGrabs()
 	{
-		CRobot robot = Robot("Robot", 2f);
+		CRobot robot = Robot("Robot", 4f);
 		string hand = "Robot/Body/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Neck/Bip01 L Clavicle/Bip01 L UpperArm/Bip01 L Forearm/Bip01 L Hand/";
 		Scene.Make(hand + "pickpos").transform.position = new Vector3(20, 3, 6);
 		Scene.Make(hand + "Fx_CG_Claws_Spark");
@@ -388,7 +395,7 @@ public class EnemyTests : IDisposable
 		Stage();
 		GameObject robot = Scene.Box("RobotB01", new Vector3(10, 0, 6), Vector3.one);
 		Clips(robot, 0.2f, "Idle", "PowerOn", "PowerOff");
-		Clips(robot, 0.6f, "Attack");
+		Clips(robot, 2f, "Attack");
 		for (int i = 0; i < 4; i++) robot.AddComponent<AudioSource>().clip = new AudioClip();
 		robot.AddComponent<CRobotEnemyB01AniController>();
 		GameObject on = Scene.Make<MeshRenderer>("RobotB01/On").gameObject;
