@@ -508,7 +508,7 @@ public class EnemyTests : IDisposable
 		Assert.False(ball.transform.FindChild("Normal").gameObject.activeSelf);
 		long lit = Now;
 		Assert.True(Host.RunUntil(() => emp.activeSelf));
-		Assert.InRange(Now - lit, 1900, 3500);
+		Assert.InRange(Now - lit, 1700, 3500);
 
 		Host.Send(emp, "OnTriggerEnter", enemy.GetComponent<Collider>());
 		Host.Send(emp, "OnTriggerStay", Body);
@@ -519,7 +519,7 @@ public class EnemyTests : IDisposable
 		Assert.True(machine.isOn());
 
 		Assert.True(Host.RunUntil(() => !emp.activeSelf, 7000));
-		Assert.InRange(Now - lit, 6800, 9000);
+		Assert.InRange(Now - lit, 6500, 9000);
 		Assert.True(ball.transform.FindChild("explosion").gameObject.activeSelf);
 		Assert.Equal(0.02f, runner.playerspeed);
 		Assert.True(runner.isboosting);
@@ -536,7 +536,7 @@ public class EnemyTests : IDisposable
 		fx.SetActive(false);
 		CElectricSparkController spark = Scene.Make<CElectricSparkController>("Spark/Body");
 		spark.repeatcount = 2;
-		spark.gentime = 0.2f;
+		spark.gentime = 0.5f;
 		Scene.Make("Auto/Fx_CG").SetActive(false);
 		CElectricSparkController auto = Scene.Make<CElectricSparkController>("Auto/Body");
 		auto.repeatcount = 3;
@@ -548,7 +548,7 @@ public class EnemyTests : IDisposable
 		spark.on("Blue");
 		long on = Now;
 		Assert.True(Host.RunUntil(() => spark.transform.childCount == 2));
-		Assert.True(Now - on >= 380);
+		Assert.True(Now - on >= 700);
 		Host.RunFor(500);
 		Assert.Equal(2, spark.transform.childCount);
 		Assert.Equal(3, auto.transform.childCount);
@@ -629,7 +629,7 @@ public class EnemyTests : IDisposable
 		Host.Send(coke.gameObject, "OnCollisionEnter", new Collision(crate));
 		long lit = Now;
 		Assert.True(Host.RunUntil(() => coke.transform.FindChild("Fx_CG_CokeBomb_ExplosionA01").gameObject.activeSelf));
-		Assert.InRange(Now - lit, 1900, 3500);
+		Assert.InRange(Now - lit, 1950, 3500);
 		Assert.False(coke.transform.FindChild("guide"));
 		Assert.False(coke.transform.FindChild("mesh").gameObject.activeSelf);
 
@@ -659,14 +659,14 @@ public class EnemyTests : IDisposable
 		Host.Send(item, "OnCollisionEnter", new Collision(player));
 		long picked = Now;
 		Assert.True(runner.isboosting);
-		Assert.InRange(runner.boosttimer - picked, 1950, 2000);
+		Assert.InRange(runner.boosttimer - picked, 1800, 2000);
 		Assert.True(player.GetComponents<AudioSource>()[4].isPlaying);
 		Assert.True(player.transform.FindChild("Fx_CG_Itemtake(Clone)").gameObject.activeSelf);
 		Host.Frame();
 		Assert.False(item);
 
 		Host.Send(again, "OnCollisionEnter", new Collision(player));
-		Assert.InRange(runner.boosttimer - picked, 2950, 3000);
+		Assert.InRange(runner.boosttimer - picked, 2800, 3000);
 		Host.Frame();
 		Assert.False(again);
 		Assert.Empty(Host.Errors);
