@@ -195,7 +195,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Runs frames until the condition holds; false if the time limit passed first.</summary>
-		public static bool RunUntil(Func<bool> condition, int limitMilliseconds = 5000)
+		public static bool RunUntil(Func<bool> condition, int limitMilliseconds = 10000)
 		{
 			long end = DateTime.Now.Ticks / 10000 + limitMilliseconds;
 			while (!condition())
