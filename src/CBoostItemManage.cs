@@ -80,8 +80,8 @@ public class CBoostItemManage : MonoBehaviour {
 			{
 				if(CNetWork.Instance.pusseboost.luckybox)
 				{
-					transform.FindChild("boost_items4").FindChild("Black").gameObject.SetActive(true);
-					transform.FindChild("boost_items4").FindChild("buttons").gameObject.SetActive(false);
+					transform.FindChild("boost_items1").FindChild("Black").gameObject.SetActive(true);
+					transform.FindChild("boost_items1").FindChild("buttons").gameObject.SetActive(false);
 				}
 				if(CNetWork.Instance.pusseboost.petbot)
 				{
@@ -115,8 +115,8 @@ public class CBoostItemManage : MonoBehaviour {
 
 				if(CNetWork.Instance.pusseboost.fastbelt)
 				{
-					transform.FindChild("boost_items5").FindChild("Black").gameObject.SetActive(true);
-					transform.FindChild("boost_items5").FindChild("buttons").gameObject.SetActive(false);
+					transform.FindChild("boost_items4").FindChild("Black").gameObject.SetActive(true);
+					transform.FindChild("boost_items4").FindChild("buttons").gameObject.SetActive(false);
 				}
 				if(CNetWork.Instance.pusseboost.itemup)
 				{

@@ -35,6 +35,7 @@ public class CStageListController : MonoBehaviour {
             transform.localPosition += Vector3.left * (CNetWork.Instance.lastcapain - 1) * 3;
         else if (transform.name.Equals("stagelist_h"))
             transform.localPosition += Vector3.left * (CNetWork.Instance.lasthard - 1) * 3;
+        targetmoving = transform.localPosition.x;
 	}
 	
 	// Update is called once per frame
