@@ -166,9 +166,7 @@ public class CResidual : MonoBehaviour {
 									itemnum = 9;
 								}
 								CNetWork.Instance.boostingitem = itemnum;
-								// Here the roulette gets the raw roll ran, while the StartSlot
-								// branch passes itemnum.
-								this.transform.parent.parent.FindChild("Icon").GetComponent<CItemRoulette>().setRoulette(ran);
+								this.transform.parent.parent.FindChild("Icon").GetComponent<CItemRoulette>().setRoulette(itemnum);
 								this.transform.parent.FindChild("item2_button2").gameObject.SetActive(true);
 
 								if(Application.loadedLevel > 1){

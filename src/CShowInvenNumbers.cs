@@ -313,8 +313,8 @@ public class CShowInvenNumbers : MonoBehaviour {
 		} else if (index == 3 && CNetWork.Instance.invp[0].count>0 &&  CNetWork.Instance.invp[1].count>1) {
 			count--;
 			displaycount++;
-			CNetWork.Instance.invp[0].count-=2;
-			CNetWork.Instance.invp[1].count--;
+			CNetWork.Instance.invp[1].count-=2;
+			CNetWork.Instance.invp[0].count--;
 			for(int i=6;i<10;i++)
 			{
 				CNetWork.Instance.invp[i].count--;
@@ -328,8 +328,8 @@ public class CShowInvenNumbers : MonoBehaviour {
 		} else if (index == 4 && CNetWork.Instance.invp[0].count > 1 && CNetWork.Instance.invp[1].count > 0) {
 			count--;
 			displaycount++;
-			CNetWork.Instance.invp[1].count-=2;
-			CNetWork.Instance.invp[0].count--;
+			CNetWork.Instance.invp[0].count-=2;
+			CNetWork.Instance.invp[1].count--;
 			for(int i=10;i<14;i++)
 			{
 				CNetWork.Instance.invp[i].count--;

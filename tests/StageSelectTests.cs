@@ -268,7 +268,7 @@ public class StageSelectTests : IDisposable
 	public void BoostCountersSpendOneAndUsedOrForbiddenSlotsAreGreyed()
 	{
 		const string items = "UI_StageSelect/items/boost_items";
-		Open(null, "ssd : c|1,c|2,n|3", "bi : 2,0,2,2,0,0");
+		Open(null, "ssd : c|1,c|2,n|3", "bi : 2,1,2,2,0,0");
 		Assert.True(Shown(items + "3/Black"));
 		Assert.False(Shown(items + "3/buttons"));
 		Tap("UI_StageSelect/stage_leftside");
@@ -280,11 +280,13 @@ public class StageSelectTests : IDisposable
 		Assert.True(Shown(items + "1/Black"));
 		Tap(items + "4/buttons/Residual");
 		Tap(items + "3/buttons/Residual");
-		foreach (string boost in new[] { "lb", "fcb", "ss" }) Assert.True(Host.RunUntil(() => online.Sent("req : useboostitem : " + boost) == 1));
+		Tap(items + "2/buttons/Residual");
+		foreach (string boost in new[] { "lb", "fcb", "ss", "pb" }) Assert.True(Host.RunUntil(() => online.Sent("req : useboostitem : " + boost) == 1));
 		Assert.Equal(new[] { 1, 1, 1 }, new[] { net.pboost.luckybox, net.pboost.fastbelt, net.pboost.startslot });
 		Host.RunFor(2300);
-		Transform icon = Get(items + "3/Icon").transform;
-		for (int i = 0; i < 10; i++) Assert.Equal(i == net.startslotitem, icon.GetChild(i).gameObject.activeSelf);
+		Transform slot = Get(items + "3/Icon").transform, pet = Get(items + "2/Icon").transform;
+		for (int i = 0; i < 10; i++) Assert.Equal(i == net.startslotitem, slot.GetChild(i).gameObject.activeSelf);
+		for (int i = 0; i < 10; i++) Assert.Equal(i == net.boostingitem, pet.GetChild(i).gameObject.activeSelf);
 		Open(null);
 		Assert.True(Shown(items + "1/Black"));
 		Assert.True(Shown(items + "4/Black"));
@@ -319,29 +321,34 @@ public class StageSelectTests : IDisposable
 	}
 
 	[Fact]
-	public void InventoryShowsPiecesOpensPopupsAndBuildsASet()
+	public void InventoryShowsPiecesOpensPopupsAndBuildsSets()
 	{
 		int[] counts = new int[26];
-		counts[0] = counts[1] = 3;
-		for (int i = 2; i < 7; i++) counts[i] = 1;
+		counts[0] = 2;
+		counts[1] = 3;
+		for (int i = 2; i < 11; i++) counts[i] = 1;
 		Open(null, "rc : 5,0,0,0,0,0", Inventory(counts));
 		const string inv = "UI_Inventory/";
 		Assert.True(Enumerable.Range(2, 4).All(i => Shown(inv + "inve1/" + i)));
-		Assert.True(Shown(inv + "inve2/6") && !Shown(inv + "inve2/7"));
-		Assert.True(Shown(inv + "inve1/backbox/complete") && Shown(inv + "inve2/backbox/collect") && Shown(inv + "inve3/backbox/empty"));
-		Assert.Equal("3", Shows(inv + "pieces/piece0"));
+		Assert.True(Shown(inv + "inve3/10") && !Shown(inv + "inve3/11"));
+		Assert.True(Shown(inv + "inve1/backbox/complete") && Shown(inv + "inve3/backbox/collect") && Shown(inv + "inve4/backbox/empty"));
+		Assert.Equal("2", Shows(inv + "pieces/piece0"));
 		Assert.Equal("5", Shows(inv + "pieces/piece2"));
 		Tap(inv + "pieces/piece2");
 		Assert.True(Shown(inv + "popup") && Shown(inv + "popup/2") && !Shown(inv + "popup/3"));
-		Tap(inv + "pieces/piece3");
+		Tap(inv + "pieces/piece4");
 		Assert.True(Shown(inv + "popup_f"));
 		CUI_Inventory panel = Get("UI_Inventory").GetComponent<CUI_Inventory>();
 		panel.index.revial();
-		Assert.Equal(new[] { 2, 2, 0, 0, 0, 0, 1 }, net.invp.Take(7).Select(d => d.count));
+		Assert.Equal(new[] { 1, 2, 0, 0, 0, 0, 1 }, net.invp.Take(7).Select(d => d.count));
 		Assert.Equal("6", Shows(inv + "pieces/piece2"));
 		Assert.True(Shown(inv + "popup_s/2"));
 		Assert.True(Shown(inv + "inve1/backbox/empty") && !Shown(inv + "inve1/backbox/complete"));
 		Assert.True(Host.RunUntil(() => online.Sent("req : popinven : 2") == 1));
+		// the second set costs one of the first resource and two of the second, as its check asks
+		Get(inv + "pieces/piece3").GetComponent<CShowInvenNumbers>().revial();
+		Assert.Equal(new[] { 0, 0 }, net.invp.Take(2).Select(d => d.count));
+		Assert.True(Host.RunUntil(() => online.Sent("req : popinven : 3") == 1));
 		panel.open();
 		Assert.True(Host.RunUntil(() => panel.transform.position.y == 42.2f));
 		panel.close();
