@@ -262,6 +262,7 @@ public class StageSelectTests : IDisposable
 		Assert.True(Get("UI").GetComponent<CUIAnimation>().isstart);
 		Assert.Equal(0.1f, Get("UI/Hud/stage_name/2/0").GetComponent<MeshRenderer>().material.mainTextureOffset.x, 3);
 		Assert.False(Shown("UI/Hud/stage_name/2/1"));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -302,6 +303,7 @@ public class StageSelectTests : IDisposable
 		Open(() => { foreach (string n in names) Text("Prices/" + n).gameObject.AddComponent<CPriceInfo>().index = n; },
 			"pi : boost : 11 : 12 : 13 : 14 : 15", "pi : shop : 99 : 49 : 21 : 22 : 23 : 24 : 25 : 26");
 		Assert.Equal(new[] { "12", "13", "11", "$ 0.99", "$ 0.49", "21", "22", "23", "24", "25", "26" }, names.Select(n => Shows("Prices/" + n)));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -318,6 +320,7 @@ public class StageSelectTests : IDisposable
 		Assert.False(Shown("Labels/key/text"));
 		Assert.Matches(@"^0 : 0$", Shows("Labels/time/text"));
 		Assert.True(Host.RunUntil(() => Shows("Labels/time/text") == "0 : 1"));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -392,6 +395,7 @@ public class StageSelectTests : IDisposable
 		Assert.True(Shown("Message/3"));
 		frame.sortoder(2);
 		Assert.Equal(0.2f, frame.transform.localPosition.y, 3);
+		Assert.Empty(Host.Errors);
 	}
 
 	static void Tutorial()
@@ -417,6 +421,7 @@ public class StageSelectTests : IDisposable
 		Input.Release("Fire1");
 		Assert.True(Host.RunUntil(() => online.Sent("req : achi : 0 : 100001") == 1));
 		Assert.False(Shown("Tutorial"));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -449,6 +454,7 @@ public class StageSelectTests : IDisposable
 		Assert.True(Shown("Guide/tutorials/1") && !Shown("Guide/tutorials/2"));
 		guide.close();
 		Assert.True(Host.RunUntil(() => guide.transform.position.y == 30f));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -462,6 +468,7 @@ public class StageSelectTests : IDisposable
 		Get("UI").GetComponent<CUIAnimation>().DeactivateWebView();
 		Assert.False(WebMediator.IsVisible());
 		Assert.Equal("about:blank", WebMediator.Url);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -479,6 +486,7 @@ public class StageSelectTests : IDisposable
 		Host.Send(device, "getContryCode", "JP");
 		Assert.True(Host.RunUntil(() => online.Sent("req : chc : JP") == 1));
 		Assert.Equal(0, online.Sent("req : chc : KR"));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
