@@ -37,7 +37,7 @@ public class StageSelectTests : IDisposable
 	static CBtn_ArrowScript Arrow(string path, int number, Vector3 place)
 	{
 		GameObject arrow = Scene.Box(path, place, Vector3.one);
-		Scene.Make("" + path + "/active");
+		Scene.Make(path + "/active");
 		Off(path + "/disable");
 		Scene.Make<MeshRenderer>(path + "/overlay");
 		arrow.AddComponent<AudioSource>();
