@@ -22,12 +22,10 @@ public class CCoinBox : MonoBehaviour {
 			
 			totalchance=0;
 			for(int i=0;i<chance.Count;i++){
-				// The test is boxitem > total, and total is never raised, so only chance entries
-				// reaching the roll can match and the last such index wins; a roll of 0 matches
-				// none and falls to gold 1.
 				if(boxitem>totalchance&&boxitem<=totalchance+chance[i]){
 					gold=i*4;
 				}
+				totalchance+=chance[i];
 			}
 		}
 		if(gold <=0){
