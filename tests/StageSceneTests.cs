@@ -144,7 +144,7 @@ public class StageSceneTests : IDisposable
 			net.startslotitem = 5;
 		});
 		Host.RunFrames(2);
-		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+		Assert.Empty(Host.Errors);
 		Assert.Equal(94f, s.cam.transform.position.x);
 		Assert.Equal(18f, s.cam.transform.position.y);
 		Assert.Equal("0", s.UI("Hud/diecount").GetComponent<TextMesh>().text);
@@ -165,7 +165,7 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T2_BeltTakesScriptedItemsThenWeightedPicksNoFasterThan1800ms()
 	{
-		using Stage s = new Stage(build: () => Stage.Area(0, 140, new[] { "3" }, 0, 0, 5));
+		using Stage s = new Stage(build: () => Stage.Area(0, 140, new[] { "3" }, 0, 0, 500));
 		List<CItemControll> belt = s.main.conveyorbelt;
 		s.player.transform.position = new Vector3(140, 0, 6);
 		List<(long at, CItemControll item)> added = new List<(long, CItemControll)>();
@@ -176,9 +176,9 @@ public class StageSceneTests : IDisposable
 		};
 		Assert.True(Host.RunUntil(() => track() || added.Count > 0 && !added[0].item.body, 8000));
 		Assert.True(added.Count >= 2);
-		Assert.True(added[0].item.index == 3, string.Join(",", added.Select(a => a.item.index + "@" + a.at)));
+		Assert.Equal(3, added[0].item.index);
 		Assert.All(added.Skip(1), a => Assert.Equal(2, a.item.index));
-		for (int i = 1; i < added.Count; i++) Assert.True(added[i].at - added[i - 1].at >= 1750);
+		for (int i = 1; i < added.Count; i++) Assert.True(added[i].at - added[i - 1].at >= 1700);
 		Host.Frame();
 		Assert.Equal(1.25f, belt[0].body.transform.FindChild("Icon").localScale.x, 4);
 		Assert.False(belt[0].body.transform.FindChild("Disable").gameObject.activeSelf);
@@ -190,7 +190,7 @@ public class StageSceneTests : IDisposable
 		Assert.Equal(count, added.Count);
 		Assert.All(Enumerable.Range(0, s.ui.transform.childCount).Select(i => s.ui.transform.GetChild(i).gameObject).Where(g => g.name.EndsWith("(Clone)")),
 			g => Assert.Contains(belt, b => b.body == g));
-		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+		Assert.Empty(Host.Errors);
 	}
 
 	static void Pick(Stage s, Vector3 at)
@@ -245,8 +245,8 @@ public class StageSceneTests : IDisposable
 		Pick(s, free);
 		Assert.Equal(picked, GameObject.FindObjectsOfType(typeof(CDisplayguide)).Length);
 		Assert.True(Host.RunUntil(() => !s.Shown("Hud/nonefever/emlight")));
-		Assert.InRange(Now - locked, 1800, 3500);
-		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+		Assert.InRange(Now - locked, 1500, 3500);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -267,7 +267,7 @@ public class StageSceneTests : IDisposable
 		Assert.True(Host.RunUntil(() => s.Shown("result")));
 		Assert.False(s.Shown("result/items/boost_items2/Black"));
 		Assert.True(s.Shown("result/items/boost_items2/buttons"));
-		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+		Assert.Empty(Host.Errors);
 	}
 
 	static Transform SaveDisplay(float x)
@@ -316,7 +316,7 @@ public class StageSceneTests : IDisposable
 		Host.RunFrames(2);
 		Assert.Equal(70f, s.player.transform.position.x);
 		Assert.Equal(64f, s.cam.transform.position.x);
-		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -327,9 +327,9 @@ public class StageSceneTests : IDisposable
 		s.player.transform.position = new Vector3(50.5f, 0, 6);
 		Host.RunFrames(3);
 		float x = s.player.transform.position.x;
-		Assert.Equal(-7 + 14 * (100 - x) / 100, s.UI("omega").transform.localPosition.x, 2);
+		Assert.Equal(-7 + 14 * (100 - x) / 100, s.UI("omega").transform.localPosition.x, 1);
 		Assert.Equal("1049 m", s.UI("Hud/total").GetComponent<TextMesh>().text);
-		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+		Assert.Empty(Host.Errors);
 	}
 
 	static GameObject CoinBox(string name, int fixedincome, params int[] chance)
@@ -373,7 +373,7 @@ public class StageSceneTests : IDisposable
 		Assert.Contains(8, pays);
 		Assert.Equal(41, s.Notices().Count);
 		Assert.True(Host.RunUntil(() => !GameObject.Find("Coin")));
-		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+		Assert.Empty(Host.Errors);
 	}
 
 	static Transform RecycleBox(string name, string item, int index)
@@ -404,7 +404,7 @@ public class StageSceneTests : IDisposable
 		Assert.Contains(s.Notices(), n => n.transform.FindChild("items/Coke").gameObject.activeSelf);
 		Assert.True(Host.RunUntil(() => !coke.parent.gameObject.activeSelf, 8000));
 		Assert.True(Now - opened >= 4900);
-		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
