@@ -64,6 +64,7 @@ public class CMainOpenScene : MonoBehaviour {
 		// that millisecond value.
 		timertime=DateTime.Now.Ticks/10000;
 		moveytime=DateTime.Now.Ticks/10000;
+		movetimer=DateTime.Now.Ticks/10000;
 		spot=GameObject.Find("DisplaySpot");
 		hud=GameObject.Find("Hud");
 		generator=GameObject.Find("Item_Generator");

@@ -165,9 +165,8 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T2_BeltTakesScriptedItemsThenWeightedPicksNoFasterThan1800ms()
 	{
-		using Stage s = new Stage(build: () => Stage.Area(0, 140, new[] { "3" }, 0, 0, 500));
+		using Stage s = new Stage(build: () => Stage.Area(0, 100, new[] { "3" }, 0, 0, 500));
 		List<CItemControll> belt = s.main.conveyorbelt;
-		s.player.transform.position = new Vector3(140, 0, 6);
 		List<(long at, CItemControll item)> added = new List<(long, CItemControll)>();
 		Func<bool> track = () =>
 		{
