@@ -26,7 +26,7 @@ public class Stage : IDisposable
 		this.live = live;
 		Assert.True(online.Push(() => online.net.lastdistance.Length > 0, (messages ?? new string[0]).Append("udd : 120|2").ToArray()));
 		CStageInfo info = Scene.Make<CStageInfo>("UI_StageSelect/stage1");
-		info.enabled = false;
+		info.enabled = false; // the stage button, started and left behind in scene 1
 		info.stage = "Stage1";
 		Scene.Make<TextMesh>("UI_StageSelect/stage1/number").text = "1";
 		online.net.info = new[] { info };
@@ -148,6 +148,7 @@ public class StageSceneTests : IDisposable
 		Assert.Equal(94f, s.cam.transform.position.x);
 		Assert.Equal(18f, s.cam.transform.position.y);
 		Assert.Equal("0", s.UI("Hud/diecount").GetComponent<TextMesh>().text);
+		Assert.Equal(new Vector3(100, 0, 6), CReloadScripts.Instance.savepos);
 		Assert.Null(GameObject.Find("ui(clone)"));
 		Assert.True(s.ui.GetComponent<CUIAnimation>().isstart);
 		Assert.True(CUVAni.Instance.isdone);
@@ -418,6 +419,7 @@ public class StageSceneTests : IDisposable
 		Host.RunFor(300);
 		Assert.Equal(6, boxes.Count);
 		Assert.Equal(4, boxes.Count(b => !b.activeSelf));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -433,6 +435,7 @@ public class StageSceneTests : IDisposable
 		Assert.True(Host.RunUntil(() => s.online.Sent("req : achi : 1 : 10000019") == 1));
 		Assert.Equal(1, s.online.Sent("req : achi : 1 : 10000010"));
 		Assert.False(GameObject.Find("Achievement/trigger"));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -452,6 +455,7 @@ public class StageSceneTests : IDisposable
 		Assert.True(box.transform.FindChild("message").gameObject.activeSelf);
 		Assert.True(Host.RunUntil(() => !box));
 		Assert.True(Now - entered >= 480);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -473,5 +477,6 @@ public class StageSceneTests : IDisposable
 		CReloadScripts.Instance.on();
 		Assert.All(music, a => Assert.Equal(1f, a.volume));
 		Assert.Equal(1f, s.online.net.volume);
+		Assert.Empty(Host.Errors);
 	}
 }
