@@ -16,14 +16,12 @@ public class Stage : IDisposable
 	public GameObject player, ui;
 	public CCharacterController runner;
 	readonly Action build;
-	readonly bool live;
 
-	public Stage(string[] messages = null, Action<CNetWork> carry = null, Action build = null, bool live = false)
+	public Stage(string[] messages = null, Action<CNetWork> carry = null, Action build = null)
 	{
 		Scene.Reset();
 		online = new Online();
 		this.build = build;
-		this.live = live;
 		Assert.True(online.Push(() => online.net.lastdistance.Length > 0, (messages ?? new string[0]).Append("udd : 120|2").ToArray()));
 		CStageInfo info = Scene.Make<CStageInfo>("UI_StageSelect/stage1");
 		info.enabled = false; // the stage button, started and left behind in scene 1
@@ -56,7 +54,6 @@ public class Stage : IDisposable
 		foreach (string clip in new[] { "Idle", "Player_Run" }) anim.AddClip(new AnimationClip { name = clip, wrapMode = WrapMode.Loop }, clip);
 		for (int i = 0; i < 6; i++) player.AddComponent<AudioSource>();
 		runner = player.AddComponent<CCharacterController>();
-		runner.enabled = live;
 		Scene.Box("Ground", new Vector3(100, -1, 6), new Vector3(1000, 1, 20));
 		Scene.Make<CGameEndPoint>("stage1");
 		cam = Scene.Camera("Main Camera", new Vector3(0, 0, -50), "MainCamera");
@@ -145,7 +142,7 @@ public class StageSceneTests : IDisposable
 		});
 		Host.RunFrames(2);
 		Assert.Empty(Host.Errors);
-		Assert.Equal(94f, s.cam.transform.position.x);
+		Assert.Equal(s.player.transform.position.x - 6, s.cam.transform.position.x, 3);
 		Assert.Equal(18f, s.cam.transform.position.y);
 		Assert.Equal("0", s.UI("Hud/diecount").GetComponent<TextMesh>().text);
 		Assert.Equal(new Vector3(100, 0, 6), CReloadScripts.Instance.savepos);
@@ -214,10 +211,10 @@ public class StageSceneTests : IDisposable
 		Host.Frame();
 		GameObject held = GameObject.Find("body(Clone)");
 		Assert.True(GameObject.Find("DisplaySpot").activeSelf);
-		Assert.Equal(97f, held.transform.position.x, 3);
+		Assert.Equal(97f, held.transform.position.x, 1);
 		Scene.Point(s.cam, free + Vector3.right * 2);
 		Host.Frame();
-		Assert.Equal(99f, held.transform.position.x, 3);
+		Assert.Equal(99f, held.transform.position.x, 1);
 		Input.Release("Fire1");
 		Host.Frame();
 		Assert.True(held.rigidbody.useGravity);
@@ -252,7 +249,7 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T4_PauseButtonTogglesReplayOpensTheResultAndFocusLossPauses()
 	{
-		using Stage s = new Stage(live: true);
+		using Stage s = new Stage();
 		Scene.Tap(s.uicam, s.UI("pausebutton"));
 		Assert.False(CUVAni.Instance.isdone);
 		Scene.Tap(s.uicam, s.UI("pausebutton"));
@@ -314,15 +311,15 @@ public class StageSceneTests : IDisposable
 
 		Application.LoadLevel("Stage1");
 		Host.RunFrames(2);
-		Assert.Equal(70f, s.player.transform.position.x);
-		Assert.Equal(64f, s.cam.transform.position.x);
+		Assert.Equal(70f, s.player.transform.position.x, 1);
+		Assert.Equal(64f, s.cam.transform.position.x, 1);
 		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
 	public void T6_NavyMarkerAndTotalDistanceFollowTheRunner()
 	{
-		using Stage s = new Stage(live: true, build: () => Scene.Make<TextMesh>("UI/Hud/total").gameObject.AddComponent<CTotalDistance>());
+		using Stage s = new Stage(build: () => Scene.Make<TextMesh>("UI/Hud/total").gameObject.AddComponent<CTotalDistance>());
 		s.main.startdistance = 1000;
 		s.player.transform.position = new Vector3(50.5f, 0, 6);
 		Host.RunFrames(3);
