@@ -6,10 +6,10 @@ using Xunit;
 
 /// <summary>A stage ("Stage1", a level above 1) built as CMainOpenScene and its parts look it up, loaded after the
 /// objects scene 1 hands on: CNetWork (connected, with `info` and `stagename`), the "ui(clone)" and CReloadScripts.</summary>
-public class Stage : IDisposable
+public class StageScene : IDisposable
 {
 	static readonly string[] Sides = { "upside", "rightside", "downside", "lesftside" };
-	public static readonly string[] Icons = { "SteelBox", "SteelPlate4", "SteelPlate3", "SteelPlate2", "SteelPlate1", "Coke", "ice", "Boost", "Balloon", "Prop_Booster", "JetPack", "SpringJump", "Pogo", "Remote" };
+	static readonly string[] Icons = { "SteelBox", "SteelPlate4", "SteelPlate3", "SteelPlate2", "SteelPlate1", "Coke", "ice", "Boost", "Balloon", "Prop_Booster", "JetPack", "SpringJump", "Pogo", "Remote" };
 	public readonly Online online;
 	public CMainOpenScene main;
 	public Camera cam, uicam;
@@ -17,7 +17,7 @@ public class Stage : IDisposable
 	public CCharacterController runner;
 	readonly Action build;
 
-	public Stage(string[] messages = null, Action<CNetWork> carry = null, Action build = null)
+	public StageScene(string[] messages = null, Action<CNetWork> carry = null, Action build = null)
 	{
 		Scene.Reset();
 		online = new Online();
@@ -63,7 +63,7 @@ public class Stage : IDisposable
 		main = cam.gameObject.AddComponent<CMainOpenScene>();
 		uicam = Scene.Camera("Uicam", new Vector3(0, 1000, -50));
 		uicam.gameObject.AddComponent<AudioSource>();
-		foreach (string name in new[] { "ItemCamera", "DisplaySpot", "Item_Generator", "Friends_Sign_Display/name", "Friends_Sign_Display/distance" }) Scene.Make(name);
+		foreach (string name in new[] { "ItemCamera", "DisplaySpot", "Item_Generator" }) Scene.Make(name);
 		Scene.Make<CFriendSignDisplay>("Friends_Sign_Display");
 		Scene.Make<TextMesh>("Friends_Sign_Display/name");
 		Scene.Make<TextMesh>("Friends_Sign_Display/distance");
@@ -114,10 +114,10 @@ public class Stage : IDisposable
 	public Collider Runner { get { return player.GetComponent<BoxCollider>(); } }
 	public List<GameObject> Notices() { return Enumerable.Range(0, ui.transform.childCount).Select(i => ui.transform.GetChild(i).gameObject).Where(g => g.name == "displaygetitem(Clone)").ToList(); }
 
-	/// <summary>Item_Generator/AreaN around a place, 50 units wide and high.</summary>
-	public static void Area(int n, float x, string[] items, params int[] chances)
+	/// <summary>Item_Generator/Area0 around a place on the runner's line, 50 units wide and high.</summary>
+	public static void Area(float x, string[] items, params int[] chances)
 	{
-		CItemGenArea area = Scene.Make<CItemGenArea>("Item_Generator/Area" + n);
+		CItemGenArea area = Scene.Make<CItemGenArea>("Item_Generator/Area0");
 		area.transform.position = new Vector3(x, 0, 6);
 		area.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(50, 50);
 		area.items.AddRange(items);
@@ -135,7 +135,7 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T1_StageSetsUpCameraHudUiNumberFriendSignAndBoosts()
 	{
-		using Stage s = new Stage(new[] { "saf : f1 : 40|3" }, net =>
+		using StageScene s = new StageScene(new[] { "saf : f1 : 40|3" }, net =>
 		{
 			net.pusseboost.luckybox = net.pusseboost.startslot = net.pusseboost.fastbelt = true;
 			net.startslotitem = 5;
@@ -163,7 +163,7 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T2_BeltTakesScriptedItemsThenWeightedPicksNoFasterThan1800ms()
 	{
-		using Stage s = new Stage(build: () => Stage.Area(0, 100, new[] { "3" }, 0, 0, 500));
+		using StageScene s = new StageScene(build: () => StageScene.Area(100, new[] { "3" }, 0, 0, 500));
 		List<CItemControll> belt = s.main.conveyorbelt;
 		List<(long at, CItemControll item)> added = new List<(long, CItemControll)>();
 		Func<bool> track = () =>
@@ -190,7 +190,7 @@ public class StageSceneTests : IDisposable
 		Assert.Empty(Host.Errors);
 	}
 
-	static void Pick(Stage s, Vector3 at)
+	static void Pick(StageScene s, Vector3 at)
 	{
 		Assert.True(Host.RunUntil(() => s.main.conveyorbelt.Count > 0));
 		Scene.Point(s.cam, at);
@@ -203,7 +203,7 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T3_PressPicksTheFrontItemReleaseDropsItSlotStoresAndLockAfterUsecon()
 	{
-		using Stage s = new Stage(build: () => Stage.Area(0, 100, Enumerable.Repeat("0", 30).ToArray()));
+		using StageScene s = new StageScene(build: () => StageScene.Area(100, Enumerable.Repeat("0", 30).ToArray()));
 		Vector3 free = new Vector3(97, 16, 6);
 		Assert.True(Host.RunUntil(() => s.main.conveyorbelt.Count > 0));
 		Scene.Point(s.cam, free);
@@ -249,7 +249,7 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T4_PauseButtonTogglesReplayOpensTheResultAndFocusLossPauses()
 	{
-		using Stage s = new Stage();
+		using StageScene s = new StageScene();
 		Scene.Tap(s.uicam, s.UI("pausebutton"));
 		Assert.False(CUVAni.Instance.isdone);
 		Scene.Tap(s.uicam, s.UI("pausebutton"));
@@ -285,7 +285,7 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T5_SavePointsLightRecordAskAndTheNextLoadStartsThere()
 	{
-		using Stage s = new Stage(build: () =>
+		using StageScene s = new StageScene(build: () =>
 		{
 			SaveDisplay(80);
 			Scene.Box("SavePoint", new Vector3(70, 0, 6), Vector3.one).AddComponent<CSavePointTrigger>();
@@ -319,7 +319,7 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T6_NavyMarkerAndTotalDistanceFollowTheRunner()
 	{
-		using Stage s = new Stage(build: () => Scene.Make<TextMesh>("UI/Hud/total").gameObject.AddComponent<CTotalDistance>());
+		using StageScene s = new StageScene(build: () => Scene.Make<TextMesh>("UI/Hud/total").gameObject.AddComponent<CTotalDistance>());
 		s.main.startdistance = 1000;
 		s.player.transform.position = new Vector3(50.5f, 0, 6);
 		Host.RunFrames(3);
@@ -344,7 +344,7 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T7_CoinBoxPaysFixedOrWeightedGoldWithANoticeAndCoinsFlyToTheCounter()
 	{
-		using Stage s = new Stage(build: () =>
+		using StageScene s = new StageScene(build: () =>
 		{
 			CoinBox("Fixed", 3);
 			CoinBox("Weighted", 0, 0, 5, 5);
@@ -389,7 +389,7 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T8_RecycleBoxShowsItsItemAddsItToInventoryOrGoldAndHidesAfter5s()
 	{
-		using Stage s = new Stage(build: () => { RecycleBox("Recycle", "Coke", 5); RecycleBox("GoldBox", "Gold", 103); });
+		using StageScene s = new StageScene(build: () => { RecycleBox("Recycle", "Coke", 5); RecycleBox("GoldBox", "Gold", 103); });
 		Transform coke = GameObject.Find("Recycle/Recyclebox2").transform;
 		long opened = Now;
 		Host.Send(coke.gameObject, "OnTriggerEnter", s.Runner);
@@ -407,7 +407,7 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T9_BoxesOfAnAchievedStageAreHiddenUntilMoreThanHalf()
 	{
-		using Stage s = new Stage(new[] { "uad : 1|1010" }, build: () =>
+		using StageScene s = new StageScene(new[] { "uad : 1|1010" }, build: () =>
 		{
 			for (int i = 0; i < 6; i++) CoinBox("Box" + i, 1);
 		});
@@ -422,7 +422,7 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T10_AchievementTriggerCountsAndReportsWithTheNoDeathBonus()
 	{
-		using Stage s = new Stage(build: () =>
+		using StageScene s = new StageScene(build: () =>
 		{
 			Scene.Make<CAchievementTrigger>("Achievement").achievementnumber = "10000010";
 			Scene.Make("Achievement/trigger");
@@ -438,7 +438,7 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T11_MessageBoxTriggerShowsItsLinesAndGoesAfterDelaytime()
 	{
-		using Stage s = new Stage(build: () =>
+		using StageScene s = new StageScene(build: () =>
 		{
 			CMessageBoxTrigger box = Scene.Make<CMessageBoxTrigger>("MessageBox");
 			box.message = "Pick/returnDrop";
@@ -458,7 +458,7 @@ public class StageSceneTests : IDisposable
 	[Fact]
 	public void T12_MusicPlaysAndTheSoundSettingMutesAllButUicamAndMusic()
 	{
-		using Stage s = new Stage();
+		using StageScene s = new StageScene();
 		AudioSource[] music = CReloadScripts.Instance.GetComponents<AudioSource>();
 		Assert.Equal(2, music.Length);
 		Assert.True(music[0].isPlaying != music[1].isPlaying);
