@@ -831,10 +831,11 @@ public class CCharacterController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// endFly runs after the pogo setup, so its isstop=false and speed reset override the values
-	/// set here. The 1.6 lift still applies.
+	/// Calls endFly first to clear any item flight, then rides the pogo stick for 5 s at 1.2×
+	/// speed, lifted 1.6.
 	/// </summary>
 	public void pogostart() {
+		endFly();
 		pogotimer = System.DateTime.Now.Ticks/10000 + 5000;
 		ispogo = true;
 		isstop = true;
@@ -842,7 +843,6 @@ public class CCharacterController : MonoBehaviour {
 		animation.Play("PogoStick");
 		transform.position += Vector3.up * 1.6f;
 		transform.FindChild("pogo").gameObject.SetActive(true);
-		endFly();
 	}
 	
 	public void setWaitFever() {
