@@ -41,7 +41,7 @@ public class CSwitchDirectionTrigger : MonoBehaviour
 					// Subtracts the milliseconds since the previous frame.
 					timer -= System.DateTime.Now.Ticks / 10000 - starttime;
 				}
-				else
+				else if (isfixed)
 				{
 					if(this.transform.FindChild("G") != null)
 						this.transform.FindChild("G").gameObject.SetActive(true);
