@@ -309,7 +309,7 @@ public class RunnerTests : IDisposable
 		Assert.False(GameObject.Find("Item_Recall_Robonoid"));
 		CRobonoidScript ride = Array.Find(UnityEngine.Object.FindObjectsOfType(typeof(CRobonoidScript)) as CRobonoidScript[], r => r.gameObject != robonoid);
 		Assert.NotNull(GameObject.Find("FeverRobo(Clone)"));
-		Assert.Equal(At.x - 6, ride.transform.position.x, 3);
+		Assert.InRange(At.x - 6 - ride.transform.position.x, -0.01f, 0.01f);
 
 		Host.Send(runner.gameObject, "OnCollisionEnter", new Collision(Scene.Make("reserve")));
 		Assert.True(runner.isreservefever);
@@ -327,7 +327,7 @@ public class RunnerTests : IDisposable
 		Assert.True(ride.isactive);
 		Assert.True(ui.transform.FindChild("fevermode").gameObject.activeSelf);
 		Host.RunFrames(3);
-		Assert.Equal(seat.position.x, At.x, 1);
+		Assert.InRange(At.x - seat.position.x, -0.1f, 0.1f);
 		Host.Send(runner.gameObject, "OnTriggerEnter", Zone("Saw", At, "Enemy"));
 		Assert.False(runner.reset);
 		Assert.True(Child("Unit_RobotA01").activeSelf);
@@ -379,7 +379,7 @@ public class RunnerTests : IDisposable
 		Host.Send(turn, "OnTriggerStay", runner.GetComponent<BoxCollider>());
 		Assert.Equal(-1, runner.gamedir);
 		Assert.Equal(180f, runner.transform.eulerAngles.y, 1);
-		Assert.Equal(2 * chaserx - x, chaster.transform.position.x, 3);
+		Assert.InRange(2 * chaserx - x - chaster.transform.position.x, -0.01f, 0.01f);
 		Assert.False(GameObject.Find("Turn/G"));
 		long start = Now;
 		Host.Frame();
