@@ -259,6 +259,34 @@ public class RunnerTests : IDisposable
 		Assert.NotNull(runner.transform.FindChild("FX_CG_Balloon_Explosion(Clone)"));
 		Assert.Equal(runner.speed, runner.playerspeed);
 		Assert.True(runner.animation["Player_Run"].enabled);
+
+		runner.setFly(2);
+		GameObject wall = Scene.Make("Wall");
+		wall.tag = "BackgoundBox";
+		Host.Send(runner.gameObject, "OnCollisionEnter", new Collision(wall));
+		Assert.Equal(2, runner.flystate);
+		Host.RunFor(600);
+		Host.Send(runner.gameObject, "OnCollisionEnter", new Collision(wall));
+		Assert.Equal(0, runner.flystate);
+		Assert.False(Child("Prop_Booster").activeSelf);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void R2_ThreeSawTeethAtOnceKill()
+	{
+		Stage();
+		Host.Frame();
+		GameObject saw = Scene.Make("SawTooth");
+		for (int i = 0; i < 3; i++)
+		{
+			Host.Send(runner.gameObject, "OnCollisionEnter", new Collision(saw));
+			if (i == 1) Host.Send(runner.gameObject, "OnCollisionExit", new Collision(saw));
+		}
+		Assert.False(runner.reset);
+		Host.Send(runner.gameObject, "OnCollisionEnter", new Collision(saw));
+		Assert.True(runner.reset);
+		Assert.True(Host.RunUntil(() => ui.transform.FindChild("result").gameObject.activeSelf));
 		Assert.Empty(Host.Errors);
 	}
 
