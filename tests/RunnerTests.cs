@@ -66,7 +66,10 @@ public class RunnerTests : IDisposable
 		Scene.Make("UI/gold");
 		ui = Scene.Make("UI");
 		Scene.Camera("Uicam", new Vector3(0, -1000, 0));
-		Camera main = Scene.Camera("Main Camera", new Vector3(0, 18, -10), "MainCamera");
+		// The stage camera looks back toward -z from in front of the stage (z 62.5, as CMainOpenScene
+		// places it after a fall).
+		Camera main = Scene.Camera("Main Camera", new Vector3(0, 18, 62.5f), "MainCamera");
+		main.transform.Rotate(0, 180, 0);
 		Scene.Make<MeshRenderer>("Main Camera/Fade");
 		Sounds(main.gameObject, 2);
 		main.gameObject.AddComponent<CMainOpenScene>();
@@ -111,6 +114,8 @@ public class RunnerTests : IDisposable
 		CLevelScripts.Instance.level = 1;
 		Stage();
 		GameObject chaster = Chaster();
+		// Enemies as the speed trigger finds them, one running (isactive) and one not; their own
+		// running is the enemies' job.
 		GameObject[] enemies = { Scene.Make("Enemy1"), Scene.Make("Enemy2") };
 		foreach (GameObject e in enemies) e.AddComponent<CEnemyA2Controller>().enabled = false;
 		enemies[0].GetComponent<CEnemyA2Controller>().isactive = true;
@@ -212,6 +217,36 @@ public class RunnerTests : IDisposable
 	}
 
 	[Fact]
+	public void R2_DroppingBehindOffTheScreenIsAFall()
+	{
+		Stage();
+		Host.RunFrames(2);
+		runner.transform.position += Vector3.right * 20;
+		Host.Frame();
+		Assert.True(runner.reset);
+		Assert.True(Child("Unit_RobotA01_FallOff").activeSelf);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void R2_ThreeSawTeethAtOnceKill()
+	{
+		Stage();
+		Host.Frame();
+		GameObject saw = Scene.Make("SawTooth");
+		for (int i = 0; i < 3; i++)
+		{
+			Host.Send(runner.gameObject, "OnCollisionEnter", new Collision(saw));
+			if (i == 1) Host.Send(runner.gameObject, "OnCollisionExit", new Collision(saw));
+		}
+		Assert.False(runner.reset);
+		Host.Send(runner.gameObject, "OnCollisionEnter", new Collision(saw));
+		Assert.True(runner.reset);
+		Assert.True(Host.RunUntil(() => ui.transform.FindChild("result").gameObject.activeSelf));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void R2_NextLoadStartsTheRunnerAtTheRecordedSavePoint()
 	{
 		Host.RegisterLevel(2, "stage1", Stage);
@@ -269,24 +304,6 @@ public class RunnerTests : IDisposable
 		Host.Send(runner.gameObject, "OnCollisionEnter", new Collision(wall));
 		Assert.Equal(0, runner.flystate);
 		Assert.False(Child("Prop_Booster").activeSelf);
-		Assert.Empty(Host.Errors);
-	}
-
-	[Fact]
-	public void R2_ThreeSawTeethAtOnceKill()
-	{
-		Stage();
-		Host.Frame();
-		GameObject saw = Scene.Make("SawTooth");
-		for (int i = 0; i < 3; i++)
-		{
-			Host.Send(runner.gameObject, "OnCollisionEnter", new Collision(saw));
-			if (i == 1) Host.Send(runner.gameObject, "OnCollisionExit", new Collision(saw));
-		}
-		Assert.False(runner.reset);
-		Host.Send(runner.gameObject, "OnCollisionEnter", new Collision(saw));
-		Assert.True(runner.reset);
-		Assert.True(Host.RunUntil(() => ui.transform.FindChild("result").gameObject.activeSelf));
 		Assert.Empty(Host.Errors);
 	}
 
