@@ -98,4 +98,66 @@ public class IntroTests : IDisposable
 		Assert.Equal("Stage1", Application.loadedLevelName);
 		Assert.Empty(Host.Errors);
 	}
+
+	static CStartsceneEnemy Enemy(string path, Vector3 place)
+	{
+		GameObject go = Body(path, place);
+		Clips(go, "Attack", "Run", "Idle");
+		foreach (string e in new[] { "enemy_emoticon_a", "enemy_emoticon_f", "enemy_emoticon_q" }) Scene.Make(path + "/" + e);
+		return go.AddComponent<CStartsceneEnemy>();
+	}
+
+	[Fact]
+	public void IntroChaseGoesThroughItsStepsOnTheTriggers()
+	{
+		Scene.Camera("Camera", new Vector3(0, 200, -10), "MainCamera");
+		CStartScenePlayer player = Clips(Body("Player", new Vector3(0, 120, 6)), "Arrested", "Player_Run", "Idle").gameObject.AddComponent<CStartScenePlayer>();
+		Body("6_0", Vector3.zero);
+		Body("5_1", Vector3.zero);
+		Transform cart = Body("Cart", new Vector3(0, 121, 6)).transform;
+		cart.rigidbody.isKinematic = true;
+		Scene.Make("dummy").transform.position = new Vector3(-10, 120, 6);
+		foreach (string d in new[] { "dummy", "f", "s" }) Enemy("dummy/" + d, new Vector3(-10, 120, 6)).gameObject.SetActive(false);
+		GameObject robonoid = Scene.Make("Robonoid/Dummy01/Bip01/Bip01 Pelvis/dummy").transform.root.gameObject;
+		Clips(robonoid, "Run", "Attack", "TimeOut").clip = robonoid.animation.GetClip("Run");
+		Scene.Make("Robonoid/Fx_CG_Robonoid_Skill");
+		Scene.Make("Trigger_Crane2/FX_CG_MagneticField").SetActive(false);
+		CStartsceneEnemy g1 = Enemy("g1", new Vector3(-4, 120, 6)), g2 = Enemy("g2", new Vector3(-6, 120, 6)), g3 = Enemy("g3", new Vector3(-8, 120, 6));
+		Host.RunFrames(2);
+		Assert.False(robonoid.activeSelf);
+		Host.Send(g1.gameObject, "OnTriggerStay", Trigger("1"));
+		Assert.Equal(1, player.step);
+		Assert.True(g2.transform.FindChild("enemy_emoticon_f").gameObject.activeSelf);
+		Assert.True(Host.RunUntil(() => player.step == 4));
+		Assert.True(cart.position.y > 125);
+		Assert.True(GameObject.Find("Trigger_Crane2/FX_CG_MagneticField"));
+		Assert.True(g3.rigidbody.isKinematic && g3.transform.position.y > 120);
+		Assert.Equal(4, g1.step);
+		Host.Send(player.gameObject, "OnTriggerStay", Trigger("5"));
+		Assert.Equal(5, player.step);
+		Assert.True(GameObject.Find("5_1") && !cart.rigidbody.isKinematic);
+		Host.Send(player.gameObject, "OnTriggerStay", Trigger("6"));
+		Assert.Equal(6, g2.step);
+		Assert.True(GameObject.Find("6_0"));
+		Collider seven = Trigger("7");
+		Host.Send(g1.gameObject, "OnTriggerStay", seven);
+		Assert.Equal("9", seven.name);
+		Assert.Equal(7, player.step);
+		Host.Frame();
+		Assert.True(robonoid.activeSelf && robonoid.animation["Run"].enabled);
+		Assert.True(Vector3.Distance(robonoid.transform.FindChild("Dummy01/Bip01/Bip01 Pelvis/dummy").position, player.transform.position) < 0.1f);
+		Host.Send(player.gameObject, "OnTriggerStay", Trigger("8"));
+		Assert.Equal(8, player.step);
+		Assert.Equal(8, g1.step);
+		Assert.True(GameObject.Find("Robot") && robonoid.animation["TimeOut"].enabled);
+		Assert.True(g1.dummy[0].gameObject.activeSelf && g1.dummy[0].step == 8);
+		Host.Frame();
+		Host.Send(g1.gameObject, "OnTriggerStay", seven);
+		Assert.Equal("7", seven.name);
+		Assert.Equal(7, player.step);
+		Assert.Equal(7, g1.dummy[0].step);
+		Assert.False(robonoid.activeSelf);
+		Host.Frame();
+		Assert.Empty(Host.Errors);
+	}
 }
