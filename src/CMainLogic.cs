@@ -203,7 +203,7 @@ public class CMainLogic : MonoBehaviour {
 							GameObject tempobj = null;
 				
 							for (int i = 0; i < CGenerateItem.Instance.gitems[gitemindex].probabillity.Length; i++) {
-								if (prob > tprobabl && prob <= tprobabl + CGenerateItem.Instance.gitems[gitemindex].probabillity[i]) {
+								if (prob >= tprobabl && prob < tprobabl + CGenerateItem.Instance.gitems[gitemindex].probabillity[i]) {
 									tempobj = Instantiate (generateitem [i]) as GameObject;
 					
 									// Index 0 is tilted on z and tagged 1, index 5 is unrotated

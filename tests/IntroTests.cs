@@ -160,4 +160,61 @@ public class IntroTests : IDisposable
 		Host.Frame();
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void OlderStageDriverDropsZoneItemsPansPausesAndReplays()
+	{
+		Camera cam = Scene.Camera("Main Camera", new Vector3(144, 21, 66.87868f), "MainCamera");
+		cam.orthographicSize = 20;
+		CMainLogic logic = cam.gameObject.AddComponent<CMainLogic>();
+		for (int i = 0; i < 6; i++)
+		{
+			Scene.Make("item" + i + "/outline").SetActive(false);
+			logic.generateitem.Add(Body("item" + i, new Vector3(0, -50, 0)));
+			logic.generateitem[i].AddComponent<BoxCollider>();
+		}
+		Scene.Make("DisplaySpot");
+		Scene.Make<TextMesh>("UI/Hud/diecount").text = "0";
+		Camera ui = Scene.Camera("Uicam", new Vector3(1000, 0, -10));
+		GameObject pause = Scene.Box("pausebutton", new Vector3(998, 0, 0), Vector3.one), replay = Scene.Box("replaybutton", new Vector3(1002, 0, 0), Vector3.one);
+		Transform items = Scene.Make("ItemCamera").transform;
+		GameObject player = Body("Player", new Vector3(150, 4, 6));
+		player.AddComponent<Animation>();
+		player.AddComponent<CCharacterController>().enabled = false;
+		CLevelScripts.Instance.level = 2;
+		Scene.Make<CGenerateItem>("GenerateItem").gitems.Add(new CGeneItem(new Vector3(100, 0, 0), new Vector3(200, 10, 0), new[] { 0, 0, 0, 0, 0, 1 }));
+		DateTime start = DateTime.Now;
+		Host.Frame();
+		GameObject item = GameObject.Find("item5(Clone)");
+		item.name = "first";
+		Assert.True(Host.RunUntil(() => GameObject.Find("item5(Clone)")));
+		Assert.InRange((DateTime.Now - start).TotalMilliseconds, 950, 1900);
+		item = GameObject.Find("item5(Clone)");
+		Assert.Equal(new Vector3(0, -19.3f, 13.215f - 66.87868f), item.transform.position - cam.transform.position - Vector3.right * (item.transform.position.x - cam.transform.position.x));
+		Assert.True(GameObject.Find("first/outline") && !GameObject.Find("item5(Clone)/outline"));
+		float x = item.transform.position.x;
+		Host.Frame();
+		Assert.Equal(x + 0.15f, item.transform.position.x, 3);
+		Assert.Null(GameObject.Find("item0(Clone)"));
+		player.transform.position += Vector3.up * 2.5f;
+		Host.RunFor(300);
+		Assert.True(cam.transform.position.y > 21.1f);
+		Assert.Equal(cam.transform.position.y - 21, items.position.y, 3);
+		Scene.Tap(ui, pause);
+		Assert.False(CUVAni.Instance.isdone);
+		x = item.transform.position.x;
+		Host.RunFrames(3);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(x, item.transform.position.x);
+		Scene.Tap(ui, pause);
+		Assert.True(CUVAni.Instance.isdone);
+		Scene.Tap(ui, replay);
+		Host.Frame();
+		Assert.Equal("1", GameObject.Find("Hud/diecount").GetComponent<TextMesh>().text);
+		Assert.Equal(new Vector3(153.1463f, 5.824512f, 6), player.transform.position);
+		Assert.Equal(153.1463f - 10, cam.transform.position.x, 1);
+		Assert.False(item || GameObject.Find("first"));
+		Assert.False(player.GetComponent<CCharacterController>().reset);
+		Assert.Empty(Host.Errors);
+	}
 }
