@@ -217,4 +217,99 @@ public class IntroTests : IDisposable
 		Assert.False(player.GetComponent<CCharacterController>().reset);
 		Assert.Empty(Host.Errors);
 	}
+
+	static readonly string[] QuickIcons = { "SteelBox", "SteelPlate4", "SteelPlate3", "SteelPlate2", "SteelPlate1", "Coke", "ice", "Boost", "Balloon", "Prop_Booster", "JetPack", "SpringJump", "Pogo", "Remote" };
+
+	/// <summary>A stage as the runner, CMainOpenScene and the tutorials look it up; returns the UI camera.</summary>
+	static Camera Stage()
+	{
+		GameObject player = Body("Player", new Vector3(50, 1, 6));
+		player.tag = "Player";
+		player.AddComponent<BoxCollider>();
+		Animation run = Clips(player, "Idle", "Player_Run");
+		run.clip = run.GetClip("Player_Run");
+		run["Player_Run"].wrapMode = WrapMode.Loop;
+		for (int i = 0; i < 4; i++) player.AddComponent<AudioSource>();
+		player.AddComponent<CCharacterController>();
+		foreach (string c in new[] { "Balloon", "Prop_Booster", "JetPack", "Shadow", "FlyPointac", "ShadowPoint", "Unit_RobotA01", "Unit_RobotA01_FallOff", "Fx_CG_TraceDust" }) Scene.Make("Player/" + c);
+		Scene.Make<CGameEndPoint>("End");
+		Scene.Make<CDisplayNavy>("UI/omega");
+		Scene.Make<TextMesh>("UI/Tutorial_Text").gameObject.SetActive(false);
+		Scene.Make<TextMesh>("UI/Title_Text").gameObject.SetActive(false);
+		Scene.Make<TextMesh>("UI/Hud/diecount");
+		Scene.Make<CLockControll>("UI/Hud/nonefever/locked");
+		foreach (string c in QuickIcons) Scene.Make("UI/quick/Icon/" + c).SetActive(false);
+		for (int i = 0; i < 14; i++) Scene.Make("UI/Icons/" + i);
+		for (int i = 0; i < 3; i++) Scene.Make<AudioSource>("UI");
+		Scene.Make("DisplaySpot");
+		Scene.Make("Item_Generator");
+		Scene.Make("ItemCamera");
+		Camera main = Scene.Camera("Main Camera", new Vector3(44, 19, -10), "MainCamera");
+		Scene.Make<MeshRenderer>("Main Camera/Fade");
+		for (int i = 0; i < 2; i++) main.gameObject.AddComponent<AudioSource>();
+		main.gameObject.AddComponent<CMainOpenScene>();
+		return Scene.Camera("Uicam", new Vector3(1000, 0, -10));
+	}
+
+	static CEventOBjectTrigger Tutorial(int attribute, int steps)
+	{
+		for (int i = 1; i <= steps; i++) Scene.Make("Tutorial/body/object/step/" + i).SetActive(i == 1);
+		Scene.Make("Tutorial/body").SetActive(false);
+		CEventOBjectTrigger t = Scene.Make<CEventOBjectTrigger>("Tutorial");
+		t.trigget_attribute = attribute;
+		return t;
+	}
+
+	static void Release() { Input.Release("Fire1"); Host.Frame(); }
+
+	[Fact]
+	public void TutorialStepsPauseTheRunnerUntilTheLastTap()
+	{
+		Stage();
+		GameObject player = GameObject.Find("Player");
+		CEventOBjectTrigger t = Tutorial(1, 2);
+		Host.RunFrames(3);
+		Host.Send(t.gameObject, "OnTriggerEnter", player.GetComponent<Collider>());
+		Assert.Equal(1, player.GetComponent<CCharacterController>().istutorialpause);
+		Assert.Equal(new Vector3(96.48f, 119.5f, 6f), t.transform.FindChild("body").position);
+		Host.Frame();
+		float x = player.transform.position.x;
+		Host.RunFrames(3);
+		Assert.False(CUVAni.Instance.isdone || player.animation.isPlaying);
+		Assert.Equal(x, player.transform.position.x);
+		Release();
+		Assert.Null(GameObject.Find("Tutorial/body/object/step/1"));
+		Assert.True(GameObject.Find("Tutorial/body/object/step/2"));
+		Release();
+		Host.Frame();
+		Assert.True(CUVAni.Instance.isdone && player.animation.isPlaying);
+		Assert.Equal(0, player.GetComponent<CCharacterController>().istutorialpause);
+		Assert.False(t);
+		Host.RunFrames(3);
+		Assert.True(player.transform.position.x < x);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void TutorialPointShowsItsTextUntilATap()
+	{
+		Stage();
+		GameObject player = GameObject.Find("Player");
+		CTutoTriggerPoint point = Scene.Make<CTutoTriggerPoint>("Point");
+		point.Title = "Pick/returnup";
+		point.TextMessage = "Tap/returnhere";
+		Host.RunFrames(3);
+		Host.Send(point.gameObject, "OnTriggerEnter", player.GetComponent<Collider>());
+		Host.Frame();
+		Assert.False(CUVAni.Instance.isdone || point);
+		Assert.Equal("Tap\nhere", GameObject.Find("UI/Tutorial_Text").GetComponent<TextMesh>().text);
+		Assert.Equal("Pick\nup", GameObject.Find("UI/Title_Text").GetComponent<TextMesh>().text);
+		float x = player.transform.position.x;
+		Host.RunFrames(3);
+		Assert.Equal(x, player.transform.position.x);
+		Release();
+		Assert.True(CUVAni.Instance.isdone);
+		Assert.Null(GameObject.Find("UI/Tutorial_Text") ?? GameObject.Find("UI/Title_Text"));
+		Assert.Empty(Host.Errors);
+	}
 }
