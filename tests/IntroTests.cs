@@ -312,4 +312,67 @@ public class IntroTests : IDisposable
 		Assert.Null(GameObject.Find("UI/Tutorial_Text") ?? GameObject.Find("UI/Title_Text"));
 		Assert.Empty(Host.Errors);
 	}
+
+	static bool On(string path) { return GameObject.Find("Tutorial/body/" + path); }
+
+	[Fact]
+	public void TutorialSlotTapFillsTheQuickSlotAndEndsThePause()
+	{
+		Camera ui = Stage();
+		GameObject slot = Scene.Box("slotarea", new Vector3(1000, 0, 0), Vector3.one);
+		CEventOBjectTrigger t = Tutorial(3, 2);
+		foreach (string c in new[] { "nonetouch", "Icon", "touched", "slot1/Icon" }) Scene.Make("Tutorial/body/" + c).SetActive(c == "nonetouch" || c == "Icon");
+		Scene.Make<CTutorialInputSlot>("Tutorial/body");
+		Scene.Make<CTutorialInputSlotExample>("Tutorial/body");
+		Host.Frame();
+		Host.Send(t.gameObject, "OnTriggerEnter", GameObject.Find("Player").GetComponent<Collider>());
+		Assert.True(Host.RunUntil(() => On("touched") && On("slot1/Icon") && !On("nonetouch") && !On("Icon")));
+		Assert.True(Host.RunUntil(() => On("nonetouch") && !On("touched")));
+		Assert.True(Host.RunUntil(() => On("Icon") && !On("slot1/Icon")));
+		Assert.False(CUVAni.Instance.isdone);
+		Release();
+		Assert.True(On("object/step/2") && !On("object/step/1"));
+		Scene.Tap(ui, slot);
+		Assert.True(CUVAni.Instance.isdone && GameObject.Find("UI/quick/Icon/SteelBox") && !t);
+		Assert.Equal(0, GameObject.Find("Player").GetComponent<CCharacterController>().istutorialpause);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void TutorialDragDropsTheItemAtTheDropPoint()
+	{
+		Camera ui = Stage(), main = Camera.main;
+		CEventOBjectTrigger t = Tutorial(3, 1);
+		foreach (string c in new[] { "flare 24", "body/0", "nonetouch", "touched/left", "touched/right", "slot1/Icon" }) Scene.Make("Tutorial/body/" + c);
+		t.transform.position = new Vector3(40, 10, 6);
+		Scene.Make("Tutorial/body/droppoint").transform.position = new Vector3(41, 10, 6);
+		Transform body = Body("Tutorial/body/body", Vector3.zero).transform;
+		body.rigidbody.isKinematic = true;
+		body.rigidbody.useGravity = false;
+		Scene.Make<CTutorialOutputSlot>("Tutorial/body");
+		CTutorialOutputExample example = Scene.Make<CTutorialOutputExample>("Tutorial/body");
+		example.firstdelaytime = example.secdelaytime = example.thirddelaytime = 0.1f;
+		Host.Frame();
+		Host.Send(t.gameObject, "OnTriggerEnter", GameObject.Find("Player").GetComponent<Collider>());
+		Host.Frame();
+		ui.transform.position = main.transform.position;
+		Assert.True(GameObject.Find("UI/quick/Icon/SteelBox"));
+		Assert.True(Host.RunUntil(() => body.rigidbody.useGravity));
+		Assert.Equal(41, body.position.x, 0);
+		Assert.True(Host.RunUntil(() => !body.gameObject.activeSelf && On("slot1/Icon") && body.rigidbody.isKinematic));
+		GameObject slot = Scene.Box("slotarea", ui.transform.position + Vector3.forward * 20, Vector3.one);
+		Scene.Point(ui, slot.transform.position);
+		Input.Press("Fire1");
+		Host.Frame();
+		GameObject item = GameObject.Find("body(Clone)");
+		Assert.False(On("flare 24") || GameObject.Find("UI/quick/Icon/SteelBox"));
+		Scene.Point(main, new Vector3(41, 0, 0));
+		Host.Frame();
+		Assert.Equal(41, item.transform.position.x, 2);
+		Release();
+		Assert.True(item.rigidbody.useGravity && !item.rigidbody.isKinematic && item.transform.childCount == 0);
+		Assert.True(CUVAni.Instance.isdone && !t);
+		Assert.Null(main.GetComponent<CMainOpenScene>().getquickitem());
+		Assert.Empty(Host.Errors);
+	}
 }
