@@ -375,4 +375,32 @@ public class IntroTests : IDisposable
 		Assert.Null(main.GetComponent<CMainOpenScene>().getquickitem());
 		Assert.Empty(Host.Errors);
 	}
+
+	static bool Shown(string path) { return GameObject.Find("Hint/" + path); }
+
+	[Fact]
+	public void TutorialHintsAndTheQuickSlotGuideLoop()
+	{
+		Stage();
+		foreach (string c in new[] { "nonetouch", "touched/left", "touched/right", "slot1/Icon", "bomb" }) Scene.Make("Hint/" + c).SetActive(c[0] != 'b' && c[0] != 't');
+		Scene.Make("Hint/touched").SetActive(false);
+		Scene.Make<CTutorialController>("Hint");
+		Transform hand = Scene.Make("Guide/Touch").transform;
+		Scene.Make("Guide/Point").transform.position = new Vector3(3, 4, 0);
+		ParticleSystem wave = Scene.Make<ParticleSystem>("Guide/Ring/FX_UI_Hit/FXM_Shockwave2");
+		CQucikSlotGuid guide = Scene.Make<CQucikSlotGuid>("Guide");
+		guide.step1waittime = guide.step2waittime = 0.1f;
+		wave.Play();
+		Assert.True(Host.RunUntil(() => !wave.isPlaying));
+		Assert.True(Host.RunUntil(() => Vector3.Distance(hand.position, new Vector3(3, 4, 0)) <= 0.5f));
+		Assert.True(Host.RunUntil(() => wave.isPlaying && hand.position == Vector3.zero));
+		Assert.True(Host.RunUntil(() => Shown("touched") && Shown("bomb") && !Shown("nonetouch") && !Shown("slot1/Icon") && GameObject.Find("DisplaySpot")));
+		Assert.True(Host.RunUntil(() => Shown("touched/left")));
+		float x = GameObject.Find("Hint/bomb").transform.position.x;
+		Assert.True(Host.RunUntil(() => Shown("touched/right"), 20000));
+		Assert.Equal(x + 10, GameObject.Find("Hint/bomb").transform.position.x, 0);
+		Assert.True(Host.RunUntil(() => Shown("nonetouch") && Shown("slot1/Icon") && !Shown("touched") && !Shown("bomb"), 20000));
+		Assert.Null(GameObject.Find("DisplaySpot"));
+		Assert.Empty(Host.Errors);
+	}
 }
