@@ -403,4 +403,29 @@ public class IntroTests : IDisposable
 		Assert.Null(GameObject.Find("DisplaySpot"));
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void TutorialBeltItemDroppedOnTheTriggerEndsThePause()
+	{
+		Stage();
+		foreach (string c in new[] { "Icon/0", "Disable", "body/guide", "body/fp", "body/rp" }) Scene.Make("UI/Icons/1/" + c);
+		Scene.Make<BoxCollider2D>("UI/Icons/1/Icon");
+		Body("UI/Icons/1/body", Vector3.zero).AddComponent<CDisplayguide>().gameObject.SetActive(false);
+		Scene.Box("Ground", new Vector3(40, 0, 6), new Vector3(200, 1, 10));
+		CEventOBjectTrigger t = Tutorial(2, 1);
+		t.transform.position = new Vector3(42, 1, 6);
+		Host.Frame();
+		Host.Send(t.gameObject, "OnTriggerEnter", GameObject.Find("Player").GetComponent<Collider>());
+		Scene.Point(Camera.main, new Vector3(45, 0, 0));
+		Input.Press("Fire1");
+		Host.RunFrames(2);
+		Assert.Equal(0f, Time.timeScale);
+		GameObject item = GameObject.Find("body(Clone)");
+		Assert.Equal(new Vector3(45, 0.5f, 6), item.transform.FindChild("guide").position);
+		Scene.Point(Camera.main, new Vector3(42, 0, 0));
+		Release();
+		Assert.True(CUVAni.Instance.isdone && !t && item.rigidbody.useGravity && !item.rigidbody.isKinematic);
+		Assert.Equal(0, GameObject.Find("Player").GetComponent<CCharacterController>().istutorialpause);
+		Assert.Empty(Host.Errors);
+	}
 }
