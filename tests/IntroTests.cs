@@ -196,8 +196,7 @@ public class IntroTests : IDisposable
 		Assert.Equal(x + 0.15f, item.transform.position.x, 3);
 		Assert.Null(GameObject.Find("item0(Clone)"));
 		player.transform.position += Vector3.up * 2.5f;
-		Host.RunFor(300);
-		Assert.True(cam.transform.position.y > 21.1f);
+		Assert.True(Host.RunUntil(() => cam.transform.position.y > 21.1f));
 		Assert.Equal(cam.transform.position.y - 21, items.position.y, 3);
 		Scene.Tap(ui, pause);
 		Assert.False(CUVAni.Instance.isdone);
