@@ -17,7 +17,7 @@ public class BootTests
 			if (bar) edges.Add(bar.GetComponent<MeshFilter>().mesh.vertices[1].x);
 			return Application.loadedLevel == 1;
 		}));
-		Assert.Equal(1, s.Sent(VersionCheck));
+		Assert.True(Host.RunUntil(() => s.Sent(VersionCheck) == 1));
 		Assert.Contains(-0.5f, edges);
 		Assert.Contains(edges, x => x > -0.5f);
 		Assert.True(s.net);
