@@ -32,7 +32,6 @@ namespace UnityEngine
 	{
 		Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public AnimationClip clip;
-		public WrapMode wrapMode;
 
 		void ICopied.Copied()
 		{
@@ -79,8 +78,7 @@ namespace UnityEngine
 			{
 				if (!s.enabled) continue;
 				s.time += dt * s.speed;
-				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
-				if (mode != WrapMode.Loop && mode != WrapMode.PingPong && s.time >= s.length)
+				if (s.wrapMode != WrapMode.Loop && s.wrapMode != WrapMode.PingPong && s.time >= s.length)
 				{
 					s.time = s.length;
 					s.enabled = false;

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static string dataPath, persistentDataPath;
-		public static bool quit;
 
 		static Application() { Reset(); }
 		internal static void Reset()
@@ -24,14 +23,13 @@ namespace UnityEngine
 			systemLanguage = SystemLanguage.English;
 			string here = Path.Combine(AppContext.BaseDirectory, "Data").Replace('\\', '/');
 			dataPath = persistentDataPath = here;
-			quit = false;
 		}
 
 		public static void LoadLevel(int level) { Host.pendingLevel = level; }
 		public static void LoadLevel(string name) { Host.pendingLevel = Host.LevelIndex(name); }
 		public static AsyncOperation LoadLevelAsync(int level) { return Host.pendingAsync = new AsyncOperation { level = level }; }
 		public static AsyncOperation LoadLevelAsync(string name) { return LoadLevelAsync(Host.LevelIndex(name)); }
-		public static void Quit() { quit = true; }
+		public static void Quit() { }
 	}
 
 	public class AsyncOperation

@@ -25,7 +25,6 @@ namespace UnityEngine
 		public static int FrameSleep = 10;
 		/// <summary>Exceptions thrown by the scripts' messages, in order; the frames went on.</summary>
 		public static List<Exception> Errors = new List<Exception>();
-		public static int Frames;
 		/// <summary>Called each frame right after FixedUpdate, where the engine's physics step sends
 		/// OnTriggerStay/OnCollisionStay: lasting contacts are sent from here.</summary>
 		public static Action Contacts;
@@ -142,7 +141,6 @@ namespace UnityEngine
 				pendingAsync = null;
 			}
 			if (pendingLevel >= 0) Load();
-			Frames++;
 			Thread.Sleep(FrameSleep);
 		}
 
@@ -219,7 +217,6 @@ namespace UnityEngine
 			pendingLevel = -1;
 			pendingAsync = null;
 			lastFrame = 0;
-			Frames = 0;
 			Time.timeScale = 1f;
 			Input.Reset();
 			Application.Reset();

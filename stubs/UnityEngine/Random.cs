@@ -5,8 +5,6 @@ namespace UnityEngine
     public static class Random
     {
         static readonly System.Random rng = new System.Random();
-        public static float value { get { lock (rng) return (float)rng.NextDouble(); } }
         public static int Range(int min, int max) { if (max <= min) return min; lock (rng) return rng.Next(min, max); }
-        public static float Range(float min, float max) => min + (max - min) * value;
     }
 }
