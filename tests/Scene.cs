@@ -71,10 +71,17 @@ public static class Scene
 	}
 }
 
-/// <summary>Scene 0 as CControllCI looks it up, and a NetWork object pointed at the server stand-in.</summary>
-public class Splash : IDisposable
+/// <summary>A test's server stand-in: what it received, and its end.</summary>
+public abstract class Served : IDisposable
 {
 	public readonly GameServer.Server server = new GameServer.Server();
+	public int Sent(string request) { return server.Requests.FindAll(r => r == request).Count; }
+	public void Dispose() { Host.Clear(); server.Dispose(); }
+}
+
+/// <summary>Scene 0 as CControllCI looks it up, and a NetWork object pointed at the server stand-in.</summary>
+public class Splash : Served
+{
 	public readonly GameObject root;
 	public readonly CNetWork net;
 
@@ -97,15 +104,12 @@ public class Splash : IDisposable
 	}
 
 	public bool Shown(string child) { return root && root.transform.FindChild(child).gameObject.activeSelf; }
-	public int Sent(string request) { return server.Requests.FindAll(r => r == request).Count; }
-	public void Dispose() { Host.Clear(); server.Dispose(); }
 }
 
 /// <summary>CNetWork connected to the server stand-in, as the splash leaves it: the version check sent.
 /// Data reaches it only through Push, as the protocol allows.</summary>
-public class Online : IDisposable
+public class Online : Served
 {
-	public readonly GameServer.Server server = new GameServer.Server();
 	public readonly CNetWork net;
 
 	public Online()
@@ -125,6 +129,4 @@ public class Online : IDisposable
 		return Host.RunUntil(until);
 	}
 
-	public int Sent(string request) { return server.Requests.FindAll(r => r == request).Count; }
-	public void Dispose() { Host.Clear(); server.Dispose(); }
 }
