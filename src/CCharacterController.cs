@@ -905,7 +905,7 @@ public class CCharacterController : MonoBehaviour {
 			isstop = true;
 			playerspeed = 0;
 			riding = coll.gameObject;
-			transform.localPosition = new Vector3(0.0f,0,0);
+			transform.position = coll.transform.position;
 			coll.transform.root.animation.Play("PowerOn");
 			coll.transform.root.animation["PowerOn"].speed = 1.0f;
 			isfeaver = true;

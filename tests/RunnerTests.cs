@@ -346,6 +346,7 @@ public class RunnerTests : IDisposable
 		Scene.Box("Robonoid/FlyTargetpos", Vector3.zero, Vector3.one);
 		Scene.Make("Robonoid/Fx_CG_Robonoid_PowerAura").SetActive(false);
 		robonoid.AddComponent<CRobonoidScript>().delaytimer = 600;
+		runner.transform.position = new Vector3(60, 0, 6); // away from the world origin
 		Host.Frame();
 		Host.Send(runner.gameObject, "OnCollisionEnter", new Collision(Scene.Box("Item_Recall_Robonoid", At, Vector3.one)));
 		Assert.True(runner.isstop);
@@ -372,7 +373,9 @@ public class RunnerTests : IDisposable
 		Assert.True(ride.isactive);
 		Assert.True(ui.transform.FindChild("fevermode").gameObject.activeSelf);
 		Host.RunFrames(3);
+		Assert.False(runner.reset);
 		Assert.InRange(At.x - seat.position.x, -0.1f, 0.1f);
+		Assert.InRange(GameObject.Find("Main Camera").transform.position.x - At.x, -0.1f, 0.1f);
 		Host.Send(runner.gameObject, "OnTriggerEnter", Zone("Saw", At, "Enemy"));
 		Assert.False(runner.reset);
 		Assert.True(Child("Unit_RobotA01").activeSelf);

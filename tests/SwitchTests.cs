@@ -186,6 +186,20 @@ public class SwitchTests : IDisposable
 		Assert.Equal(0, ui.state);
 		Assert.False(buttons[1].activeSelf);
 
+		CAutoMovingElevator lift = Scene.Make<CAutoMovingElevator>("Elevator");
+		GameObject liftswitch = Scene.Make<CButtonSwitch>("Elevator/Switch").gameObject;
+		foreach (string child in new[] { "1", "2", "3" }) Scene.Make("Elevator/Switch/" + child);
+		Host.Send(liftswitch, "OnTriggerStay", runner);
+		Assert.Equal(1, ui.state);
+		Assert.Equal(liftswitch, ui.switchobject);
+		Assert.True(Array.TrueForAll(buttons, b => b.activeSelf));
+		Scene.Tap(uicam, buttons[0]);
+		Assert.Equal(-1, lift.direction);
+		Scene.Tap(uicam, buttons[2]);
+		Assert.Equal(1, lift.direction);
+		Scene.Tap(uicam, buttons[1]);
+		Assert.Equal(0, lift.direction);
+
 		player.reset = true;
 		Host.Frame();
 		Assert.False(gate.isOpened);

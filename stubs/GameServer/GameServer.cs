@@ -1,6 +1,6 @@
 // A plain stand-in for the game server, for the tests and the start: not the server.
-// A WebSocket server on 127.0.0.1 that speaks the protocol's encoding (see
-// /work/shared/PROTOCOL.md) with the client's starting key. It answers the version check,
+// A WebSocket server on 127.0.0.1 that speaks the protocol's encoding with the client's
+// starting key. It answers the version check,
 // refuses the hash and signature checks, keeps every request it receives, and pushes
 // messages only when its caller asks. It grants nothing by itself.
 using System;
