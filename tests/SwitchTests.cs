@@ -164,17 +164,22 @@ public class SwitchTests : IDisposable
 		Host.Frame();
 		Assert.False(buttons[0].activeSelf);
 
-		Host.Send(beltswitch, "OnTriggerEnter", runner);
 		UISwitch ui = panel.GetComponent<UISwitch>();
-		Assert.Equal(1, ui.state);
-		Assert.Equal(beltswitch, ui.switchobject);
-		Assert.True(Array.TrueForAll(buttons, b => b.activeSelf));
-		Scene.Tap(uicam, buttons[0]);
-		Assert.Equal(-1, belt.direction);
-		Scene.Tap(uicam, buttons[2]);
-		Assert.Equal(1, belt.direction);
-		Scene.Tap(uicam, buttons[1]);
-		Assert.Equal(0, belt.direction);
+		// The runner hands the switch over; buttons 1, 3, 2 then steer -1, 1, 0.
+		void Steers(GameObject handed, string contact, Func<int> direction)
+		{
+			Host.Send(handed, contact, runner);
+			Assert.Equal(1, ui.state);
+			Assert.Equal(handed, ui.switchobject);
+			Assert.True(Array.TrueForAll(buttons, b => b.activeSelf));
+			Scene.Tap(uicam, buttons[0]);
+			Assert.Equal(-1, direction());
+			Scene.Tap(uicam, buttons[2]);
+			Assert.Equal(1, direction());
+			Scene.Tap(uicam, buttons[1]);
+			Assert.Equal(0, direction());
+		}
+		Steers(beltswitch, "OnTriggerEnter", () => belt.direction);
 
 		Host.Send(door, "OnTriggerEnter", runner);
 		Assert.False(buttons[0].activeSelf);
@@ -189,16 +194,7 @@ public class SwitchTests : IDisposable
 		CAutoMovingElevator lift = Scene.Make<CAutoMovingElevator>("Elevator");
 		GameObject liftswitch = Scene.Make<CButtonSwitch>("Elevator/Switch").gameObject;
 		foreach (string child in new[] { "1", "2", "3" }) Scene.Make("Elevator/Switch/" + child);
-		Host.Send(liftswitch, "OnTriggerStay", runner);
-		Assert.Equal(1, ui.state);
-		Assert.Equal(liftswitch, ui.switchobject);
-		Assert.True(Array.TrueForAll(buttons, b => b.activeSelf));
-		Scene.Tap(uicam, buttons[0]);
-		Assert.Equal(-1, lift.direction);
-		Scene.Tap(uicam, buttons[2]);
-		Assert.Equal(1, lift.direction);
-		Scene.Tap(uicam, buttons[1]);
-		Assert.Equal(0, lift.direction);
+		Steers(liftswitch, "OnTriggerStay", () => lift.direction);
 
 		player.reset = true;
 		Host.Frame();
