@@ -394,11 +394,11 @@ public class CCharacterController : MonoBehaviour {
 						// non-kinematic.
 						if (uphit.transform.name.Equals("body(Clone)")) {
 							if (!uphit.rigidbody.isKinematic) {
-								if (Mathf.Abs(nextposy - uphit.point.y + limit_fly_y) > 0.1f)
+								if (Mathf.Abs(nextposy - uphit.point.y - limit_fly_y) > 0.1f)
 									nextposy = uphit.point.y + limit_fly_y;
 							}
 						} else {
-							if (Mathf.Abs(nextposy - uphit.point.y + limit_fly_y) > 0.1f)
+							if (Mathf.Abs(nextposy - uphit.point.y - limit_fly_y) > 0.1f)
 								nextposy = uphit.point.y + limit_fly_y;
 						}
 					}
@@ -407,11 +407,11 @@ public class CCharacterController : MonoBehaviour {
 					if (!downhit.transform.name.Equals("falloff") && !downhit.collider.isTrigger) {
 						if (downhit.transform.name.Equals("body(Clone)")) {
 							if (!downhit.rigidbody.isKinematic) {
-								if (Mathf.Abs(nextposy - downhit.point.y + limit_fly_y) > 0.1f)
+								if (Mathf.Abs(nextposy - downhit.point.y - limit_fly_y) > 0.1f)
 									nextposy = downhit.point.y + limit_fly_y;
 							}
 						} else {
-							if (Mathf.Abs(nextposy - downhit.point.y + limit_fly_y) > 0.1f)
+							if (Mathf.Abs(nextposy - downhit.point.y - limit_fly_y) > 0.1f)
 								nextposy = downhit.point.y + limit_fly_y;
 						}
 					}

@@ -22,7 +22,7 @@ public class CCoinBox : MonoBehaviour {
 			
 			totalchance=0;
 			for(int i=0;i<chance.Count;i++){
-				if(boxitem>totalchance&&boxitem<=totalchance+chance[i]){
+				if(boxitem>=totalchance&&boxitem<totalchance+chance[i]){
 					gold=i*4;
 				}
 				totalchance+=chance[i];

@@ -305,6 +305,7 @@ public class CMainOpenScene : MonoBehaviour {
 					ispick=false;
 					GetComponents<AudioSource>()[1].Play();
 					spot.SetActive(false);
+					return;
 				}
 				
 				pickobject.GetComponent<CDisplayguide>().pick();
@@ -316,7 +317,7 @@ public class CMainOpenScene : MonoBehaviour {
 					spot.SetActive(false);
 					ispick=false;
 					foreach(CEventOBjectTrigger c in (FindObjectsOfType(typeof(CEventOBjectTrigger)) as CEventOBjectTrigger[])){
-						if(c.transform.FindChild("body").gameObject.activeInHierarchy){
+						if(pickobject!=null&&c.transform.FindChild("body").gameObject.activeInHierarchy){
 							// The drop counts only if it lands within 0.5 units of the trigger's
 							// x. A miss destroys the copy and puts the icon back on the belt.
 							if(Mathf.Abs(c.transform.position.x-pickobject.transform.position.x)<=0.5f){
@@ -481,9 +482,8 @@ public class CMainOpenScene : MonoBehaviour {
 								int ramval=0;
 								int chance;
 								// This is a weighted random pick. For weights 3 and 5 the total is
-								// 8 and the roll is 0 to 7. A roll of 1 to 3 picks index 0 and 4
-								// to 7 picks index 1. A roll of 0 falls in no band, so no item is
-								// added that cycle.
+								// 8 and the roll is 0 to 7. A roll of 0 to 2 picks index 0 and 3
+								// to 7 picks index 1.
 								for(int x=0;x<generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset.Count;x++){
 									ramval+=generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x];
 								}
@@ -492,7 +492,7 @@ public class CMainOpenScene : MonoBehaviour {
 								GameObject g=null;
 								for(int x=0;x<generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset.Count;x++){
 									
-									if(chance>ramval&&chance<=ramval+generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x]){
+									if(chance>=ramval&&chance<ramval+generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x]){
 										nextitem=x;
 										if(waitnextitem==null){
 											GameObject	gs=null;
@@ -580,6 +580,7 @@ public class CMainOpenScene : MonoBehaviour {
 						if(conveyorbelt.Count>0){
 							conveyorbelt[0].body.transform.FindChild("Icon").GetChild(0).gameObject.SetActive(true);
 						}
+						a--;
 						
 					}
 				}

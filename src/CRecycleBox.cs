@@ -74,12 +74,11 @@ public class CRecycleBox : MonoBehaviour {
 			for(int i=0 ; i < boxchance.Count ; i ++){
 				chance += boxchance[i];	
 			}	
-			// Picks 0 to total-1. With weights 30 and 70, 0 gives item 0, 1..30 item 0 and 31..99
-			// item 1, so item 0 gets one extra value. If the total is 0, Range returns 0 and item
-			// 0 is chosen.
+			// Picks 0 to total-1. With weights 30 and 70, 0..29 gives item 0 and 30..99 item 1. If
+			// the total is 0, Range returns 0 and no item is chosen.
 			int getr = Random.Range(0, chance);
 			chance = 0;
-			if(getr <= 0){
+			if(getr < boxchance[0]){
 				itemindex = 0;
 				transform.FindChild("recycleboxitem").GetChild(0).gameObject.SetActive(true);
 				name = transform.FindChild("recycleboxitem").GetChild(0).name;
@@ -100,7 +99,7 @@ public class CRecycleBox : MonoBehaviour {
 			}else{
 				for(int i=0 ; i < boxchance.Count ; i++){
 					// A weight of 0 can never be picked, because its range is empty.
-					if(getr > chance && getr <= chance + boxchance[i]){
+					if(getr >= chance && getr < chance + boxchance[i]){
 						itemindex = i;
 						transform.FindChild("recycleboxitem").GetChild(i).gameObject.SetActive(true);
 						name = transform.FindChild("recycleboxitem").GetChild(i).name;

@@ -199,7 +199,7 @@ public class CRobonoidScript : MonoBehaviour {
 				transform.position += (dir* speed * -0.0021f) * (float)((System.DateTime.Now.Ticks/10000) - movetimer); //remodeling
 				// attacklenght adds up the distance covered during Attack and is set to 0 when Run
 				// resumes.
-				attacklenght += dir.x * speed * -0.0021f * (float)((System.DateTime.Now.Ticks/10000) - movetimer); //attacklenght remodeling
+				attacklenght += Mathf.Abs(dir.x * speed * -0.0021f * (float)((System.DateTime.Now.Ticks/10000) - movetimer)); //attacklenght remodeling
 				if(!animation.isPlaying)
 				{
 					animation.clip = run;

@@ -49,7 +49,7 @@ public class CSpringSwitch : MonoBehaviour {
 
 	void OnTriggerStay(Collider coll){
 		// Players, enemies, Roboroid objects and trigger colliders add no weight.
-		if (coll.transform.root.rigidbody && !isend && !coll.isTrigger && !coll.transform.root.tag.Equals ("Player") && !coll.transform.root.tag.Equals ("Enemy") && !coll.transform.root.tag.Equals ("Roboroid")) { 
+		if (coll.transform.root.rigidbody && !coll.isTrigger && !coll.transform.root.tag.Equals ("Player") && !coll.transform.root.tag.Equals ("Enemy") && !coll.transform.root.tag.Equals ("Roboroid")) { 
 		pressmass+=coll.transform.root.rigidbody.mass;
 		}
 		// Arriving at activity_trigger fires the Body constructs once; disabling that collider

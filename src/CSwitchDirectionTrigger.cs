@@ -77,8 +77,8 @@ public class CSwitchDirectionTrigger : MonoBehaviour
 	            {
 	                Transform t = GameObject.Find("Chaster").transform;
 					// Mirrors Chaster across the player on the x axis, e.g. player at 10 and
-					// Chaster at 4 moves Chaster to -2.
-					t.position += Vector3.left * (coll.transform.root.position.x - GameObject.Find("Chaster").transform.position.x);
+					// Chaster at 4 moves Chaster to 16.
+					t.position += Vector3.right * 2 * (coll.transform.root.position.x - GameObject.Find("Chaster").transform.position.x);
 	                GameObject.Find("Chaster").transform.Rotate(0, 180, 0);
 	            }
 	            
@@ -93,7 +93,7 @@ public class CSwitchDirectionTrigger : MonoBehaviour
 	            if (GameObject.Find("Chaster") != null)
 	            {
 	                Transform t = GameObject.Find("Chaster").transform;
-					t.position += Vector3.left * (coll.transform.root.position.x - GameObject.Find("Chaster").transform.position.x);
+					t.position += Vector3.right * 2 * (coll.transform.root.position.x - GameObject.Find("Chaster").transform.position.x);
 	                GameObject.Find("Chaster").transform.Rotate(0, 180, 0);
 	            }
 

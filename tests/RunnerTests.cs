@@ -427,7 +427,7 @@ public class RunnerTests : IDisposable
 		Host.Send(turn, "OnTriggerStay", runner.GetComponent<BoxCollider>());
 		Assert.Equal(-1, runner.gamedir);
 		Assert.Equal(180f, runner.transform.eulerAngles.y, 1);
-		Assert.InRange(2 * chaserx - x - chaster.transform.position.x, -0.01f, 0.01f);
+		Assert.InRange(2 * x - chaserx - chaster.transform.position.x, -0.01f, 0.01f);
 		Assert.False(GameObject.Find("Turn/G"));
 		long start = Now;
 		Host.Frame();
@@ -444,8 +444,11 @@ public class RunnerTests : IDisposable
 		Sounds(once, 1);
 		once.AddComponent<CSwitchDirectionTrigger>();
 		Host.Frame();
+		chaserx = chaster.transform.position.x;
+		x = At.x;
 		Host.Send(once, "OnTriggerStay", runner.GetComponent<BoxCollider>());
 		Assert.Equal(-1, runner.gamedir);
+		Assert.InRange(2 * x - chaserx - chaster.transform.position.x, -0.01f, 0.01f);
 		Host.RunFrames(3);
 		Host.Send(once, "OnTriggerStay", runner.GetComponent<BoxCollider>());
 		Assert.Equal(-1, runner.gamedir);

@@ -348,6 +348,7 @@ public class StageSceneTests : IDisposable
 		{
 			CoinBox("Fixed", 3);
 			CoinBox("Weighted", 0, 0, 5, 5);
+			CoinBox("Second", 0, 0, 1);
 			Scene.Make<CCoinController>("Coin").transform.position = new Vector3(10, 1000, 0);
 		});
 		GameObject fixedbox = GameObject.Find("Fixed");
@@ -355,6 +356,9 @@ public class StageSceneTests : IDisposable
 		Assert.Equal(3, CReloadScripts.Instance.addgolds);
 		Assert.Equal("x 3", s.Notices().Single().transform.FindChild("items/gold/text").GetComponent<TextMesh>().text);
 		Assert.True(Host.RunUntil(() => !fixedbox.activeSelf));
+		// A first weight of 0 is never picked: the one roll goes to the second entry.
+		Host.Send(GameObject.Find("Second"), "OnTriggerEnter", s.Runner);
+		Assert.Equal(3 + 4, CReloadScripts.Instance.addgolds);
 
 		List<GameObject> boxes = Enumerable.Range(0, 40).Select(i => (GameObject)UnityEngine.Object.Instantiate(GameObject.Find("Weighted"))).ToList();
 		Host.Frame();
@@ -365,10 +369,10 @@ public class StageSceneTests : IDisposable
 			Host.Send(box, "OnTriggerEnter", s.Runner);
 			pays.Add(CReloadScripts.Instance.addgolds - before);
 		}
-		Assert.Subset(new HashSet<int> { 1, 4, 8 }, pays);
+		Assert.Subset(new HashSet<int> { 4, 8 }, pays);
 		Assert.Contains(4, pays);
 		Assert.Contains(8, pays);
-		Assert.Equal(41, s.Notices().Count);
+		Assert.Equal(42, s.Notices().Count);
 		Assert.True(Host.RunUntil(() => !GameObject.Find("Coin")));
 		Assert.Empty(Host.Errors);
 	}

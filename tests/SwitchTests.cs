@@ -130,6 +130,14 @@ public class SwitchTests : IDisposable
 		Host.Send(plate.gameObject, "OnTriggerStay", end);
 		Assert.Equal(new[] { "on Red" }, spring.calls);
 		Assert.False(end.enabled);
+		// Held down while the crate stays on it; it rises once the crate is gone.
+		float y = plate.transform.position.y;
+		Host.RunFrames(3);
+		Assert.True(sink.isKinematic);
+		Assert.Equal(y, plate.transform.position.y);
+		Host.Contacts = null;
+		Host.Frame();
+		Assert.True(plate.transform.position.y > y);
 
 		Host.Send(trigger.gameObject, "OnTriggerEnter", runner);
 		Host.Send(trigger.gameObject, "OnTriggerEnter", runner);
