@@ -69,7 +69,7 @@ public class CArcadeBottom : MonoBehaviour
     {
         if(coll.transform.name.Equals("downline") && state == 0)
         {
-            timer = ((long)waittime) * 1000;
+            timer = (long)(waittime * 1000);
             state = 1;
             dir = Vector3.up;
 

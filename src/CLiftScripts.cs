@@ -21,7 +21,8 @@ private bool isonplayer, ismoving, ridingplayer, isarcadeend;
 		// Ticks / 10000 gives wall-clock milliseconds; every timer in this class compares against
 		// that scale.
 		az = System.DateTime.Now.Ticks / 10000;
-		// Checkpoint turns are ignored for the first 100 ms, and again for 100 ms after each turn.
+		// Checkpoint turns are ignored for the first 100 ms, and again for 100 ms after each turn
+		// and its pause.
 		checktimer = System.DateTime.Now.Ticks / 10000 + 100;
 		ismoving = isauto;
 		dir = direction;
@@ -181,6 +182,7 @@ private bool isonplayer, ismoving, ridingplayer, isarcadeend;
 							if(repeatcount < 900){
 								repeatc--;
 							}
+							checktimer = System.DateTime.Now.Ticks/10000 + 100;
 					}
 				
 			}
@@ -397,8 +399,9 @@ private bool isonplayer, ismoving, ridingplayer, isarcadeend;
 			if(repeatcount < 900){
 					repeatc--;
 			}
-			// After each turn the lift pauses waittime seconds before Update moves it again.
-			checktimer = System.DateTime.Now.Ticks/10000 + 100;
+			// After each turn the lift pauses waittime seconds before Update moves it again; the
+			// 100 ms of ignored checkpoints count from the end of that pause.
+			checktimer = System.DateTime.Now.Ticks/10000 + waittime*1000d + 100;
 			waittimer = System.DateTime.Now.Ticks/10000 + waittime*1000d;
 		} else if (coll.name.Equals ("endpoint") && isonplayer) {
 			if(GameObject.Find("Player").GetComponent<CCharacterController>().centercamera){

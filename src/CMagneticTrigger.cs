@@ -49,7 +49,7 @@ public class CMagneticTrigger : CTriggerConstruct {
 		//pick target (move to center position and 'sinking')
 		if (targets.Count > 0) {
 				for (int i=0; i<targets.Count; i++) {
-						if (cranestate == 1) {
+						if (cranestate == 1 && targets [i] != null) {
 								// A target more than 5 units below is pulled up 0.1 per frame,
 								// then snapped 4.7 below the crane at z = 6.
 								if (transform.position.y - targets [i].transform.position.y > 5) {
@@ -61,7 +61,7 @@ public class CMagneticTrigger : CTriggerConstruct {
 								}
 						}
 			
-						if (ispick) {
+						if (ispick || targets [i] == null) {
 							if(targets[i] != null){
 											targets [i].transform.position = new Vector3 (targets [i].transform.position.x , transform.position.y-4.7f, 6);
 											//only player need pos adj

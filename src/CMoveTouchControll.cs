@@ -39,9 +39,9 @@ public class CMoveTouchControll : MonoBehaviour {
 				}
 			}
 			else {
-			// Once within 0.5 units of "end", it waits waittime seconds and then jumps back to
-			// start.
-			if (Mathf.Abs (transform.localPosition.x - transform.root.FindChild ("end").localPosition.x) > 0.5f) {
+			// Once within 0.5 units of "end", or past it after a long step, it waits waittime seconds
+			// and then jumps back to start.
+			if (Mathf.Abs (transform.localPosition.x - transform.root.FindChild ("end").localPosition.x) > 0.5f && Mathf.Abs (transform.localPosition.x - transform.root.FindChild ("start").localPosition.x) < Mathf.Abs (transform.root.FindChild ("end").localPosition.x - transform.root.FindChild ("start").localPosition.x)) {
 				// The step is elapsed milliseconds times speed times 0.01, so it moves against
 				// dir.
 				transform.position += dir * (starttime - DateTime.Now.Ticks / 10000L) * speed * 0.01f;

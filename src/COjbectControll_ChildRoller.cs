@@ -8,8 +8,8 @@ public class COjbectControll_ChildRoller : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		thistrans = transform;
-		// Only the z component of the rotation quaternion is tracked, not an angle in degrees.
-		prev_rotate = transform.localRotation.z;
+		// The roll angle about z, in degrees.
+		prev_rotate = transform.localEulerAngles.z;
 		body = transform.root.FindChild("body").GetComponent<CCheckBody>();
 	}
 	
@@ -22,15 +22,15 @@ public class COjbectControll_ChildRoller : MonoBehaviour {
 		}
 		if(!not_movetocontinue) 
 		{
-			// The body is moved by the change in rotation since the last frame, signed by the
-			// direction of spin.
+			// The body is moved by the turn since the last frame as a rim of radius 0.5 rolls it
+			// (half the turn in radians), signed by the direction of spin.
 			if (rigidbody.angularVelocity.z > 0) {
-				body.move(Mathf.Abs(prev_rotate-transform.localRotation.z));
+				body.move(Mathf.Abs(Mathf.DeltaAngle(prev_rotate,transform.localEulerAngles.z))*Mathf.Deg2Rad*0.5f);
 			}
 			if (rigidbody.angularVelocity.z < 0) {
-				body.move((Mathf.Abs(prev_rotate-transform.localRotation.z))*-1.0f);
+				body.move((Mathf.Abs(Mathf.DeltaAngle(prev_rotate,transform.localEulerAngles.z))*Mathf.Deg2Rad*0.5f)*-1.0f);
 			}
 		}
-		prev_rotate = transform.localRotation.z;
+		prev_rotate = transform.localEulerAngles.z;
 	}
 }

@@ -43,8 +43,7 @@ public class CRollerScripts : CTriggerConstruct {
 
 	void reset(){
 		transform.position = startpos;
-		// Rotate adds the start angles to the current rotation rather than setting them.
-		transform.Rotate (startpivot.x,startpivot.y,startpivot.z);
+		transform.rotation = Quaternion.Euler (startpivot.x,startpivot.y,startpivot.z);
 		ismoving = isauto;
 		dir = direction;
 		repeatc = repeatcount;

@@ -20,8 +20,9 @@ public class CTriggerFan : CTriggerConstruct
 	// Use this for initialization
 	void Start () 
 	{
-		// Only x starts at the fan's position; y starts at 0.
+		// The blocking line starts at the fan's position.
 		x = transform.position.x;
+		y = transform.position.y;
 	}
 	// Update is called once per frame
 	void Update () 

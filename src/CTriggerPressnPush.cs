@@ -128,11 +128,11 @@ public class CTriggerPressnPush : CTriggerConstruct
                 {
                     // Throws enemies away from the press, to whichever side they are on; an enemy
                     // at exactly the same x gets no force.
-                    coll.transform.rigidbody.AddForce(-10000, 0, 0);
+                    coll.transform.rigidbody.AddForce(10000, 0, 0);
                 }
                 else if (coll.transform.position.x < transform.position.x)
                 {
-                    coll.transform.rigidbody.AddForce(10000, 0, 0);
+                    coll.transform.rigidbody.AddForce(-10000, 0, 0);
                 }
             }
             else if (!coll.transform.tag.Equals("Player"))
@@ -191,7 +191,7 @@ public class CTriggerPressnPush : CTriggerConstruct
             audio.Play();
             // Press roughly upright (tilt within 10 degrees): a player directly beneath is
             // flattened, unless isfeaver is set.
-            if ((Mathf.Abs(transform.root.rotation.eulerAngles.x) <= 10))
+            if ((Mathf.Abs(Mathf.DeltaAngle(0, transform.root.rotation.eulerAngles.x)) <= 10))
             {
                 if (GameObject.Find("Player") != null)
                 {

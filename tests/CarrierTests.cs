@@ -82,12 +82,20 @@ public class CarrierTests : IDisposable
 		empty.direction = new Vector3(1, 0, 0);
 		empty.speed = 0.01f;
 		empty.isauto = true;
-		empty.waittime = 0;
+		empty.waittime = 0.3f;
+		empty.repeatcount = 2;
 		Assert.True(Host.RunUntil(() => empty.transform.position.x > 21));
-		Host.Send(empty.gameObject, "OnTriggerEnter", Mark("Empty/right"));
+		// It pauses inside the checkpoint, which sends OnTriggerStay each physics step; the turn counts once.
+		Collider right = Mark("Empty/right"), left = Mark("Empty/left");
 		float x = empty.transform.position.x;
+		Host.Contacts = () => { if (Math.Abs(empty.transform.position.x - x) < 0.3f) Host.Send(empty.gameObject, "OnTriggerStay", right); };
+		Host.Send(empty.gameObject, "OnTriggerEnter", right);
 		Assert.True(Host.RunUntil(() => empty.transform.position.x < x - 1));
-		Host.Send(empty.gameObject, "OnTriggerEnter", Mark("Empty/left"));
+		Host.Contacts = null;
+		Host.Send(empty.gameObject, "OnTriggerEnter", left);
+		x = empty.transform.position.x;
+		Assert.True(Host.RunUntil(() => empty.transform.position.x > x + 1));
+		Host.Send(empty.gameObject, "OnTriggerEnter", right);
 		Assert.False(empty.isOn());
 		Assert.Empty(Host.Errors);
 	}
@@ -215,6 +223,12 @@ public class CarrierTests : IDisposable
 		Assert.True(mover.transform.position.x < -0.1f);
 		Assert.True(Host.RunUntil(() => touch.transform.localPosition.x < 2.5f));
 		Assert.True(Host.RunUntil(() => touch.transform.localPosition.x == 5f));
+		// A slow frame's step past the end point still ends the run there.
+		touch.speed = 2;
+		System.Threading.Thread.Sleep(300);
+		Host.Frame();
+		Assert.True(touch.transform.localPosition.x < 1.5f);
+		Assert.True(Host.RunUntil(() => touch.transform.localPosition.x == 5f, 2000));
 
 		Assert.Equal(0f, updown.transform.position.y);
 		updown.on("Blue");
@@ -377,6 +391,15 @@ public class CarrierTests : IDisposable
 		Host.Send(magnet.gameObject, "OnTriggerStay", box.collider);
 		magnet.off("Blue");
 		Assert.False(box.isKinematic);
+		Assert.False(magnet.isOn());
+
+		// A body that dies while the magnet lifts it leaves the hold.
+		magnet.on("Blue");
+		Rigidbody low = Scene.Box("Low", new Vector3(0, -2, 6), Vector3.one).AddComponent<Rigidbody>();
+		Host.Send(magnet.gameObject, "OnTriggerStay", low.collider);
+		Host.Frame();
+		UnityEngine.Object.Destroy(low.gameObject);
+		Assert.False(Host.RunUntil(() => magnet.ispick, 1000));
 		Assert.False(magnet.isOn());
 		Assert.Empty(Host.Errors);
 	}

@@ -157,6 +157,20 @@ public class PropTests : IDisposable
 		Host.RunFrames(2);
 		Assert.Equal(Vector3.zero, runner.rigidbody.velocity);
 		Assert.Equal(Vector3.zero, near.rigidbody.velocity);
+
+		// A fan blowing down from above y = 0 pushes the bodies under it.
+		Scene.Make("DownStage/Actived");
+		GameObject down = Scene.Box("DownStage/Fan", new Vector3(20, 5, 0), new Vector3(2, 8, 1));
+		Scene.Make<NcRotation>("DownStage/Fan/Item");
+		CTriggerFan downer = down.AddComponent<CTriggerFan>();
+		downer.direction = Vector3.down;
+		downer.speed = 1;
+		Collider under = Body("Under", new Vector3(20, 3, 0)).GetComponent<Collider>();
+		Host.RunFrames(1);
+		downer.on("Blue");
+		Host.Send(down, "OnTriggerStay", under);
+		Host.RunFrames(1);
+		Assert.True(under.rigidbody.velocity.y < 0);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -184,6 +198,9 @@ public class PropTests : IDisposable
 		Assert.True(pressed.activeSelf);
 		Assert.False(runner.transform.FindChild("Unit_RobotA01").gameObject.activeSelf);
 		Assert.True(pusher.isdirecting);
+		GameObject enemy = Body("Enemy", new Vector3(1, 2, 0), "Enemy");
+		Host.Send(press, "OnCollisionEnter", new Collision(enemy));
+		Assert.True(enemy.rigidbody.velocity.x > 0);
 
 		Assert.True(Host.RunUntil(() => press.transform.position.y > 5, 15000));
 		Assert.True(Mathf.Abs(press.transform.position.y - 6 - runner.transform.position.y) < 0.1f);
@@ -281,6 +298,9 @@ public class PropTests : IDisposable
 
 		turner.on("Blue");
 		Assert.True(Host.RunUntil(() => body.transform.position.x > 0.05f));
+		// The body rolls evenly with the turn: half the turn in radians, as under a rim of radius 0.5.
+		Assert.True(Host.RunUntil(() => roller.transform.localEulerAngles.z > 120));
+		Assert.Equal(0.5f * Mathf.Deg2Rad * roller.transform.localEulerAngles.z, body.transform.position.x, 2);
 		Host.Send(body.gameObject, "OnTriggerStay", max);
 		float stopped = body.transform.position.x;
 		Host.RunFrames(5);
