@@ -39,9 +39,9 @@ public class CControllCI : MonoBehaviour {
 		} else {
 			transform.FindChild ("Img").gameObject.SetActive(true);
 			if(CNetWork.Instance.isConnect()){
-				// A start offset of zero or less means maintenance has already begun; the panel
-				// check keeps the text from being rebuilt each frame.
-				if(CNetWork.Instance.startmaintaintime <= 0 && !transform.FindChild("maintence").gameObject.activeInHierarchy){
+				// A start offset of zero or less, before the end offset, means maintenance has already
+				// begun; the panel check keeps the text from being rebuilt each frame.
+				if(CNetWork.Instance.startmaintaintime <= 0 && CNetWork.Instance.startmaintaintime < CNetWork.Instance.endmaintaintime && !transform.FindChild("maintence").gameObject.activeInHierarchy){
 					if(CNetWork.Instance.startmaintaintime < CNetWork.Instance.endmaintaintime){
 						// The maintenance offsets are in milliseconds, so multiplying by 10000
 						// turns them back into ticks for AddTicks.

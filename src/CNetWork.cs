@@ -274,6 +274,7 @@ public class CNetWork : MonoBehaviour {
 						}
 						else
 						{
+							checkhash = false;
 							client.Close();
 
 						}
@@ -287,6 +288,7 @@ public class CNetWork : MonoBehaviour {
 						}
 						else
 						{
+							checksign = false;
 							client.Close();
 						}
 					}
@@ -706,12 +708,13 @@ public class CNetWork : MonoBehaviour {
 			if (Application.platform == RuntimePlatform.Android && AndroidManager.Instance.hash != null)
 			{
 				client.Send(AES_encrypt("req : check : ver : " + CurrentBundleVersion.version));
+				networkstate = WaitInit;
 			}
 			else if (Application.platform != RuntimePlatform.Android)
 			{
 				client.Send(AES_encrypt("req : check : ver : " + CurrentBundleVersion.version));
+				networkstate = WaitInit;
 			}
-			networkstate = WaitInit;
 		}
 		else if (networkstate == InitDone)
 		{

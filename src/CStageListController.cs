@@ -106,7 +106,7 @@ public class CStageListController : MonoBehaviour {
 
 
 
-                    if (Input.GetButtonUp("Fire1"))
+                    if (target != null && Input.GetButtonUp("Fire1"))
                     {
                         if (target.name.Equals("stage_leftside"))
                         {
@@ -151,7 +151,7 @@ public class CStageListController : MonoBehaviour {
                         selectstage = null;
                     }
 
-                    if (Input.GetButtonUp("Fire1"))
+                    if (selectstage != null && Input.GetButtonUp("Fire1"))
                     {
                         if (selectstage.GetComponent<CStageInfo>() != null)
                         {
@@ -197,7 +197,7 @@ public class CStageListController : MonoBehaviour {
             }
             // Beyond the last stage it snaps back to (stagelength-1)*-3 and sets stagenum to the
             // last stage.
-            if (transform.localPosition.x < stagelength * -3)
+            if (transform.localPosition.x < (stagelength - 1) * -3)
             {
                 transform.localPosition = new Vector3((stagelength - 1) * -3, -2, -3.5f);
                 targetmoving = (stagelength - 1) * -3;

@@ -306,7 +306,7 @@ public class CUIAnimation : MonoBehaviour {
 			//frps
 			if(!FaceBookManager.Instance.islogin&&CNetWork.Instance.frp.Count>0){
 				CNetWork.Instance.frp.Clear();
-				ranks.Clear ();
+				ranks.RemoveAll (r => !r.fid.Equals("Me"));
 				frp.Clear ();
 			}
 			if(frp.Count>0&&CNetWork.Instance.frp.Count<=0){
@@ -360,11 +360,11 @@ public class CUIAnimation : MonoBehaviour {
 				}
 			}
 			// The world list is rebuilt only when the network list is longer than the cached one.
-			// Active rows are destroyed; the inactive template row "frame" stays.
+			// Active rows are destroyed; the template row "frame" stays.
 			if(CNetWork.Instance.wrp.Count>wrp.Count){
 				wrp.Clear();
 				for(int i=0; i<transform.FindChild("lesftside").FindChild("worldrank").FindChild("scroll").childCount; i++){
-					if(transform.FindChild("lesftside").FindChild("worldrank").FindChild("scroll").GetChild(i).gameObject.activeInHierarchy)
+					if(transform.FindChild("lesftside").FindChild("worldrank").FindChild("scroll").GetChild(i).gameObject.activeInHierarchy && !transform.FindChild("lesftside").FindChild("worldrank").FindChild("scroll").GetChild(i).name.Equals("frame"))
 						Destroy(transform.FindChild("lesftside").FindChild("worldrank").FindChild("scroll").GetChild(i).gameObject);
 				}
 											
@@ -404,7 +404,7 @@ public class CUIAnimation : MonoBehaviour {
 			if(CNetWork.Instance.whrp.Count>whrp.Count){
 				whrp.Clear();
 				for(int i=0; i<transform.FindChild("lesftside").FindChild("worldhardrank").FindChild("scroll").childCount; i++){
-					if(transform.FindChild("lesftside").FindChild("worldhardrank").FindChild("scroll").GetChild(i).gameObject.activeInHierarchy)
+					if(transform.FindChild("lesftside").FindChild("worldhardrank").FindChild("scroll").GetChild(i).gameObject.activeInHierarchy && !transform.FindChild("lesftside").FindChild("worldhardrank").FindChild("scroll").GetChild(i).name.Equals("frame"))
 						Destroy(transform.FindChild("lesftside").FindChild("worldhardrank").FindChild("scroll").GetChild(i).gameObject);
 				}
 											

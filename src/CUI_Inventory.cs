@@ -40,9 +40,10 @@ public class CUI_Inventory : MonoBehaviour {
 
 	void LateUpdate(){
 
-		// Rebuilds only when the network list has grown past the local copy; the whole list is
-		// appended again, so the local list can end up longer than the source.
+		// Rebuilds only when the network list has grown past the local copy; the local copy is
+		// refilled with the whole list.
 		if(invp.Count<CNetWork.Instance.invp.Count){
+			invp.Clear();
 
 			for(int i=0;i<CNetWork.Instance.invp.Count;i++){
 				invp.Add(CNetWork.Instance.invp[i]);

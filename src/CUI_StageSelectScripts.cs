@@ -150,6 +150,7 @@ public class CUI_StageSelectScripts : MonoBehaviour {
 		if(CNetWork.Instance.ismodehard){
 			// Repaints only when more hard-mode data has arrived than was already applied.
 			if(hsdata.Count<CNetWork.Instance.hsdata.Count){
+				hsdata.Clear();
 				CStageInfo[] s = transform.FindChild("stagelist_h").GetComponentsInChildren<CStageInfo>();
 				for(int i=0;i<CNetWork.Instance.hsdata.Count;i++){
 					for(int j=0;j<s.Length;j++){
@@ -177,6 +178,7 @@ public class CUI_StageSelectScripts : MonoBehaviour {
 		}
 		else{
 			if(sdata.Count<CNetWork.Instance.sdata.Count){
+				sdata.Clear();
 				CStageInfo[] s = transform.FindChild("stagelist").GetComponentsInChildren<CStageInfo>();
 				for(int i=0;i<CNetWork.Instance.sdata.Count;i++){
 					for(int j=0;j<s.Length;j++){

@@ -53,6 +53,30 @@ public class BootTests
 	}
 
 	[Fact]
+	public void NoMaintenanceWindowLoadsLevelOne()
+	{
+		using Splash s = new Splash(2f);
+		Assert.True(Host.RunUntil(() => s.Sent(VersionCheck) == 1));
+		s.server.Push("umt : 0 : 0");
+		Assert.True(Host.RunUntil(() => s.net.endmaintaintime == 0));
+		Assert.True(Host.RunUntil(() => Application.loadedLevel == 1));
+	}
+
+	[Fact]
+	public void RefusedHashOrSignatureShowsTheNotice()
+	{
+		using Splash s = new Splash(60f);
+		Assert.True(Host.RunUntil(() => s.Sent(VersionCheck) == 1));
+		s.server.Push("check : hash : no");
+		Assert.True(Host.RunUntil(() => s.Shown("Notice")));
+		s.root.transform.FindChild("Notice").gameObject.SetActive(false);
+		Assert.True(Host.RunUntil(() => s.Sent(VersionCheck) == 2));
+		s.server.Push("check : sign : no");
+		Assert.True(Host.RunUntil(() => s.Shown("Notice")));
+		Assert.Equal(0, Application.loadedLevel);
+	}
+
+	[Fact]
 	public void NoServerShowsTheNotice()
 	{
 		using Splash s = new Splash(listening: false);

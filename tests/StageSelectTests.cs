@@ -231,6 +231,58 @@ public class StageSelectTests : IDisposable
 		Assert.Empty(Host.Errors);
 	}
 
+	[Fact]
+	public void ReleaseAfterSlidingOffDoesNothingAndAJumpStopsOnTheLastStage()
+	{
+		Open(null, Stages(8));
+		Transform list = Get("UI_StageSelect/stagelist").transform, arrow = Get("UI_StageSelect/stage_rightside").transform;
+		Host.RunFrames(5);
+		Vector3 size = arrow.localScale;
+		foreach (string pressed in new[] { "UI_StageSelect/stage_rightside", "UI_StageSelect/stagelist/stage7" })
+		{
+			Scene.Point(Uicam, Get(pressed).transform.position);
+			Input.Press("Fire1");
+			Host.Frame();
+			Scene.Point(Uicam, new Vector3(-56, 52, 0));
+			Input.Release("Fire1");
+			Host.RunFrames(5);
+		}
+		Assert.Equal(-21f, list.localPosition.x);
+		Assert.Equal(size, arrow.localScale);
+		Tap("UI_StageSelect/stage_rightside");
+		Assert.True(Host.RunUntil(() => list.localPosition.x == -33f));
+		Host.RunFrames(5);
+		Assert.Equal(-33f, list.localPosition.x);
+		Assert.Equal("stage12", net.stagename);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void StageDataPushedAgainRepaintsTheNormalAndTheHardList()
+	{
+		Open(() =>
+		{
+			for (int n = 1; n <= 4; n++)
+			{
+				string s = "UI_StageSelect/stagelist_h/stage" + n;
+				foreach (string icon in new[] { "stage_disable", "stage_normal", "stage_clear", "stage_lock", "stage_select" }) Off(s + "/" + icon);
+				Text(s + "/number", n.ToString());
+				Scene.Make<CStageInfo>(s).transform.localPosition = new Vector3(100 + n * 3, 0, 0);
+			}
+		}, "ssd : c|1,n|2");
+		const string list = "UI_StageSelect/stagelist/", hard = "UI_StageSelect/stagelist_h/";
+		Assert.True(online.Push(() => Shown(list + "stage3/stage_normal"), "ssd : c|1,c|2,n|3"));
+		Assert.True(online.Push(() => Shown(list + "stage4/stage_normal"), "ssd : c|1,c|2,c|3,n|4"));
+		net.ismodehard = true;
+		Assert.True(Host.RunUntil(() => Shown("UI_StageSelect/stagelist_h")));
+		Host.RunFrames(2);
+		Assert.True(online.Push(() => Shown(hard + "stage2/stage_normal"), "shsd : c|1,n|2"));
+		Assert.True(online.Push(() => Shown(hard + "stage3/stage_normal"), "shsd : c|1,c|2,n|3"));
+		Assert.True(online.Push(() => Shown(hard + "stage4/stage_normal"), "shsd : c|1,c|2,c|3,n|4"));
+		Assert.True(Shown(hard + "stage3/stage_clear"));
+		Assert.Empty(Host.Errors);
+	}
+
 	/// <summary>The stage scene's own "UI" (made under another name, since the carried one still holds "UI" in Scene's roots),
 	/// which takes over from the carried copy and shows the stage number.</summary>
 	static void StageScene()
@@ -352,10 +404,33 @@ public class StageSelectTests : IDisposable
 		Get(inv + "pieces/piece3").GetComponent<CShowInvenNumbers>().revial();
 		Assert.Equal(new[] { 0, 0 }, net.invp.Take(2).Select(d => d.count));
 		Assert.True(Host.RunUntil(() => online.Sent("req : popinven : 3") == 1));
+		// the third set costs two of the first resource and one of the second
+		int[] third = new int[26];
+		third[0] = 2;
+		third[1] = 1;
+		for (int i = 10; i < 14; i++) third[i] = 1;
+		Assert.True(online.Push(() => net.invp.Count == 26 && net.invp[0].count == 2, Inventory(third)));
+		Get(inv + "pieces/piece4").GetComponent<CShowInvenNumbers>().revial();
+		Assert.Equal(new[] { 0, 0 }, net.invp.Take(2).Select(d => d.count));
 		panel.open();
 		Assert.True(Host.RunUntil(() => panel.transform.position.y == 42.2f));
 		panel.close();
 		Assert.True(Host.RunUntil(() => panel.transform.position.y == 30f));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void WorldRankingsRebuiltTwiceFromAnActiveTemplate()
+	{
+		Open(() => { Get("UI/lesftside/worldrank/scroll/frame").SetActive(true); Get("UI/lesftside/worldhardrank/scroll/frame").SetActive(true); },
+			"swr : 1|ann|5|2|KR", "shwr : 1|ann|5|300|KR");
+		Transform world = Get("UI/lesftside/worldrank/scroll").transform, hard = Get("UI/lesftside/worldhardrank/scroll").transform;
+		Assert.True(Host.RunUntil(() => world.FindChild("1") != null && hard.FindChild("1") != null));
+		Assert.True(online.Push(() => world.FindChild("2") != null && hard.FindChild("2") != null,
+			"swr : 1|ann|5|2|KR,2|bob|4|1|US", "shwr : 1|ann|5|300|KR,2|bob|4|200|US"));
+		Host.RunFrames(2);
+		Assert.Equal(new[] { "frame", "1", "2" }, Enumerable.Range(0, world.childCount).Select(i => world.GetChild(i).name));
+		Assert.Equal("4 ( 200 m )", Shows("UI/lesftside/worldhardrank/scroll/2/distance"));
 		Assert.Empty(Host.Errors);
 	}
 
