@@ -43,6 +43,8 @@ public class CChasterScripts : MonoBehaviour {
 			} else if (state == 0) {
 				rigidbody.velocity = new Vector3 (0, 0f, 0);
 				rigidbody.angularVelocity = new Vector3 (0, 0, 0);
+				// It always appears 6 units right of the player, then faces and runs toward it.
+				transform.position = new Vector3 (player.transform.position.x + 6, 6, 6);
 
 				if (transform.position.x > player.transform.position.x) {
 					dist = 1;
@@ -56,8 +58,6 @@ public class CChasterScripts : MonoBehaviour {
 		
 				rigidbody.isKinematic = false;
 				rigidbody.useGravity = true;
-				// It always appears 6 units right of the player, whatever way it faces.
-				transform.position = new Vector3 (player.transform.position.x + 6, 6, 6);
 				state = 1;
 				speedtime=System.DateTime.Now.Ticks/10000;
 			} else {

@@ -41,7 +41,7 @@ public class CDisplayguide : MonoBehaviour {
 			ray [0].direction = Vector3.down;
 			ray [1].direction = Vector3.down;
 			Vector2 vec = new Vector2();
-			// If a ray misses, the point and hit from the last frame that hit are kept.
+			// If a ray misses, its point from the last frame that hit is kept, but its hit is emptied.
 			if ( Physics.Raycast( ray[0] , out hit[0] )) {
 				v[0] = new Vector2(hit [0].point.x, hit [0].point.y);
 			}
@@ -59,14 +59,15 @@ public class CDisplayguide : MonoBehaviour {
 				targetyposition = hit [0].point.y;
 			}
 			
-			// Over a falloff the guide stays flat and uses the other probe's height.
-			if(hit[0].transform.name.Equals("falloff") || hit[1].transform.name.Equals("falloff")){
+			// Over a falloff, or where a probe hits nothing, the guide stays flat and uses the other
+			// probe's height.
+			if(hit[0].transform == null || hit[0].transform.name.Equals("falloff") || hit[1].transform == null || hit[1].transform.name.Equals("falloff")){
 				angle = 0;
 				targetyposition = 100;
-				if(hit[0].transform.name.Equals("falloff")){
+				if(hit[0].transform == null || hit[0].transform.name.Equals("falloff")){
 					targetyposition = hit[1].point.y;
 				}
-				if(hit[1].transform.name.Equals("falloff")){
+				if(hit[1].transform == null || hit[1].transform.name.Equals("falloff")){
 					targetyposition = hit[0].point.y;
 				}	
 			}

@@ -47,8 +47,9 @@ public class CElectricSparkController : CTriggerConstruct {
 				// settimer counts down in milliseconds from gentime times 1000.
 				settimer -= (System.DateTime.Now).Ticks / 10000 - starttimer; 
 			}
-			starttimer = (System.DateTime.Now).Ticks / 10000;
 		}
+		// Refreshed during a pause too, so the paused time is not counted down.
+		starttimer = (System.DateTime.Now).Ticks / 10000;
 	}
 	public override bool isOn(){
 		return isactive;

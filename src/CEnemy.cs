@@ -78,7 +78,7 @@ public class CEnemy : MonoBehaviour {
 	public void reset(){
 		pointindex=0;
 		rigidbody.isKinematic=true;
-		// Counts the spots still ahead of the player.
+		// Counts the spots the player has passed (it runs toward -x), so the next one is up.
 		for(int i=0;i<spotpoint.Count;i++){
 			if(GameObject.Find("Player").transform.position.x<spotpoint[i]){
 				pointindex++;

@@ -110,7 +110,8 @@ public class CEnemyA2Controller : CEnemyParents {
     /// then movement. Any pause sets d, which skips movement but still refreshes starttime.
     /// </summary>
     void Update () {
-        // Keeps the first non-zero speed so a landing after a jump can restore it.
+        // Keeps the first non-zero speed so a landing after a jump can restore it; it turns with
+        // speed, so the restored speed keeps the way the enemy faces.
         if (startspeed == 0f )
         {
             startspeed = speed;
@@ -221,11 +222,13 @@ public class CEnemyA2Controller : CEnemyParents {
             }
             d = true;
         }
-        // It stays still until the knock-down clip ends, then goes back to running.
+        // It stays still until the knock-down clip ends, then goes back to running once no pause
+        // above holds it.
+        bool paused = d;
         if (anistate.name.Equals("Flopdown")) {
             d = true;
             transform.FindChild("Fx_CG_TraceDust").gameObject.SetActive(false);
-            if (!animation.isPlaying) {
+            if (!paused && !animation.isPlaying) {
                 animation.Play("Run");
                 AudioSource[] audiolist = GetComponents<AudioSource>();
                 audiolist[0].Play();
@@ -237,7 +240,7 @@ public class CEnemyA2Controller : CEnemyParents {
         // running again.
         if (anistate.name.Equals("Attack")) {
             d = true;
-            if (!animation.isPlaying) {
+            if (!paused && !animation.isPlaying) {
                 animation.Play("Run");
                 AudioSource[] audiolist = GetComponents<AudioSource>();
                 audiolist[0].Play();
@@ -296,6 +299,7 @@ public class CEnemyA2Controller : CEnemyParents {
                             transform.rotation = new Quaternion();
                             isactive = true;
                             speed *= -1;
+                            startspeed *= -1;
                             if(navy !=null)
                             {
                                 navy.GetComponent<CDisplayNavy>().setActive();
@@ -326,6 +330,7 @@ public class CEnemyA2Controller : CEnemyParents {
                             transform.rotation = new Quaternion();
                             isactive = true;
                             speed *= -1;
+                            startspeed *= -1;
                             //z값만 고정
                             transform.position = new Vector3(transform.position.x, transform.position.y, 6f);
                             if (navy != null) {
@@ -417,6 +422,7 @@ public class CEnemyA2Controller : CEnemyParents {
                     if (speed > 0f) {
                         if (player.transform.position.x > transform.position.x) {
                             speed *= -1;
+                            startspeed *= -1;
                             transform.rotation = new Quaternion();
                             transform.Rotate(0, 90, 0);
                         }
@@ -424,6 +430,7 @@ public class CEnemyA2Controller : CEnemyParents {
                     else if (speed < 0f) {
                         if (player.transform.position.x < transform.position.x) {
                             speed *= -1;
+                            startspeed *= -1;
                             transform.rotation = new Quaternion();
                             transform.Rotate(0, -90, 0);
                         }

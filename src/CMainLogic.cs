@@ -85,9 +85,9 @@ public class CMainLogic : MonoBehaviour {
 		
 		if (!ispause) {
 			if (Mathf.Abs(GameObject.Find("Player").transform.position.y - prevy) >= 2.0f) {
-				// Each queued pan lasts 1000 ms from now. Pans run one at a time, in the order
-				// queued.
-				movingtime.Add (System.DateTime.Now.Ticks / 10000 + 1000);
+				// Each queued pan lasts 1000 ms from the end of the one queued before it, or from
+				// now. Pans run one at a time, in the order queued.
+				movingtime.Add (System.Math.Max(movingtime.Count > 0 ? movingtime[movingtime.Count - 1] : 0, System.DateTime.Now.Ticks / 10000) + 1000);
 				
 				if (GameObject.Find("Player").transform.position.y > prevy) movingdir.Add(1);
 				else if (GameObject.Find("Player").transform.position.y < prevy) movingdir.Add (-1);
@@ -430,6 +430,7 @@ public class CMainLogic : MonoBehaviour {
 					if (camera.WorldToViewportPoint(conveyorbelt[i].body.transform.position - conveyorbelt[i].body.GetComponent<BoxCollider>().size).x <= 0) {
 						Destroy(conveyorbelt[i].body);
 						conveyorbelt.Remove(conveyorbelt[i]);
+						i--;
 					}
 				}
 				

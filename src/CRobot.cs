@@ -11,6 +11,8 @@ public class CRobot : CTriggerRobot {
 	public string option;
 	Transform picktrans;
 	GameObject electronic;
+	Vector3 startpos;
+	Quaternion startrot;
 	// Use this for initialization
 	void Start () {
 		idle = animation.GetClip("Idle");
@@ -28,6 +30,8 @@ public class CRobot : CTriggerRobot {
 		idlestate = animation["Idle"];
 		idlestate.speed = motionspeed;
 		dir = direction;
+		startpos = transform.position;
+		startrot = transform.rotation;
 		if(isauto){
 			animationstate = animation["PowerOn"];
 			animation.clip = poweron;
@@ -134,11 +138,15 @@ public class CRobot : CTriggerRobot {
 		animation.Play();
 		if(!isauto){
 			animation.Stop();
+			state = 0;
+			ison = false;
 		}
 		else{
 			state = 2;
 		}
 		dir = direction;
+		transform.position = startpos;
+		transform.rotation = startrot;
 		starttime = System.DateTime.Now.Ticks/10000;
 	} 
 	/// <summary>
@@ -173,6 +181,7 @@ public class CRobot : CTriggerRobot {
 				animation.clip = poweron;
 				animation.Play();
 				ison = true;
+				state = 2;
 			}else{
 				ison = true;
 				state = 2;

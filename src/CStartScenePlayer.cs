@@ -17,6 +17,7 @@ public class CStartScenePlayer : MonoBehaviour {
     private GameObject medium;
     private GameObject large;
     private GameObject robonoid;
+    private GameObject dummies;
 
     private long timer;
 
@@ -42,6 +43,9 @@ public class CStartScenePlayer : MonoBehaviour {
             robonoid.transform.position = transform.position + Vector3.down * 2;
             robonoid.SetActive(false);
         }
+        // The holder of the dummy, f and s templates: looked up once the Robonoid (with its own
+        // "dummy" bone) is hidden and before any copy is named "dummy".
+        dummies = GameObject.Find("dummy");
 
         Time.timeScale = 1;
     }
@@ -283,8 +287,8 @@ public class CStartScenePlayer : MonoBehaviour {
 
             GameObject temp;
 
-            temp = Instantiate(GameObject.Find("dummy").transform.FindChild("dummy").gameObject) as GameObject;
-            temp.transform.position = GameObject.Find("dummy").transform.position;
+            temp = Instantiate(dummies.transform.FindChild("dummy").gameObject) as GameObject;
+            temp.transform.position = dummies.transform.position;
             temp.transform.Rotate(0, -90, 0);
             temp.name = "dummy";
             dummy.Add(temp.GetComponent<CStartsceneEnemy>());
@@ -302,7 +306,7 @@ public class CStartScenePlayer : MonoBehaviour {
             // Pick is 0 to 9, so each robot variant comes up half of the time.
             if (pick % 2 == 0)
             {
-                robot = Instantiate(GameObject.Find("dummy").transform.FindChild("f").gameObject) as GameObject;
+                robot = Instantiate(dummies.transform.FindChild("f").gameObject) as GameObject;
                 robot.transform.position = companion[0].transform.position + Vector3.left * 2;
                 robot.transform.Rotate(0, -90, 0);
                 robot.transform.animation.Play("Idle");
@@ -312,7 +316,7 @@ public class CStartScenePlayer : MonoBehaviour {
             }
             else if (pick % 2 == 1)
             {
-                robot = Instantiate(GameObject.Find("dummy").transform.FindChild("s").gameObject) as GameObject;
+                robot = Instantiate(dummies.transform.FindChild("s").gameObject) as GameObject;
                 robot.transform.position = companion[0].transform.position + Vector3.left * 2;
                 robot.transform.Rotate(0, -90, 0);
                 robot.transform.animation.Play("Idle");

@@ -53,9 +53,9 @@ public class CTutorialController : MonoBehaviour {
 		}
 		else if(step ==3)
 		{
-			// The return runs from about -10 up to 1, roughly 11 units left, so each loop ends
-			// about 1 unit left of where it began.
-			if(direction<1){
+			// The return runs from about -10 back to 0, the same 10 units left, so each loop ends
+			// where it began.
+			if(direction<0){
 				direction += 0.04f;
 				transform.FindChild("bomb").position += Vector3.left*0.04f;
 				transform.FindChild("touched").position += Vector3.left*0.04f;

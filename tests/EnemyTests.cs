@@ -203,6 +203,22 @@ public class EnemyTests : IDisposable
 	}
 
 	[Fact]
+	public void WaitingChargerTurnsToTheRunnerAndKeepsItsWayAfterAJump()
+	{
+		Stage();
+		Scene.Camera("Main Camera", new Vector3(0, 3, -60), "MainCamera");
+		CEnemyA2Controller enemy = Charger("Charger", new Vector3(10, 0, 6));
+		enemy.isoption = true;
+		player.transform.position = new Vector3(15, 0, 6);
+		Assert.True(Host.RunUntil(() => enemy.isactive && enemy.transform.position.x > 10.2f));
+		enemy.isjump = true;
+		Host.Send(enemy.gameObject, "OnCollisionEnter", new Collision(Scene.Make("Ground")));
+		float x = enemy.transform.position.x;
+		Assert.True(Host.RunUntil(() => enemy.transform.position.x > x + 0.2f));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void EmoticonKeepsItsRemainingTimeOverAPause()
 	{
 		GameObject face = Scene.Make("Emoticon");
@@ -263,6 +279,11 @@ public class EnemyTests : IDisposable
 		Assert.True(Host.RunUntil(() => chaster.transform.position.x < 65.9f));
 		Assert.True(chaster.transform.position.x > 60);
 		Assert.True(chaster.rigidbody.useGravity);
+
+		player.transform.position = new Vector3(80, 0, 6);
+		Assert.True(Host.RunUntil(() => chaster.transform.position.x > 80));
+		Assert.Equal(270, chaster.transform.eulerAngles.y, 1);
+		Assert.True(Host.RunUntil(() => chaster.transform.position.x < 85.9f, 1000));
 
 		player.transform.position = new Vector3(45, 0, 6);
 		Host.Frame();
@@ -351,6 +372,33 @@ public class EnemyTests : IDisposable
 		Host.Send(rally.gameObject, "OnTriggerEnter", Scene.Box("checkpoint", Vector3.zero, Vector3.one).GetComponent<Collider>());
 		float x = rally.transform.position.x;
 		Assert.True(Host.RunUntil(() => rally.transform.position.x > x + 0.2f));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void RallyRobotTakesBlueWhilePoweringOffAndGoesBackToItsStartIdleOnReset()
+	{
+		CRobot robot = Robot("Robot", 0.3f);
+		Animation anim = robot.animation;
+		robot.isrally = true;
+		robot.direction = Vector3.right;
+		Assert.True(Host.RunUntil(() => robot.transform.position.x < 19.5f));
+		Host.Send(robot.gameObject, "OnTriggerEnter", Scene.Box("checkpoint", Vector3.zero, Vector3.one).GetComponent<Collider>());
+		robot.on("Blue");
+		Assert.True(Host.RunUntil(() => anim["Attack"].enabled));
+		robot.on("Red");
+		robot.on("Blue");
+		Assert.True(Host.RunUntil(() => anim["Attack"].enabled));
+
+		runner.reset = true;
+		Host.Frame();
+		runner.reset = false;
+		Assert.Equal(20, robot.transform.position.x, 1);
+		Assert.Equal(0, robot.transform.eulerAngles.y, 1);
+		Host.RunFor(500);
+		Assert.Equal(1, robot.state);
+		Assert.False(anim["Attack"].enabled);
+		Assert.True(robot.transform.position.x < 19.9f);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -555,6 +603,23 @@ public class EnemyTests : IDisposable
 		Transform copy = spark.transform.GetChild(0);
 		Assert.True(copy.gameObject.activeSelf);
 		Assert.Equal(new Vector3(0, -8, 0), copy.localPosition);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void SparkEmitterLeavesAPauseOutOfItsTime()
+	{
+		Scene.Make("Spark/Fx_CG").SetActive(false);
+		CElectricSparkController spark = Scene.Make<CElectricSparkController>("Spark/Body");
+		spark.gentime = 1.5f;
+		spark.isauto = true;
+		Host.RunFor(300);
+		CUVAni.Instance.pause();
+		Host.RunFor(1500);
+		CUVAni.Instance.resume();
+		long resumed = Now;
+		Assert.True(Host.RunUntil(() => spark.transform.childCount == 1));
+		Assert.True(Now - resumed >= 700);
 		Assert.Empty(Host.Errors);
 	}
 

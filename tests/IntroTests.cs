@@ -115,11 +115,11 @@ public class IntroTests : IDisposable
 		Body("5_1", Vector3.zero);
 		Transform cart = Body("Cart", new Vector3(0, 121, 6)).transform;
 		cart.rigidbody.isKinematic = true;
-		Scene.Make("dummy").transform.position = new Vector3(-10, 120, 6);
-		foreach (string d in new[] { "dummy", "f", "s" }) Enemy("dummy/" + d, new Vector3(-10, 120, 6)).gameObject.SetActive(false);
 		GameObject robonoid = Scene.Make("Robonoid/Dummy01/Bip01/Bip01 Pelvis/dummy").transform.root.gameObject;
 		Clips(robonoid, "Run", "Attack", "TimeOut").clip = robonoid.animation.GetClip("Run");
 		Scene.Make("Robonoid/Fx_CG_Robonoid_Skill");
+		Scene.Make("dummy").transform.position = new Vector3(-10, 120, 6);
+		foreach (string d in new[] { "dummy", "f", "s" }) Enemy("dummy/" + d, new Vector3(-10, 120, 6)).gameObject.SetActive(false);
 		Scene.Make("Trigger_Crane2/FX_CG_MagneticField").SetActive(false);
 		CStartsceneEnemy g1 = Enemy("g1", new Vector3(-4, 120, 6)), g2 = Enemy("g2", new Vector3(-6, 120, 6)), g3 = Enemy("g3", new Vector3(-8, 120, 6));
 		Host.RunFrames(2);
@@ -407,6 +407,7 @@ public class IntroTests : IDisposable
 	{
 		Stage();
 		foreach (string c in new[] { "Icon/0", "Disable", "body/guide", "body/fp", "body/rp" }) Scene.Make("UI/Icons/1/" + c);
+		Scene.Make("UI/Icons/1/body/fp").transform.localPosition = Vector3.right;
 		Scene.Make<BoxCollider2D>("UI/Icons/1/Icon");
 		Body("UI/Icons/1/body", Vector3.zero).AddComponent<CDisplayguide>().gameObject.SetActive(false);
 		Scene.Box("Ground", new Vector3(40, 0, 6), new Vector3(200, 1, 10));
@@ -420,6 +421,9 @@ public class IntroTests : IDisposable
 		Assert.Equal(0f, Time.timeScale);
 		GameObject item = GameObject.Find("body(Clone)");
 		Assert.Equal(new Vector3(45, 0.5f, 6), item.transform.FindChild("guide").position);
+		Scene.Point(Camera.main, new Vector3(139.5f, 0, 0));
+		Host.Frame();
+		Assert.Equal(0.5f, item.transform.FindChild("guide").position.y);
 		Scene.Point(Camera.main, new Vector3(42, 0, 0));
 		Release();
 		Assert.True(CUVAni.Instance.isdone && !t && item.rigidbody.useGravity && !item.rigidbody.isKinematic);
