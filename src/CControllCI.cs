@@ -45,14 +45,14 @@ public class CControllCI : MonoBehaviour {
 					if(CNetWork.Instance.startmaintaintime < CNetWork.Instance.endmaintaintime){
 						// The maintenance offsets are in milliseconds, so multiplying by 10000
 						// turns them back into ticks for AddTicks.
-						string date = System.DateTime.Now.AddTicks((long)CNetWork.Instance.startmaintaintime*10000).Year + "/" + System.DateTime.Now.AddTicks((long)CNetWork.Instance.startmaintaintime*10000).Month + "/" + System.DateTime.Now.AddTicks((long)CNetWork.Instance.startmaintaintime*10000).Day;
-						int yy = System.DateTime.Now.AddTicks((long)CNetWork.Instance.startmaintaintime*10000).Year;
-						int mm = System.DateTime.Now.AddTicks((long)CNetWork.Instance.startmaintaintime*10000).Month;
-						int dd = System.DateTime.Now.AddTicks((long)CNetWork.Instance.startmaintaintime*10000).Day;
-						int h1 = System.DateTime.Now.AddTicks((long)CNetWork.Instance.startmaintaintime*10000).Hour;
-						int m1 = System.DateTime.Now.AddTicks((long)CNetWork.Instance.startmaintaintime*10000).Minute;
-						int h2 = System.DateTime.Now.AddTicks((long)CNetWork.Instance.endmaintaintime*10000).Hour;
-						int m2 = System.DateTime.Now.AddTicks((long)CNetWork.Instance.endmaintaintime*10000).Minute;
+						string date = System.DateTime.Now.AddTicks(CNetWork.Instance.startmaintaintime*10000).Year + "/" + System.DateTime.Now.AddTicks(CNetWork.Instance.startmaintaintime*10000).Month + "/" + System.DateTime.Now.AddTicks(CNetWork.Instance.startmaintaintime*10000).Day;
+						int yy = System.DateTime.Now.AddTicks(CNetWork.Instance.startmaintaintime*10000).Year;
+						int mm = System.DateTime.Now.AddTicks(CNetWork.Instance.startmaintaintime*10000).Month;
+						int dd = System.DateTime.Now.AddTicks(CNetWork.Instance.startmaintaintime*10000).Day;
+						int h1 = System.DateTime.Now.AddTicks(CNetWork.Instance.startmaintaintime*10000).Hour;
+						int m1 = System.DateTime.Now.AddTicks(CNetWork.Instance.startmaintaintime*10000).Minute;
+						int h2 = System.DateTime.Now.AddTicks(CNetWork.Instance.endmaintaintime*10000).Hour;
+						int m2 = System.DateTime.Now.AddTicks(CNetWork.Instance.endmaintaintime*10000).Minute;
 						// Minutes are snapped to half hours, e.g. 14:59 shows as 15 : 00 and 14:29
 						// as 14 : 30.
 						if(m1 >= 59){
