@@ -121,14 +121,14 @@ public class CNetWork : MonoBehaviour {
 		}
 		else
 		{
-			string temp = readStringFromFile("option.dat");
-			string[] ttemp = ase.AESDecrypt256(temp).Split(new string[] { ", " },StringSplitOptions.None);
+			string line = readStringFromFile("option.dat");
+			string[] options = ase.AESDecrypt256(line).Split(new string[] { ", " },StringSplitOptions.None);
 			try
 			{
-				ticktime = long.Parse(ttemp[0]);
-				sound = bool.Parse(ttemp[1]);
-				volume = float.Parse(ttemp[2]);
-				vibe = bool.Parse(ttemp[3]);
+				ticktime = long.Parse(options[0]);
+				sound = bool.Parse(options[1]);
+				volume = float.Parse(options[2]);
+				vibe = bool.Parse(options[3]);
 			}
 			catch (Exception)
 			{
@@ -177,16 +177,16 @@ public class CNetWork : MonoBehaviour {
 				{
 					lastcapain = 1;
 					sdata.Clear();
-					string[] temp2 = received[1].Split(new char[] { ',' });
-					for (int i = 0; i < temp2.Length; i++)
+					string[] entries = received[1].Split(new char[] { ',' });
+					for (int i = 0; i < entries.Length; i++)
 					{
-						if (temp2[i].Length > 0)
+						if (entries[i].Length > 0)
 						{
-							string[] a = temp2[i].Split(new char[] { '|' });
-							sdata.Add(new stagedata(int.Parse(a[1]), a[0]));
-							if (lastcapain < int.Parse(a[1]))
+							string[] parts = entries[i].Split(new char[] { '|' });
+							sdata.Add(new stagedata(int.Parse(parts[1]), parts[0]));
+							if (lastcapain < int.Parse(parts[1]))
 							{
-								lastcapain = int.Parse(a[1]);
+								lastcapain = int.Parse(parts[1]);
 							}
 						}
 					}
@@ -217,7 +217,7 @@ public class CNetWork : MonoBehaviour {
 				}
 				if (received[0].Equals("umt"))
 				{
-					string dd = DateTime.Now.AddTicks(long.Parse(received[1]) * 10000).Year + "/" + DateTime.Now.AddTicks(long.Parse(received[1]) * 10000).Month + "/" + DateTime.Now.AddTicks(long.Parse(received[1]) * 10000).Day;
+					string date = DateTime.Now.AddTicks(long.Parse(received[1]) * 10000).Year + "/" + DateTime.Now.AddTicks(long.Parse(received[1]) * 10000).Month + "/" + DateTime.Now.AddTicks(long.Parse(received[1]) * 10000).Day;
 					int startyear = DateTime.Now.AddTicks(long.Parse(received[1]) * 10000).Year;
 					int startmonth = DateTime.Now.AddTicks(long.Parse(received[1]) * 10000).Month;
 					int startday = DateTime.Now.AddTicks(long.Parse(received[1]) * 10000).Day;
@@ -297,9 +297,9 @@ public class CNetWork : MonoBehaviour {
 
 				if (received[0].Equals("saf"))//social ID : 상대값
 				{
-					string[] ddd = received[2].Split(new char[] { '|' });
-					fdp.Add(new friendsdatapacket(received[1], int.Parse(ddd[0]), int.Parse(ddd[1])));
-					frp.Add(new friendsdatapacket(received[1], int.Parse(ddd[0]), int.Parse(ddd[1])));
+					string[] record = received[2].Split(new char[] { '|' });
+					fdp.Add(new friendsdatapacket(received[1], int.Parse(record[0]), int.Parse(record[1])));
+					frp.Add(new friendsdatapacket(received[1], int.Parse(record[0]), int.Parse(record[1])));
 				}
 				if (received[0].Equals("prn"))//내 랭킹
 				{
@@ -354,16 +354,16 @@ public class CNetWork : MonoBehaviour {
 				{
 					lasthard = 1;
 					hsdata.Clear();
-					string[] temp2 = received[1].Split(new char[] { ',' });
-					for (int i = 0; i < temp2.Length; i++)
+					string[] entries = received[1].Split(new char[] { ',' });
+					for (int i = 0; i < entries.Length; i++)
 					{
-						if (temp2[i].Length > 0)
+						if (entries[i].Length > 0)
 						{
-							string[] a = temp2[i].Split(new char[] { '|' });
-							hsdata.Add(new stagedata(int.Parse(a[1]), a[0]));
-							if (lasthard < int.Parse(a[1]))
+							string[] parts = entries[i].Split(new char[] { '|' });
+							hsdata.Add(new stagedata(int.Parse(parts[1]), parts[0]));
+							if (lasthard < int.Parse(parts[1]))
 							{
-								lasthard = int.Parse(a[1]);
+								lasthard = int.Parse(parts[1]);
 							}
 						}
 					}
@@ -378,33 +378,33 @@ public class CNetWork : MonoBehaviour {
 				{
 
 					invp.Clear();
-					string[] temp2 = received[1].Split(new char[] { ',' });
-					for (int i = 0; i < temp2.Length; i++)
+					string[] entries = received[1].Split(new char[] { ',' });
+					for (int i = 0; i < entries.Length; i++)
 					{
-						if (temp2[i].Length > 0)
+						if (entries[i].Length > 0)
 						{
-							string[] a = temp2[i].Split(new char[] { '|' });
-							invp.Add(new inventorydata(int.Parse(a[0]), int.Parse(a[1])));
+							string[] parts = entries[i].Split(new char[] { '|' });
+							invp.Add(new inventorydata(int.Parse(parts[0]), int.Parse(parts[1])));
 						}
 					}
 				}
 				if (received[0].Equals("ch"))
 				{
-					string[] temp2 = received[1].Split(new char[] { '|' });
-					for (int i = 0; i < temp2.Length; i++)
+					string[] items = received[1].Split(new char[] { '|' });
+					for (int i = 0; i < items.Length; i++)
 					{
-						bool b = false;
+						bool known = false;
 						for (int j = 0; j < pcharging.Count; j++)
 						{
-							if (pcharging[j].Equals(temp2[i]))
+							if (pcharging[j].Equals(items[i]))
 							{
-								b = true;
+								known = true;
 								break;
 							}
 						}
-						if (!b)
+						if (!known)
 						{
-							this.pcharging.Add(temp2[i]);
+							this.pcharging.Add(items[i]);
 						}
 					}
 				}
@@ -433,13 +433,13 @@ public class CNetWork : MonoBehaviour {
 				if (received[0].Equals("swr"))
 				{
 					wrp.Clear();
-					string[] tempWorlrankstring = received[1].Split(new char[] { ',' });
-					for (int i = 0; i < tempWorlrankstring.Length; i++)
+					string[] entries = received[1].Split(new char[] { ',' });
+					for (int i = 0; i < entries.Length; i++)
 					{
-						if (tempWorlrankstring[i].Length > 0)
+						if (entries[i].Length > 0)
 						{
-							string[] get = tempWorlrankstring[i].Split(new char[] { '|' });
-							wrp.Add(new worldrankdata(int.Parse(get[0]), get[1], int.Parse(get[2]), int.Parse(get[3]), get[4]));
+							string[] parts = entries[i].Split(new char[] { '|' });
+							wrp.Add(new worldrankdata(int.Parse(parts[0]), parts[1], int.Parse(parts[2]), int.Parse(parts[3]), parts[4]));
 						}
 					}
 				}
@@ -447,26 +447,26 @@ public class CNetWork : MonoBehaviour {
 				if (received[0].Equals("shwr"))
 				{
 					whrp.Clear();
-					string[] tempWorlrankstring = received[1].Split(new char[] { ',' });
-					for (int i = 0; i < tempWorlrankstring.Length; i++)
+					string[] entries = received[1].Split(new char[] { ',' });
+					for (int i = 0; i < entries.Length; i++)
 					{
-						if (tempWorlrankstring[i].Length > 0)
+						if (entries[i].Length > 0)
 						{
-							string[] get = tempWorlrankstring[i].Split(new char[] { '|' });
-							whrp.Add(new worldhardrankdata(int.Parse(get[0]), get[1], int.Parse(get[2]), float.Parse(get[3]), get[4]));
+							string[] parts = entries[i].Split(new char[] { '|' });
+							whrp.Add(new worldhardrankdata(int.Parse(parts[0]), parts[1], int.Parse(parts[2]), float.Parse(parts[3]), parts[4]));
 						}
 					}
 				}
 				if (received[0].Equals("bi"))
 				{
-					string[] boostdata = received[1].Split(new char[] { ',' });
-					int boost1 = int.Parse(boostdata[0]);
-					int boost2 = int.Parse(boostdata[1]);
-					int boost3 = int.Parse(boostdata[2]);
-					int boost4 = int.Parse(boostdata[3]);	
-					int boost5 = int.Parse(boostdata[4]);
-					continuecupon = int.Parse(boostdata[5]);
-					pboost = new boostdata(boost1, boost2, boost3, boost4, boost5);
+					string[] counts = received[1].Split(new char[] { ',' });
+					int luckybox = int.Parse(counts[0]);
+					int petbot = int.Parse(counts[1]);
+					int startslot = int.Parse(counts[2]);
+					int fastbelt = int.Parse(counts[3]);	
+					int itemup = int.Parse(counts[4]);
+					continuecupon = int.Parse(counts[5]);
+					pboost = new boostdata(luckybox, petbot, startslot, fastbelt, itemup);
 					isboostringitem = true;
 
 				}
@@ -498,13 +498,13 @@ public class CNetWork : MonoBehaviour {
 				if (received[0].Equals("md"))//message
 				{
 					mdata.Clear();
-					string[] temp = received[1].Split(new char[] { ',' });
-					for (int i = 0; i < temp.Length; i++)
+					string[] entries = received[1].Split(new char[] { ',' });
+					for (int i = 0; i < entries.Length; i++)
 					{
-						if (temp[i].Length > 0)
+						if (entries[i].Length > 0)
 						{
-							string[] a = temp[i].Split(new char[] { '|' });
-							mdata.Add(new messagedata(int.Parse(a[0]), a[1], (a[2])));
+							string[] parts = entries[i].Split(new char[] { '|' });
+							mdata.Add(new messagedata(int.Parse(parts[0]), parts[1], (parts[2])));
 						}
 					}
 				}
@@ -523,36 +523,36 @@ public class CNetWork : MonoBehaviour {
 				if (received[0].Equals("uhd"))//하드모드 내 기록
 				{
 					lastharddistance = received[1];
-					string[] boostdata = received[1].Split(new char[] { '|' });
-					hdistance = float.Parse(boostdata[1]);
+					string[] record = received[1].Split(new char[] { '|' });
+					hdistance = float.Parse(record[1]);
 				}
 
 				if (received[0].Equals("uad"))
 				{
-					string[] temp = received[1].Split(new char[] { ',' });
-					for (int i = 0; i < temp.Length; i++)
+					string[] entries = received[1].Split(new char[] { ',' });
+					for (int i = 0; i < entries.Length; i++)
 					{
-						if (temp[i].Length > 0)
+						if (entries[i].Length > 0)
 						{
-							string[] fg = temp[i].Split(new char[] { '|' });
-							if (fg[1].Length > 0)
+							string[] parts = entries[i].Split(new char[] { '|' });
+							if (parts[1].Length > 0)
 							{
-								adp.Add(new userachievementdata(double.Parse(fg[1])));
+								adp.Add(new userachievementdata(double.Parse(parts[1])));
 							}
 						}
 					}
 				}
 				if (received[0].Equals("nad"))
 				{
-					string[] temp = received[1].Split(new char[] { ',' });
-					for (int i = 0; i < temp.Length; i++)
+					string[] entries = received[1].Split(new char[] { ',' });
+					for (int i = 0; i < entries.Length; i++)
 					{
-						if (temp[i].Length > 0)
+						if (entries[i].Length > 0)
 						{
-							string[] fg = temp[i].Split(new char[] { '|' });
-							if (fg[1].Length > 0)
+							string[] parts = entries[i].Split(new char[] { '|' });
+							if (parts[1].Length > 0)
 							{
-								ndp.Add(new userachievementdata(double.Parse(fg[1])));
+								ndp.Add(new userachievementdata(double.Parse(parts[1])));
 							}
 						}
 					}
