@@ -764,40 +764,40 @@ public class CNetWork : MonoBehaviour {
 
 	public bool isunlimitkey()
 	{
-		bool temp = false;
+		bool found = false;
 		for (int i = 0; i < pcharging.Count; i++)
 		{
 			if (pcharging[i].Equals("ulkey"))//ulKey
 			{
-				temp = true;
+				found = true;
 			}
 		}
-		return temp;
+		return found;
 	}
 	public bool isunlimitslot()
 	{
-		bool temp = false;
+		bool found = false;
 		for (int i = 0; i < pcharging.Count; i++)
 		{
 			if (pcharging[i].Equals("ulslot"))
 			{
-				temp = true;
+				found = true;
 			}
 		}
-		return temp;
+		return found;
 	}
 	public void inputCharging(string s)
 	{
-		bool temp = false;
+		bool found = false;
 		for (int i = 0; i < pcharging.Count; i++)
 		{
 			if (pcharging[i].Equals(s))
 			{
-				temp = true;
+				found = true;
 				break;
 			}
 		}
-		if (!temp)
+		if (!found)
 		{
 			pcharging.Add(s);
 		}
