@@ -20,21 +20,21 @@ public class CRemoteController : MonoBehaviour {
 			GetComponent<CDisplayguide>().enabled = false;
 		}
 		if(coll.transform.tag.Equals("Player")){
-			GameObject[] re = GameObject.FindGameObjectsWithTag("RoboTrigger");
+			GameObject[] robottriggers = GameObject.FindGameObjectsWithTag("RoboTrigger");
 			Vector3 start;
 			Vector3 end;
 			start = new Vector3();
 			end = new Vector3();
-			GameObject a;
-			a = null;
-			for(int i=0 ; i < re.Length ; i++){
-				a = re[i].transform.FindChild("Remote_Area").gameObject;
+			GameObject area;
+			area = null;
+			for(int i=0 ; i < robottriggers.Length ; i++){
+				area = robottriggers[i].transform.FindChild("Remote_Area").gameObject;
 				// Builds the Remote_Area bounds from its 2D box size around the transform
 				// position, ignoring offset and scale.
-				start.x = a.transform.position.x - ((BoxCollider2D)a.transform.GetComponent<BoxCollider2D>()).size.x/2;
-				start.y = a.transform.position.y - ((BoxCollider2D)a.transform.GetComponent<BoxCollider2D>()).size.y/2;
-				end.x = a.transform.position.x + ((BoxCollider2D)a.transform.GetComponent<BoxCollider2D>()).size.x/2;
-				end.y = a.transform.position.y + ((BoxCollider2D)a.transform.GetComponent<BoxCollider2D>()).size.y/2;
+				start.x = area.transform.position.x - ((BoxCollider2D)area.transform.GetComponent<BoxCollider2D>()).size.x/2;
+				start.y = area.transform.position.y - ((BoxCollider2D)area.transform.GetComponent<BoxCollider2D>()).size.y/2;
+				end.x = area.transform.position.x + ((BoxCollider2D)area.transform.GetComponent<BoxCollider2D>()).size.x/2;
+				end.y = area.transform.position.y + ((BoxCollider2D)area.transform.GetComponent<BoxCollider2D>()).size.y/2;
 				// Strict bounds: a controller exactly on the edge does not count.
 				if(this.transform.position.x > start.x){
 					if(this.transform.position.x < end.x){
@@ -42,7 +42,7 @@ public class CRemoteController : MonoBehaviour {
 							if(this.transform.position.y < end.y){
 								// Shows this colour's button on every robot trigger whose area
 								// holds the controller.
-								re[i].transform.FindChild("Remote_UI").FindChild(color).gameObject.SetActive(true);
+								robottriggers[i].transform.FindChild("Remote_UI").FindChild(color).gameObject.SetActive(true);
 							}
 						}
 					}
