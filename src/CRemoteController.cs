@@ -31,10 +31,10 @@ public class CRemoteController : MonoBehaviour {
 				area = robottriggers[i].transform.FindChild("Remote_Area").gameObject;
 				// Builds the Remote_Area bounds from its 2D box size around the transform
 				// position, ignoring offset and scale.
-				start.x = area.transform.position.x - ((BoxCollider2D)area.transform.GetComponent<BoxCollider2D>()).size.x/2;
-				start.y = area.transform.position.y - ((BoxCollider2D)area.transform.GetComponent<BoxCollider2D>()).size.y/2;
-				end.x = area.transform.position.x + ((BoxCollider2D)area.transform.GetComponent<BoxCollider2D>()).size.x/2;
-				end.y = area.transform.position.y + ((BoxCollider2D)area.transform.GetComponent<BoxCollider2D>()).size.y/2;
+				start.x = area.transform.position.x - area.transform.GetComponent<BoxCollider2D>().size.x/2;
+				start.y = area.transform.position.y - area.transform.GetComponent<BoxCollider2D>().size.y/2;
+				end.x = area.transform.position.x + area.transform.GetComponent<BoxCollider2D>().size.x/2;
+				end.y = area.transform.position.y + area.transform.GetComponent<BoxCollider2D>().size.y/2;
 				// Strict bounds: a controller exactly on the edge does not count.
 				if(this.transform.position.x > start.x){
 					if(this.transform.position.x < end.x){
