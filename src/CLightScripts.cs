@@ -19,12 +19,12 @@ public class CLightScripts : CTriggerConstruct {
 	
 	// Update is called once per frame
 	void Update () {
-		bool canrun = false;
+		bool ispause = false;
 		
 		if (CUVAni.Instance.isdone == false) {
-			canrun = true;
+			ispause = true;
 		}
-		if (!canrun) {
+		if (!ispause) {
 		if (light.enabled == true) {
 			if(isblink){
 				// The phase grows per frame, so blink speed follows frame rate; |cos| keeps

@@ -47,12 +47,12 @@ public class CTiggerGate : CTriggerConstruct
 	// Update is called once per frame
 	void Update ()
 	{
-		bool i = false;
+		bool ispause = false;
 		if(!CUVAni.Instance.isdone)
 		{
-			i = true;
+			ispause = true;
 		}
-		if(!i)
+		if(!ispause)
 		{
 			if(ison && timer <= 99000)
 			{

@@ -24,17 +24,17 @@ public class CTriggerSwitch : MonoBehaviour {
 				countshow.transform.position = new Vector3(transform.position.x,transform.position.y+1,transform.position.z+3);
 		}
 		
-		bool cango = false;
+		bool ispause = false;
 		// Clicks are taken only while CUVAni.Instance.isdone is true, so a paused tutorial blocks
 		// the switch.
 		if(!CUVAni.Instance.isdone)
 		{
-			cango = true;
+			ispause = true;
 		}
 		
 
 
-		if(!cango&&Input.GetButtonUp("Fire1"))
+		if(!ispause&&Input.GetButtonUp("Fire1"))
 		{
 			ray= ui.camera.ScreenPointToRay (Input.mousePosition);
 			if(Physics.Raycast(ray,out hit)){
