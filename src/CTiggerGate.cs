@@ -12,7 +12,7 @@ public class CTiggerGate : CTriggerConstruct
 	public bool isopend = false;
 	public float closetimer = 0;
 	long timer;
-	long actvietime;
+	long lastframetime;
 	
 	// Use this for initialization
 	void Start ()
@@ -41,7 +41,7 @@ public class CTiggerGate : CTriggerConstruct
 		if (GameObject.Find ("Player").GetComponent<CCharacterController> ().reset) {
 			reset ();
 		}
-		actvietime = System.DateTime.Now.Ticks/10000;
+		lastframetime = System.DateTime.Now.Ticks/10000;
 	}
 	
 	// Update is called once per frame
@@ -60,7 +60,7 @@ public class CTiggerGate : CTriggerConstruct
 				{
 					// Counts down milliseconds since the previous frame; time while CUVAni is not
 					// done is skipped.
-					timer -= System.DateTime.Now.Ticks/10000-actvietime;
+					timer -= System.DateTime.Now.Ticks/10000-lastframetime;
 				}
 				else
 				{
@@ -72,7 +72,7 @@ public class CTiggerGate : CTriggerConstruct
 				}
 			}
 		}
-		actvietime = System.DateTime.Now.Ticks/10000;
+		lastframetime = System.DateTime.Now.Ticks/10000;
 	}
 	
 	private void reset ()
