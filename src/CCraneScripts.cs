@@ -32,12 +32,12 @@ public class CCraneScripts : CTriggerConstruct {
 	
 	// Update is called once per frame
 	void Update () {
-		bool start = false;
+		bool ispause = false;
 		if(!CUVAni.Instance.isdone){
-			start = true;
+			ispause = true;
 		}
 		
-		if(!start){
+		if(!ispause){
 			if(ispick){
 				// The endpoint marker is shown only while something is held, so the drop trigger
 				// fires only when carrying.

@@ -12,13 +12,13 @@ public class CDirMoveControllers : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool start = false;
+		bool ispause = false;
 		
 		if(!CUVAni.Instance.isdone){
-			start =true;
+			ispause =true;
 		}
 		
-		if(!start){
+		if(!ispause){
 			// The move is scaled by elapsed milliseconds; dir is negated, so objects travel
 			// opposite to dir.
 			transform.position += dir * -0.003f * ((System.DateTime.Now).Ticks / 10000 - strarttimer);

@@ -35,19 +35,19 @@ private bool isonplayer, ismoving, ridingplayer, isarcadeend;
 	
 	// Update is called once per frame
 	void Update () {
-		bool canrun = false;
+		bool ispause = false;
 		
-		// canrun is true while CUVAni has not finished, and the lift only runs when canrun is
-		// false, so it stays still during that animation and on level 1.
+		// ispause is true while CUVAni has not finished, and the lift only runs when ispause is
+		// false, so it stays still during that animation, except on level 1.
 		if (CUVAni.Instance.isdone == false) {
-			canrun = true;
+			ispause = true;
 		}
 		
 		if (Application.loadedLevel == 1) {
-			canrun = false;
+			ispause = false;
 		}	
 		
-		if (!canrun) {
+		if (!ispause) {
 		if (ismoving) {
 				if (System.DateTime.Now.Ticks / 10000 > waittimer) {
 					if(!ads[0].isPlaying){

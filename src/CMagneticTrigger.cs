@@ -24,12 +24,12 @@ public class CMagneticTrigger : CTriggerConstruct {
 	
 	// Update is called once per frame
 	void Update () {
-		bool canrun = false;
+		bool ispause = false;
 		
 		if (CUVAni.Instance.isdone == false) {
-			canrun = true;
+			ispause = true;
 		}
-		if (!canrun) {
+		if (!ispause) {
 		//endpoint viewer
 		if(ispick){
 			if(transform.root.FindChild("endpoint").gameObject.activeInHierarchy == false){

@@ -18,13 +18,13 @@ public class CTriggerUpDown : CTriggerConstruct {
 	
 	// Update is called once per frame
 	void Update () {
-		bool cango = false;
+		bool ispause = false;
 		if(!CUVAni.Instance.isdone)
 		{
-			cango = true;
+			ispause = true;
 		}
 		
-		if(!cango){
+		if(!ispause){
 
 			if(ison){
 
