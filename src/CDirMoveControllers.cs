@@ -5,9 +5,9 @@ public class CDirMoveControllers : MonoBehaviour {
 	// Use this for initialization
 	public Vector3 dir;
 
-	private long strarttimer;
+	private long lastframetime;
 	void Start () {
-		strarttimer = (System.DateTime.Now).Ticks / 10000;
+		lastframetime = (System.DateTime.Now).Ticks / 10000;
 	}
 	
 	// Update is called once per frame
@@ -21,8 +21,8 @@ public class CDirMoveControllers : MonoBehaviour {
 		if(!ispause){
 			// The move is scaled by elapsed milliseconds; dir is negated, so objects travel
 			// opposite to dir.
-			transform.position += dir * -0.003f * ((System.DateTime.Now).Ticks / 10000 - strarttimer);
+			transform.position += dir * -0.003f * ((System.DateTime.Now).Ticks / 10000 - lastframetime);
 		}
-		strarttimer = (System.DateTime.Now).Ticks / 10000;
+		lastframetime = (System.DateTime.Now).Ticks / 10000;
 	}
 }
