@@ -212,13 +212,13 @@ public class CMagneticTrigger : CTriggerConstruct {
 
 						}
 						//check mass and set falsereturn
-						float massgap = 0;
+						float totalmass = 0;
 						if (targets.Count > 0) {
 								for (int i=0; i<targets.Count; i++) {
-										massgap += targets [i].rigidbody.mass;
+										totalmass += targets [i].rigidbody.mass;
 								}
 						}
-						if (massgap > maxmass) {
+						if (totalmass > maxmass) {
 								ispick = false;
 								cranestate = 0;
 								if (targets.Count > 0 && targets.Count > 0) {
