@@ -7,7 +7,7 @@ using UnityEngine;
 public class CTiggerCrane : CTriggerConstruct
 {
 	Vector3 dir;
-	GameObject controll;
+	GameObject wire;
 	bool ison = false;
 	int repeatc;
 
@@ -15,7 +15,7 @@ public class CTiggerCrane : CTriggerConstruct
 	void Start ()
 	{
 		ison = isauto;
-		controll = this.transform.FindChild ("Bone_Wire").gameObject;
+		wire = this.transform.FindChild ("Bone_Wire").gameObject;
 		// az is a millisecond cooldown; on and off are ignored until it passes, giving one change
 		// per second.
 		az = System.DateTime.Now.Ticks/10000;
@@ -38,7 +38,7 @@ public class CTiggerCrane : CTriggerConstruct
 	{
 		repeatc--;
 		if (repeatc <= 0) {
-			controll.GetComponent<CVibeWire> ().isactive = false;
+			wire.GetComponent<CVibeWire> ().isactive = false;
 		}
 	}
 	
@@ -65,7 +65,7 @@ public class CTiggerCrane : CTriggerConstruct
 	{
 		if (s.Equals ("Blue")) {	
 			if (System.DateTime.Now.Ticks / 10000 > az && repeatc > 0) {
-				controll.GetComponent<CVibeWire> ().isactive = true;
+				wire.GetComponent<CVibeWire> ().isactive = true;
 				az = System.DateTime.Now.Ticks / 10000 + 1000;
 			}
 		}
@@ -75,7 +75,7 @@ public class CTiggerCrane : CTriggerConstruct
 	{
 		if (s.Equals ("Blue")) {
 			if (System.DateTime.Now.Ticks / 10000 > az) {
-				controll.GetComponent<CVibeWire> ().isactive = false;
+				wire.GetComponent<CVibeWire> ().isactive = false;
 				az = System.DateTime.Now.Ticks / 10000 + 1000;
 
 			}
