@@ -6,12 +6,12 @@ using UnityEngine;
 /// </summary>
 public class CVibeWire : MonoBehaviour {
 	public bool isactive;
-	long t;
+	long lastframetime;
 	long runtime;
 	float angle;
 
 	void Start () {
-		t = System.DateTime.Now.Ticks/10000;
+		lastframetime = System.DateTime.Now.Ticks/10000;
 	}
 
 	void Update () {
@@ -22,18 +22,18 @@ public class CVibeWire : MonoBehaviour {
 			swing(0);
 		}else if(CUVAni.Instance.isdone && (isactive || runtime > 0)){
 			// A run once begun ends at rest, even when the wire is switched off meanwhile.
-			runtime += now - t;
+			runtime += now - lastframetime;
 			if(runtime >= 2000){
 				runtime = 0;
 				transform.parent.GetComponent<CTiggerCrane>().decrasecount();
 			}
 			swing(30f * (float)System.Math.Sin(runtime * System.Math.PI / 1000));
 		}
-		t = now;
+		lastframetime = now;
 	}
 
-	void swing(float a){
-		transform.Rotate(0, 0, a - angle);
-		angle = a;
+	void swing(float target){
+		transform.Rotate(0, 0, target - angle);
+		angle = target;
 	}
 }
