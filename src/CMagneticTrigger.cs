@@ -24,12 +24,12 @@ public class CMagneticTrigger : CTriggerConstruct {
 	
 	// Update is called once per frame
 	void Update () {
-		bool canrun = false;
+		bool ispause = false;
 		
 		if (CUVAni.Instance.isdone == false) {
-			canrun = true;
+			ispause = true;
 		}
-		if (!canrun) {
+		if (!ispause) {
 		//endpoint viewer
 		if(ispick){
 			if(transform.root.FindChild("endpoint").gameObject.activeInHierarchy == false){
@@ -212,13 +212,13 @@ public class CMagneticTrigger : CTriggerConstruct {
 
 						}
 						//check mass and set falsereturn
-						float massgap = 0;
+						float totalmass = 0;
 						if (targets.Count > 0) {
 								for (int i=0; i<targets.Count; i++) {
-										massgap += targets [i].rigidbody.mass;
+										totalmass += targets [i].rigidbody.mass;
 								}
 						}
-						if (massgap > maxmass) {
+						if (totalmass > maxmass) {
 								ispick = false;
 								cranestate = 0;
 								if (targets.Count > 0 && targets.Count > 0) {
