@@ -18,13 +18,13 @@ public class CStartsceneEnemy : MonoBehaviour {
     Vector3 targetvector;
     bool isout = false;
 
-    private Transform[] e = new Transform[3]; 
+    private Transform[] emoticons = new Transform[3]; 
 
 	// Use this for initialization
 	void Start () {
-        e[0] = this.transform.FindChild("enemy_emoticon_a");
-        e[1] = this.transform.FindChild("enemy_emoticon_f");
-        e[2] = this.transform.FindChild("enemy_emoticon_q");
+        emoticons[0] = this.transform.FindChild("enemy_emoticon_a");
+        emoticons[1] = this.transform.FindChild("enemy_emoticon_f");
+        emoticons[2] = this.transform.FindChild("enemy_emoticon_q");
 	}
 	
 	// Update is called once per frame
@@ -67,7 +67,7 @@ public class CStartsceneEnemy : MonoBehaviour {
         {
             Quaternion q = Quaternion.identity;
             q.eulerAngles = new Vector3(0, 180, 0);
-            e[i].rotation = q;
+            emoticons[i].rotation = q;
         }
         
 
