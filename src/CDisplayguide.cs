@@ -8,7 +8,7 @@ public class CDisplayguide : MonoBehaviour {
 	public Vector3 pivot;
 	GameObject guide;
 	bool ispick;
-	Vector2[] v = new Vector2[2];
+	Vector2[] probepoints = new Vector2[2];
 	// Use this for initialization
 	void Start () {
 		guide = transform.FindChild ("guide").gameObject;
@@ -43,12 +43,12 @@ public class CDisplayguide : MonoBehaviour {
 			Vector2 vec = new Vector2();
 			// If a ray misses, its point from the last frame that hit is kept, but its hit is emptied.
 			if ( Physics.Raycast( ray[0] , out hit[0] )) {
-				v[0] = new Vector2(hit [0].point.x, hit [0].point.y);
+				probepoints[0] = new Vector2(hit [0].point.x, hit [0].point.y);
 			}
 			if(Physics.Raycast( ray[1] , out hit[1] )){
-				v[1] = new Vector2(hit[1].point.x, hit[1].point.y);
+				probepoints[1] = new Vector2(hit[1].point.x, hit[1].point.y);
 			}
-			vec = v[0] - v[1];
+			vec = probepoints[0] - probepoints[1];
 			// The ground slope between the front and rear probes is in radians; 57.3 turns it into
 			// degrees.
 			float angle = Mathf.Atan2(vec.y, vec.x);
