@@ -7,7 +7,7 @@ public class CTutorialController : MonoBehaviour {
 	public int state;
 	double timer;
 	int step;
-	float direction;
+	float slideoffset;
 	// Use this for initialization
 	void Start () {
 		timer = System.DateTime.Now.Ticks/10000;
@@ -38,10 +38,10 @@ public class CTutorialController : MonoBehaviour {
 		}
 		else if(step ==2)
 		{
-			// direction only tracks slide distance. From 0 to -10 in 0.04 steps is 250 frames,
+			// slideoffset tracks the slide distance. From 0 to -10 in 0.04 steps is 250 frames,
 			// about 10 units right.
-			if(direction > -10){
-				direction -= 0.04f;
+			if(slideoffset > -10){
+				slideoffset -= 0.04f;
 				transform.FindChild("bomb").position += Vector3.right*0.04f;
 				transform.FindChild("touched").position += Vector3.right*0.04f;
 			}
@@ -55,8 +55,8 @@ public class CTutorialController : MonoBehaviour {
 		{
 			// The return runs from about -10 back to 0, the same 10 units left, so each loop ends
 			// where it began.
-			if(direction<0){
-				direction += 0.04f;
+			if(slideoffset<0){
+				slideoffset += 0.04f;
 				transform.FindChild("bomb").position += Vector3.left*0.04f;
 				transform.FindChild("touched").position += Vector3.left*0.04f;
 			}
