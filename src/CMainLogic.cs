@@ -189,21 +189,21 @@ public class CMainLogic : MonoBehaviour {
 				if (CGenerateItem.Instance.gitems.Count > gitemindex) {
 					if (GameObject.Find ("Player").transform.position.x >= CGenerateItem.Instance.gitems[gitemindex].min.x && GameObject.Find ("Player").transform.position.x <= CGenerateItem.Instance.gitems[gitemindex].max.x && GameObject.Find ("Player").transform.position.y >= CGenerateItem.Instance.gitems[gitemindex].min.y && GameObject.Find ("Player").transform.position.y <= CGenerateItem.Instance.gitems[gitemindex].max.y) {
 						if (addtime >= (2.0f - CLevelScripts.Instance.level * 0.5f)) {
-							int tprobabl = 0;
+							int weightsum = 0;
 				
 							// Weighted pick. Weights are summed, a value is drawn from 0 up to the
 							// total, and the item whose cumulative band contains it is spawned.
 							// Weights 50 and 50 give a total of 100.
 							for (int i = 0; i < CGenerateItem.Instance.gitems[gitemindex].probabillity.Length; i++) {
-								tprobabl += CGenerateItem.Instance.gitems[gitemindex].probabillity[i];
+								weightsum += CGenerateItem.Instance.gitems[gitemindex].probabillity[i];
 							}
 				
-							int prob = Random.Range (0, tprobabl);
-							tprobabl = 0;
+							int prob = Random.Range (0, weightsum);
+							weightsum = 0;
 							GameObject tempobj = null;
 				
 							for (int i = 0; i < CGenerateItem.Instance.gitems[gitemindex].probabillity.Length; i++) {
-								if (prob >= tprobabl && prob < tprobabl + CGenerateItem.Instance.gitems[gitemindex].probabillity[i]) {
+								if (prob >= weightsum && prob < weightsum + CGenerateItem.Instance.gitems[gitemindex].probabillity[i]) {
 									tempobj = Instantiate (generateitem [i]) as GameObject;
 					
 									// Index 0 is tilted on z and tagged 1, index 5 is unrotated
@@ -239,7 +239,7 @@ public class CMainLogic : MonoBehaviour {
 									}
 								}
 					
-								tprobabl += CGenerateItem.Instance.gitems[gitemindex].probabillity[i];
+								weightsum += CGenerateItem.Instance.gitems[gitemindex].probabillity[i];
 							}
 				
 							addtime = 0.0f;
