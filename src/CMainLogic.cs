@@ -518,7 +518,6 @@ public class CMainLogic : MonoBehaviour {
 
 	public Vector3 GetWorldMousePosition () {
 		Vector3 mp = GetMousePosition();
-		Vector3 tv = transform.position;
 
 		// Depth 50 sets the distance from the camera of the world plane that picks and drops map
 		// onto.

@@ -193,8 +193,7 @@ public class CStartScenePlayer : MonoBehaviour {
                 temp.transform.localPosition = new Vector3(0.0f, 1.2f, 0.3f);
                 temp.SetActive(true);
 
-                AnimationClip clip = robonoid.animation.GetClip("Attack");
-                robonoid.animation.clip = clip;
+                robonoid.animation.clip = robonoid.animation.GetClip("Attack");
                 robonoid.animation.Play();
 
                 if (dummy.Count > 0)
@@ -211,8 +210,7 @@ public class CStartScenePlayer : MonoBehaviour {
             // Once the attack clip ends, the robot goes back to running.
             if (robonoid.animation.clip.name.Equals("Attack")&&!robonoid.animation.isPlaying)
             {
-                AnimationClip clip = robonoid.animation.GetClip("Run");
-                robonoid.animation.clip = clip;
+                robonoid.animation.clip = robonoid.animation.GetClip("Run");
                 robonoid.animation.Play();
             }
         }
