@@ -95,7 +95,7 @@ public class CBtn_ArrowScript : CUIInterface {
 					{
 					if(!isaction)
 					{
-						((CUIAnimation)tran.root.GetComponent<CUIAnimation>()).actionable(uinumber);
+						tran.root.GetComponent<CUIAnimation>().actionable(uinumber);
 
 						isaction = true;
 						active.SetActive(false);
@@ -104,7 +104,7 @@ public class CBtn_ArrowScript : CUIInterface {
 					}
 					else
 						{
-						((CUIAnimation)tran.root.GetComponent<CUIAnimation>()).actiondisable(uinumber);
+						tran.root.GetComponent<CUIAnimation>().actiondisable(uinumber);
 						
 						isaction = false;
 						active.SetActive(true);				
