@@ -7,8 +7,8 @@ public class CTextData : MonoBehaviour {
     public string option;
     private int data;
     private double starttime;
-    private int hour;
-    private int min;
+    private int minutes;
+    private int seconds;
     private int number;
 
 	// Use this for initialization
@@ -50,13 +50,12 @@ public class CTextData : MonoBehaviour {
 
         if (option.Equals("time"))
         {
-            // Elapsed whole seconds; 125 seconds shows "2 : 5" as minutes and seconds, despite the
-            // hour and min names.
+            // Elapsed whole seconds; 125 seconds shows "2 : 5" as minutes and seconds.
             double time = (System.DateTime.Now.Ticks / 10000 - starttime) / 1000;
-            hour = (int)(time / 60);
-            min = (int)(time % 60);
+            minutes = (int)(time / 60);
+            seconds = (int)(time % 60);
 
-            this.GetComponent<TextMesh>().text = hour + " : " + min;
+            this.GetComponent<TextMesh>().text = minutes + " : " + seconds;
         }
 
         if (option.Equals("gold"))
