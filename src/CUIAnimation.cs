@@ -103,8 +103,8 @@ public class CUIAnimation : MonoBehaviour {
 		}
 		// lastdistance is expected as "distance|diecount"; both parts must parse as integers. The
 		// player's row is added under the id "Me", which the friend ranking searches for later.
-		string[] tt = CNetWork.Instance.lastdistance.Split (new char[] {'|'});
-		ranks.Add (new friendsdatapacket("Me", int.Parse(tt[0]), int.Parse (tt[1])));
+		string[] myrecord = CNetWork.Instance.lastdistance.Split (new char[] {'|'});
+		ranks.Add (new friendsdatapacket("Me", int.Parse(myrecord[0]), int.Parse (myrecord[1])));
 		CNetWork.Instance.residuals.Clear();
 	}
 
@@ -312,17 +312,16 @@ public class CUIAnimation : MonoBehaviour {
 			if(frp.Count>0&&CNetWork.Instance.frp.Count<=0){
 				frp.Clear ();
 			}
-			// New friends are found by comparing fid. The matched flag is named isnew, but true
-			// means the friend is already listed.
+			// New friends are found by comparing fid.
 			if(CNetWork.Instance.frp.Count>frp.Count){
 				for(int i=0; i<CNetWork.Instance.frp.Count; i++){
-					bool isnew = false;
+					bool islisted = false;
 					for(int j=0; j<frp.Count; j++){
 						if(frp[j].fid.Equals(CNetWork.Instance.frp[i].fid)){
-							isnew = true;
+							islisted = true;
 						}
 					}
-					if(!isnew){
+					if(!islisted){
 						ranks.Add (new friendsdatapacket(CNetWork.Instance.frp[i].fid,CNetWork.Instance.frp[i].distance,CNetWork.Instance.frp[i].diecount));
 						frp.Add(new friendsdatapacket(CNetWork.Instance.frp[i].fid,CNetWork.Instance.frp[i].distance,CNetWork.Instance.frp[i].diecount));
 						frp.Sort(fc);
