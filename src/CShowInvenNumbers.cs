@@ -168,36 +168,36 @@ public class CShowInvenNumbers : MonoBehaviour {
 	/// one is, empty otherwise.
 	/// </summary>
 	void checkcollect(){
-		int[] tmp = new int[6];
-		// tmp[0] to tmp[5] belong to objects inve1 to inve6.
+		int[] owned = new int[6];
+		// owned[0] to owned[5] belong to objects inve1 to inve6.
 		for (int i=0; i<6; i++) {
-				tmp[i]=0;		
+				owned[i]=0;		
 		}
 		for (int i=0; i<CNetWork.Instance.invp.Count; i++) {
 		
 			if (CNetWork.Instance.invp [i].index > 1 && CNetWork.Instance.invp [i].index < 6) {
 				if (CNetWork.Instance.invp [i].count > 0) {
-					tmp [0]++;
+					owned [0]++;
 				}		
 			} else if (CNetWork.Instance.invp [i].index > 5 && CNetWork.Instance.invp [i].index < 10) {
 				if (CNetWork.Instance.invp [i].count > 0) {
-					tmp [1]++;
+					owned [1]++;
 				}
 			} else if (CNetWork.Instance.invp [i].index > 9 && CNetWork.Instance.invp [i].index < 14) {
 				if (CNetWork.Instance.invp [i].count > 0) {
-					tmp [2]++;
+					owned [2]++;
 				}
 			} else if (CNetWork.Instance.invp [i].index > 13 && CNetWork.Instance.invp [i].index < 18) {
 				if (CNetWork.Instance.invp [i].count > 0) {
-					tmp [3]++;
+					owned [3]++;
 				}
 			} else if (CNetWork.Instance.invp [i].index > 17 && CNetWork.Instance.invp [i].index < 22) {
 				if (CNetWork.Instance.invp [i].count > 0) {
-					tmp [4]++;
+					owned [4]++;
 				}
 			} else if (CNetWork.Instance.invp [i].index > 21 && CNetWork.Instance.invp [i].index < 26) {
 				if (CNetWork.Instance.invp [i].count > 0) {
-					tmp [5]++;
+					owned [5]++;
 				}
 			}
 		
@@ -205,13 +205,13 @@ public class CShowInvenNumbers : MonoBehaviour {
 		// All backbox children are hidden before one is shown, so only one state is ever visible.
 		for (int i=0; i<6; i++) {
 		
-			if (tmp [i] > 3) {
+			if (owned [i] > 3) {
 				for(int j=0;j<this.transform.root.FindChild("inve"+(i+1)).FindChild("backbox").childCount;j++)
 				{
 					this.transform.root.FindChild("inve"+(i+1)).FindChild("backbox").GetChild(j).gameObject.SetActive(false);
 				}				
 				this.transform.root.FindChild("inve"+(i+1)).FindChild("backbox").FindChild("complete").gameObject.SetActive(true);
-			}	else if (tmp [i] > 0) {
+			}	else if (owned [i] > 0) {
 				for(int j=0;j<this.transform.root.FindChild("inve"+(i+1)).FindChild("backbox").childCount;j++)
 				{
 					this.transform.root.FindChild("inve"+(i+1)).FindChild("backbox").GetChild(j).gameObject.SetActive(false);
@@ -237,41 +237,41 @@ public class CShowInvenNumbers : MonoBehaviour {
 	public void revial(){
 		// These thresholds have to match the conditions in the branches below; if the two
 		// disagree, the effect is created but nothing is spent.
-		bool checkinput=false;
+		bool isshort=false;
 		if (index == 2) {
 			if(CNetWork.Instance.invp[0].count<=0)
-				checkinput=true;
+				isshort=true;
 			if(CNetWork.Instance.invp[1].count<=0)
-				checkinput=true;
+				isshort=true;
 		} else if (index == 3) {
 			if(CNetWork.Instance.invp[0].count<=0)
-				checkinput=true;
+				isshort=true;
 			if(CNetWork.Instance.invp[1].count<=1)
-				checkinput=true;
+				isshort=true;
 
 		} else if (index == 4) {
 			if(CNetWork.Instance.invp[0].count<=1)
-				checkinput=true;
+				isshort=true;
 			if(CNetWork.Instance.invp[1].count<=0)
-				checkinput=true;
+				isshort=true;
 		}else if (index == 5) {
 			if(CNetWork.Instance.invp[0].count<=1)
-				checkinput=true;
+				isshort=true;
 			if(CNetWork.Instance.invp[1].count<=2)
-				checkinput=true;
+				isshort=true;
 		}else if (index == 6) {
 			if(CNetWork.Instance.invp[0].count<=2)
-				checkinput=true;
+				isshort=true;
 			if(CNetWork.Instance.invp[1].count<=2)
-				checkinput=true;
+				isshort=true;
 		}else if (index == 7) {
 			if(CNetWork.Instance.invp[0].count<=3)
-				checkinput=true;
+				isshort=true;
 			if(CNetWork.Instance.invp[1].count<=3)
-				checkinput=true;
+				isshort=true;
 		}	
 		// When resources are short the sub popup is shown and nothing is spent or sent.
-		if (checkinput) {
+		if (isshort) {
 			this.transform.root.FindChild("sub_popup").gameObject.SetActive(true);
 			return;		
 		}
@@ -285,12 +285,12 @@ public class CShowInvenNumbers : MonoBehaviour {
 
 		// Copies the effect template instead of activating it, so the template stays available for
 		// later uses.
-		GameObject tmp = Instantiate(this.transform.root.FindChild("popup_s").FindChild("FXExplosion_ring_sub").gameObject) as GameObject;
-		tmp.transform.parent = this.transform.root.FindChild("popup_s");
-		tmp.transform.localPosition = new Vector3 (-0.1002381f, 0.7650864f, -2);
-		tmp.gameObject.SetActive (true);
+		GameObject effect = Instantiate(this.transform.root.FindChild("popup_s").FindChild("FXExplosion_ring_sub").gameObject) as GameObject;
+		effect.transform.parent = this.transform.root.FindChild("popup_s");
+		effect.transform.localPosition = new Vector3 (-0.1002381f, 0.7650864f, -2);
+		effect.gameObject.SetActive (true);
 
-		tmp.name = "effect";
+		effect.name = "effect";
 	
 
 		if (index == 2 && CNetWork.Instance.invp[0].count>0 && CNetWork.Instance.invp[1].count>0) {
