@@ -90,41 +90,41 @@ public class CUI_Inventory : MonoBehaviour {
 			}
 
 			// Per-set count of items held, in the same set order as inve1 to inve6.
-			int[] i_cm = new int[6];
+			int[] owned = new int[6];
 			for(int i=0;i<6;i++){
-				i_cm[i] = 0;
+				owned[i] = 0;
 			}
 
 			//check abcdef
 			for(int i=0;i<CNetWork.Instance.invp.Count;i++){
 				if(CNetWork.Instance.invp[i].index>1&&CNetWork.Instance.invp[i].index<6){
 					if(CNetWork.Instance.invp[i].count>0){
-						i_cm[0]++;
+						owned[0]++;
 					}
 				}
 				else if(CNetWork.Instance.invp[i].index>5&&CNetWork.Instance.invp[i].index<10){
 					if(CNetWork.Instance.invp[i].count>0){
-						i_cm[1]++;
+						owned[1]++;
 					}
 				}
 				else if(CNetWork.Instance.invp[i].index>9&&CNetWork.Instance.invp[i].index<14){
 					if(CNetWork.Instance.invp[i].count>0){
-						i_cm[2]++;
+						owned[2]++;
 					}
 				}
 				else if(CNetWork.Instance.invp[i].index>13&&CNetWork.Instance.invp[i].index<18){
 					if(CNetWork.Instance.invp[i].count>0){
-						i_cm[3]++;
+						owned[3]++;
 					}
 				}
 				else if(CNetWork.Instance.invp[i].index>17&&CNetWork.Instance.invp[i].index<22){
 					if(CNetWork.Instance.invp[i].count>0){
-						i_cm[4]++;
+						owned[4]++;
 					}
 				}
 				else if(CNetWork.Instance.invp[i].index>21&&CNetWork.Instance.invp[i].index<26){
 					if(CNetWork.Instance.invp[i].count>0){
-						i_cm[5]++;
+						owned[5]++;
 					}
 				}
 				
@@ -134,7 +134,7 @@ public class CUI_Inventory : MonoBehaviour {
 			for(int i=0;i<6;i++){
 				// All four items of a set held shows "complete", one to three shows "collect",
 				// none shows "empty".
-				if(i_cm[i]>3){
+				if(owned[i]>3){
 					// Every backbox child is hidden first so only one of the three states stays
 					// visible.
 					for(int j=0;j<transform.FindChild("inve"+(i+1).ToString()).FindChild("backbox").childCount;j++){
@@ -142,7 +142,7 @@ public class CUI_Inventory : MonoBehaviour {
 					}
 					transform.FindChild("inve"+(i+1).ToString()).FindChild("backbox").FindChild("complete").gameObject.SetActive(true);
 				}
-				else if(i_cm[i]>0){
+				else if(owned[i]>0){
 					for(int j=0;j<transform.FindChild("inve"+(i+1).ToString()).FindChild("backbox").childCount;j++){
 						transform.FindChild("inve"+(i+1).ToString()).FindChild("backbox").GetChild(j).gameObject.SetActive(false);
 					}
