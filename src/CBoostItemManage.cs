@@ -14,7 +14,7 @@ public class CBoostItemManage : MonoBehaviour {
 	private bool isset;
 	private bool isfinish = false;
 
-	private CResidual[] itm ;
+	private CResidual[] residuals ;
 
 	private bool isinit = false;
 
@@ -139,19 +139,19 @@ public class CBoostItemManage : MonoBehaviour {
 		if(transform.root.GetComponent<CUI_StageSelectScripts>()!= null)
 		{
 
-		if(itm == null)
+		if(residuals == null)
 		{
 			// CResidual objects are gathered once. After that, check() is called only on those
 			// that are inactive in the hierarchy.
-			itm = FindObjectsOfType(typeof(CResidual)) as CResidual[];
+			residuals = FindObjectsOfType(typeof(CResidual)) as CResidual[];
 		}
 		else
 		{
-			for(int i= 0 ; i < itm.Length ; i ++)
+			for(int i= 0 ; i < residuals.Length ; i ++)
 			{
-				if(!itm[i].gameObject.activeInHierarchy)
+				if(!residuals[i].gameObject.activeInHierarchy)
 				{
-					itm[i].check();
+					residuals[i].check();
 				}
 			}
 		}
@@ -304,16 +304,16 @@ public class CBoostItemManage : MonoBehaviour {
 		}
 
 		CStageInfo[] info = CNetWork.Instance.info;
-		// Expects names like "stage3": splitting on "stage" leaves the number in s[1], so "stage3"
+		// Expects names like "stage3": splitting on "stage" leaves the number in parts[1], so "stage3"
 		// leads to "stage4". A name without a number makes the parse throw.
-		string[] s = CNetWork.Instance.stagename.Split(new string[]{"stage"},System.StringSplitOptions.None);
+		string[] parts = CNetWork.Instance.stagename.Split(new string[]{"stage"},System.StringSplitOptions.None);
 		
-		string str = "stage"+(int.Parse(s[1])+1);
+		string nextname = "stage"+(int.Parse(parts[1])+1);
 
 		// If no stage with that name exists, selected stays as it was.
 		for(int i =0 ; i < info.Length ; i++)
 		{
-			if(info[i].gameObject.name.Equals(str))
+			if(info[i].gameObject.name.Equals(nextname))
 			{
 				selected = info[i];
 			}
