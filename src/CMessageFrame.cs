@@ -31,19 +31,19 @@ public class CMessageFrame : MonoBehaviour {
 		transform.localPosition = new Vector3 (-5.9f, 3.8f-1.8f * (i) , -1f);
 
 	}
-	public void init(string id, string i, int n)
+	public void init(string id, string text, int number)
 	{
 		transform.FindChild ("to").GetComponent<TextMesh> ().text = id;
-		messagenumber = n;
+		messagenumber = number;
 
 		// The button is renamed to the message number so a click handler can tell which message it
 		// belongs to.
-		transform.FindChild ("button").name = (n).ToString ();
-		servicemessage = i;
+		transform.FindChild ("button").name = (number).ToString ();
+		servicemessage = text;
 
 		// Codes "11" and "12" select localized gift texts; any other string is shown verbatim as
 		// the message.
-		if (i.Equals ("11")) 
+		if (text.Equals ("11")) 
 		{
 			// Unknown language codes fall back to English.
 			if(CNetWork.Instance.lanague.Equals("EN"))
@@ -60,7 +60,7 @@ public class CMessageFrame : MonoBehaviour {
 			}
 			transform.FindChild("message").GetComponent<TextMesh>().text = message;
 		}
-		else if(i.Equals ("12"))
+		else if(text.Equals ("12"))
 		{
 			if(CNetWork.Instance.lanague.Equals("EN"))
 			{
@@ -102,7 +102,7 @@ public class CMessageFrame : MonoBehaviour {
 		}
 		else
 		{
-			transform.FindChild("message").GetComponent<TextMesh>().text = i;
+			transform.FindChild("message").GetComponent<TextMesh>().text = text;
 		}
 
 	}
