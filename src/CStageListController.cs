@@ -55,7 +55,7 @@ public class CStageListController : MonoBehaviour {
                 {
                     // Splitting on "stage" gives more than one part only for names that contain
                     // it, marking a stage button hit.
-                    string[] stagename = hit.transform.name.Split(new string[] { "stage" }, System.StringSplitOptions.None);
+                    string[] nameparts = hit.transform.name.Split(new string[] { "stage" }, System.StringSplitOptions.None);
 
                     if (hit.transform.name.Equals("stage_leftside") || hit.transform.name.Equals("stage_rightside"))
                     {
@@ -72,7 +72,7 @@ public class CStageListController : MonoBehaviour {
                     }
                     else
                     {
-                        if (stagename.Length > 1)
+                        if (nameparts.Length > 1)
                         {
                             ispick = true;
                             selectstage = hit.transform.gameObject;
