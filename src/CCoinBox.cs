@@ -18,11 +18,11 @@ public class CCoinBox : MonoBehaviour {
 			for(int i=0;i<chance.Count;i++){
 				totalchance+=chance[i];
 			}
-			int boxitem=Random.Range(0,totalchance);
+			int roll=Random.Range(0,totalchance);
 			
 			totalchance=0;
 			for(int i=0;i<chance.Count;i++){
-				if(boxitem>=totalchance&&boxitem<totalchance+chance[i]){
+				if(roll>=totalchance&&roll<totalchance+chance[i]){
 					gold=i*4;
 				}
 				totalchance+=chance[i];
@@ -49,14 +49,14 @@ public class CCoinBox : MonoBehaviour {
 				}
 			}
 			if (isIn) {
-				bool flag=false;
+				bool isregistered=false;
 				for(int i=0;i<CReloadScripts.Instance.boxs.Count;i++){
 					if(CReloadScripts.Instance.boxs[i]==transform.root.gameObject){
-						flag=true;
+						isregistered=true;
 						break;
 					}
 				}
-				if(!flag){
+				if(!isregistered){
 					CReloadScripts.Instance.boxs.Add(transform.root.gameObject);
 				}
 			}
@@ -92,24 +92,24 @@ public class CCoinBox : MonoBehaviour {
 				transform.FindChild("Mesh").FindChild("Toolbox").GetComponent<NcCurveAnimation>().enabled=true;
 				// The collider is switched off so the box pays only once.
 				collider.enabled=false;
-				GameObject inmp=Instantiate(GameObject.Find("UI").transform.FindChild("displaygetitem").gameObject) as GameObject;
-				inmp.transform.parent=GameObject.Find("UI").transform;
-				inmp.transform.FindChild("items").FindChild("gold").gameObject.SetActive(true);
+				GameObject notice=Instantiate(GameObject.Find("UI").transform.FindChild("displaygetitem").gameObject) as GameObject;
+				notice.transform.parent=GameObject.Find("UI").transform;
+				notice.transform.FindChild("items").FindChild("gold").gameObject.SetActive(true);
 				if(GameObject.Find("UI").GetComponent<CUIAnimation>().dip.Count>0){
-					inmp.transform.localPosition=new Vector3(GameObject.Find("UI").GetComponent<CUIAnimation>().dip[GameObject.Find("UI").GetComponent<CUIAnimation>().dip.Count-1].item.transform.localPosition.x+1,3.5f,0);
+					notice.transform.localPosition=new Vector3(GameObject.Find("UI").GetComponent<CUIAnimation>().dip[GameObject.Find("UI").GetComponent<CUIAnimation>().dip.Count-1].item.transform.localPosition.x+1,3.5f,0);
 				}
 				else{
-					inmp.transform.localPosition=new Vector3(0,3.5f,0);
+					notice.transform.localPosition=new Vector3(0,3.5f,0);
 				}
-				inmp.transform.FindChild("items").FindChild("gold").FindChild("text").GetComponent<TextMesh>().text="x "+gold;
-				inmp.transform.Rotate(0,180,0);
-				inmp.SetActive(true);
+				notice.transform.FindChild("items").FindChild("gold").FindChild("text").GetComponent<TextMesh>().text="x "+gold;
+				notice.transform.Rotate(0,180,0);
+				notice.SetActive(true);
 				// Older pickup notices slide one unit left so the new one, shown for 3000 ms, sits
 				// to their right.
 				for(int i=0;i<GameObject.Find("UI").GetComponent<CUIAnimation>().dip.Count;i++){
 					GameObject.Find("UI").GetComponent<CUIAnimation>().dip[i].item.transform.localPosition+=Vector3.left;
 				}
-				GameObject.Find("UI").GetComponent<CUIAnimation>().dip.Add(new displaygetitmes(inmp,3000));
+				GameObject.Find("UI").GetComponent<CUIAnimation>().dip.Add(new displaygetitmes(notice,3000));
 				CReloadScripts.Instance.addgolds+=gold;
 			}
 		}
