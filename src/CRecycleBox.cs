@@ -3,11 +3,11 @@ using System.Collections.Generic;
 
 public class CRecycleBox : MonoBehaviour {
 	private bool isactive;
-	private string name;
+	private string itemname;
 	private bool iscopy;
 	public List<int> boxchance = new List<int>();
 	private bool checktime;
-	private long t;
+	private long lasttime;
 	private bool isinit;
 	/// <summary>
 	/// -1 means no item rolled yet; entering the trigger again only opens the box while it is
@@ -30,7 +30,7 @@ public class CRecycleBox : MonoBehaviour {
 			transform.FindChild("recycleboxitem").GetChild(i).gameObject.SetActive(false);
 			boxchance.Add(transform.FindChild("recycleboxitem").GetChild(i).GetComponent<CRecycleBoxAtrribute>().chance);
 		}
-		t = System.DateTime.Now.Ticks/10000;
+		lasttime = System.DateTime.Now.Ticks/10000;
 		animation.Stop();
 	}
 	
@@ -56,14 +56,14 @@ public class CRecycleBox : MonoBehaviour {
 				}
 			}
 			if(checkexist){
-				bool checkbox = false;
+				bool isregistered = false;
 				for(int i=0 ; i < CReloadScripts.Instance.boxs.Count ; i++){
 					if(CReloadScripts.Instance.boxs[i] == transform.root.gameObject){
-						checkbox = true;
+						isregistered = true;
 						break;
 					}	
 				}
-				if(!checkbox){
+				if(!isregistered){
 					CReloadScripts.Instance.boxs.Add(transform.root.gameObject);	
 				}
 			}
@@ -76,12 +76,12 @@ public class CRecycleBox : MonoBehaviour {
 			}	
 			// Picks 0 to total-1. With weights 30 and 70, 0..29 gives item 0 and 30..99 item 1. If
 			// the total is 0, Range returns 0 and no item is chosen.
-			int getr = Random.Range(0, chance);
+			int roll = Random.Range(0, chance);
 			chance = 0;
-			if(getr < boxchance[0]){
+			if(roll < boxchance[0]){
 				itemindex = 0;
 				transform.FindChild("recycleboxitem").GetChild(0).gameObject.SetActive(true);
-				name = transform.FindChild("recycleboxitem").GetChild(0).name;
+				itemname = transform.FindChild("recycleboxitem").GetChild(0).name;
 				// Rewards are counted only while connected: indexes under 100 are added as is, and
 				// 103 adds 28 plus one gold.
 				if(CNetWork.Instance.isConnect()){
@@ -99,10 +99,10 @@ public class CRecycleBox : MonoBehaviour {
 			}else{
 				for(int i=0 ; i < boxchance.Count ; i++){
 					// A weight of 0 can never be picked, because its range is empty.
-					if(getr >= chance && getr < chance + boxchance[i]){
+					if(roll >= chance && roll < chance + boxchance[i]){
 						itemindex = i;
 						transform.FindChild("recycleboxitem").GetChild(i).gameObject.SetActive(true);
-						name = transform.FindChild("recycleboxitem").GetChild(i).name;
+						itemname = transform.FindChild("recycleboxitem").GetChild(i).name;
 						if(CNetWork.Instance.isConnect()){
 							if(transform.FindChild("recycleboxitem").GetChild(i).GetComponent<CRecycleBoxAtrribute>().index < 100){
 								CReloadScripts.Instance.openbox ++;
@@ -128,26 +128,26 @@ public class CRecycleBox : MonoBehaviour {
 			// The display is made once; earlier displays move left by 1 and the new one goes right
 			// of the last.
 			if(!iscopy){
-				GameObject a = Instantiate(GameObject.Find("UI").transform.FindChild("displaygetitem").gameObject) as GameObject;
-				a.transform.parent = GameObject.Find("UI").transform;
-				if(a.transform.FindChild("items").FindChild(name) != null){
-					a.transform.FindChild("items").FindChild(name).gameObject.SetActive(true);
+				GameObject notice = Instantiate(GameObject.Find("UI").transform.FindChild("displaygetitem").gameObject) as GameObject;
+				notice.transform.parent = GameObject.Find("UI").transform;
+				if(notice.transform.FindChild("items").FindChild(itemname) != null){
+					notice.transform.FindChild("items").FindChild(itemname).gameObject.SetActive(true);
 				}
 				if(GameObject.Find("UI").GetComponent<CUIAnimation>().dip.Count > 0){
-					a.transform.localPosition = new Vector3(
+					notice.transform.localPosition = new Vector3(
 						GameObject.Find("UI").GetComponent<CUIAnimation>().dip[
 							GameObject.Find("UI").GetComponent<CUIAnimation>().dip.Count - 1].item.transform.localPosition.x + 1,
 						3.5f,
 						0);
 				}else{
-					a.transform.localPosition = new Vector3(0, 3.5f, 0);
+					notice.transform.localPosition = new Vector3(0, 3.5f, 0);
 				}
-				a.transform.Rotate(0,180,0);
-				a.SetActive(true);
+				notice.transform.Rotate(0,180,0);
+				notice.SetActive(true);
 				for(int i=0 ; i < GameObject.Find("UI").GetComponent<CUIAnimation>().dip.Count ; i++){
 					GameObject.Find("UI").GetComponent<CUIAnimation>().dip[i].item.transform.localPosition+=new Vector3(-1,0,0);
 				}
-				GameObject.Find("UI").GetComponent<CUIAnimation>().dip.Add(new displaygetitmes(a,3000));
+				GameObject.Find("UI").GetComponent<CUIAnimation>().dip.Add(new displaygetitmes(notice,3000));
 				iscopy = true;
 			}
 			// Grows by 0.2 per frame up to scale 4.
@@ -159,11 +159,11 @@ public class CRecycleBox : MonoBehaviour {
 		}
 		if(checktime){
 			// Counts down real elapsed milliseconds once an item is rolled.
-			timer -= System.DateTime.Now.Ticks/10000 - t;
+			timer -= System.DateTime.Now.Ticks/10000 - lasttime;
 			if(timer <= 0)
 				transform.parent.gameObject.SetActive(false);
 		}
-		t = System.DateTime.Now.Ticks/10000;
+		lasttime = System.DateTime.Now.Ticks/10000;
 	}
 	public void active(){
 		// All colliders are turned off so the player cannot set the box off again.
@@ -172,9 +172,9 @@ public class CRecycleBox : MonoBehaviour {
 		transform.parent.FindChild("invocation_effect").gameObject.SetActive(true);
 		transform.FindChild("Dummy_Body").localScale = new Vector3(0.0f, 0.0f, 0.0f);
 		isactive = true;
-		BoxCollider[] box = GetComponentsInChildren<BoxCollider>();
-		for(int i=0 ; i < box.Length ; i++){
-			box[i].enabled = false;
+		BoxCollider[] colliders = GetComponentsInChildren<BoxCollider>();
+		for(int i=0 ; i < colliders.Length ; i++){
+			colliders[i].enabled = false;
 		}
 		transform.root.FindChild("Recyclebox2").animation.Play();
 	}
