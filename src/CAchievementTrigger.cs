@@ -24,15 +24,15 @@ public class CAchievementTrigger : MonoBehaviour {
     {
         if(coll.tag.Equals("Player"))
         {
-            bool ischange = false;
+            bool isearned = false;
             for (int i = 0; i < CNetWork.Instance.adp.Count; i++)
             {
                 if (CNetWork.Instance.adp[i].number == long.Parse(achievementnumber))
                 {
-                    ischange = true;
+                    isearned = true;
                 }
             }
-            if (!ischange)
+            if (!isearned)
             {
                 CReloadScripts.Instance.archi += 1;
             }
@@ -47,15 +47,15 @@ public class CAchievementTrigger : MonoBehaviour {
                             if (CReloadScripts.Instance.diecount <= 0)
                             {
                                 CNetWork.Instance.send("req : achi : " + stagenames[1] + " : " + (int.Parse(achievementnumber)+9));
-                                bool ischange2 = false;
+                                bool isnodeathearned = false;
                                 for (int i = 0; i < CNetWork.Instance.adp.Count; i++)
                                 {
                                     if (CNetWork.Instance.adp[i].number == int.Parse(achievementnumber)+9)
                                     {
-                                        ischange2 = true;
+                                        isnodeathearned = true;
                                     }
                                 }
-                                if (!ischange2)
+                                if (!isnodeathearned)
                                 {
                                     CReloadScripts.Instance.archi += 1;
                                 }
