@@ -24,11 +24,11 @@ public class CCoinController : MonoBehaviour {
 				targetpos = GameObject.Find ("UI").transform.FindChild ("gold").FindChild ("3").position;
 			direction = Vector3.Normalize (targetpos - transform.position);
 		}
-		bool ismove = false;
+		bool ispaused = false;
 		if (!CUVAni.Instance.isdone) {
-			ismove = true;
+			ispaused = true;
 		}
-		if (!ismove) {
+		if (!ispaused) {
 			// The coin flies straight to the UI gold counter and is destroyed within 1 unit of it;
 			// it spins 0.3 degrees per ms.
 			if (Vector3.Distance (targetpos, transform.position) <= 1) {
