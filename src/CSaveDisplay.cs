@@ -14,7 +14,7 @@ public class CSaveDisplay : MonoBehaviour {
 	private string number;
 	private bool ischeck;
 	private bool iscopy;
-	private CGameEndPoint[] e;
+	private CGameEndPoint[] endpoints;
 	// Use this for initialization
 	void Awake () {
 	
@@ -39,13 +39,13 @@ public class CSaveDisplay : MonoBehaviour {
 		// End points are searched once, on the first frame, after all Start calls have run.
 		if (!ischeck) {
 			ischeck=true;
-			e = FindObjectsOfType(typeof(CGameEndPoint)) as CGameEndPoint[];
+			endpoints = FindObjectsOfType(typeof(CGameEndPoint)) as CGameEndPoint[];
 		} else {
 			// One navy copy per save point, made only once the level has an end point and a UI
 			// object; the first end point found sets the distance.
-			if(e.Length>0&&!iscopy&&GameObject.Find("UI")!=null)
+			if(endpoints.Length>0&&!iscopy&&GameObject.Find("UI")!=null)
 			{
-				float endpos = e[0].transform.position.x;
+				float endpos = endpoints[0].transform.position.x;
 				GameObject navy;
 				iscopy=true;
 				navy = Instantiate(GameObject.Find("UI").transform.FindChild("savenavy").gameObject) as GameObject;
