@@ -44,11 +44,11 @@ public class CReloadScripts : MonoBehaviour {
 			s = GetComponents<AudioSource>();
 			s[0].clip = Resources.Load("Sound/Stage1") as AudioClip;
 			s[1].clip = Resources.Load("Sound/Stage2") as AudioClip;
-			int index = Random.Range(0, 100);
+			int roll = Random.Range(0, 100);
 			s[0].Stop();
 			s[1].Stop();
 			// Either track has an even 50/50 chance.
-			if(index < 50){
+			if(roll < 50){
 				s[0].loop = true;
 				s[0].Play();
 			}else{
@@ -58,10 +58,10 @@ public class CReloadScripts : MonoBehaviour {
 		}else{
 			// A new track is picked only when neither is playing.
 			if(!s[0].isPlaying && !s[1].isPlaying){
-				int index = Random.Range(0, 100);
+				int roll = Random.Range(0, 100);
 				s[0].Stop();
 				s[1].Stop();
-				if(index < 50){
+				if(roll < 50){
 					s[0].loop = true;
 					s[0].Play();
 				}else{
@@ -110,8 +110,8 @@ public class CReloadScripts : MonoBehaviour {
 						for(int i=0 ; i < boxs.Count ; i++){
 							
 							if(boxs[i].activeInHierarchy){
-								int index = Random.Range(0, 100);
-								if(index%2 == 0){
+								int roll = Random.Range(0, 100);
+								if(roll%2 == 0){
 									count ++;
 									boxs[i].SetActive(false);
 								}
