@@ -155,8 +155,7 @@ public class CReloadScripts : MonoBehaviour {
                 _instance = GameObject.FindObjectOfType(typeof(CReloadScripts)) as CReloadScripts;
                 if(_instance == null)
                 {
-                    GameObject gam = new GameObject("SaveTrigger");
-                    _instance = gam.AddComponent<CReloadScripts>();
+                    _instance = new GameObject("SaveTrigger").AddComponent<CReloadScripts>();
 
                 }
             }
