@@ -5,10 +5,10 @@ public class CGeneItem
 	public Vector3 min;
 	public Vector3 max;
 	public int[] probabillity = new int[6];
-	public CGeneItem(Vector3 min, Vector3 max, int[] i)
+	public CGeneItem(Vector3 min, Vector3 max, int[] chances)
 	{
 		this.min = min;
 		this.max = max;
-		probabillity = i;
+		probabillity = chances;
 	}
 }
