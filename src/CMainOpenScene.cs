@@ -131,14 +131,14 @@ public class CMainOpenScene : MonoBehaviour {
 	float framealpha=0;
 	int usecount=0;
 	long tdelay=0;
-	CLockControll cl;
+	CLockControll lockcontrol;
 	bool issetting=false;
 	Vector3 centerdir;
 
 	void Update () {
-		if(cl==null){
+		if(lockcontrol==null){
 			if( GameObject.Find("UI")!=null){
-				cl=GameObject.Find("UI").transform.FindChild("Hud").FindChild("nonefever").FindChild("locked").GetComponent<CLockControll>();
+				lockcontrol=GameObject.Find("UI").transform.FindChild("Hud").FindChild("nonefever").FindChild("locked").GetComponent<CLockControll>();
 			}
 		}
 		// This block runs once. It clears startslotitem to -1 at the end, so the quick slot is
@@ -769,7 +769,7 @@ public class CMainOpenScene : MonoBehaviour {
 								if(usecount>usecon){
 									usecount=0;
 									tdelay=2000;
-									cl.Active();
+									lockcontrol.Active();
 								}
 							}
 						}
@@ -830,8 +830,8 @@ public class CMainOpenScene : MonoBehaviour {
 				tdelay-=DateTime.Now.Ticks/10000-(long)movetimer;
 				
 			}else{
-				if(cl.isActive())
-					cl.DeActive();
+				if(lockcontrol.isActive())
+					lockcontrol.DeActive();
 			}
 			
 		}
