@@ -414,9 +414,9 @@ public class CMainOpenScene : MonoBehaviour {
 				// Area0, Area1 and so on, each with a BoxCollider2D. If several areas match, the
 				// last one wins.
 				for(int a=0;a<generator.transform.childCount;a++){
-					Vector2 v=new Vector2(generator.transform.FindChild("Area"+a).position.x-generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+a).position.y-generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.y/2);
-					Vector2 v2=new Vector2(generator.transform.FindChild("Area"+a).position.x+generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+a).position.y+generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.y/2);
-					if(GameObject.Find("Player").transform.position.x>=v.x&&GameObject.Find("Player").transform.position.x<=v2.x&&GameObject.Find("Player").transform.position.y>=v.y&&GameObject.Find("Player").transform.position.y<=v2.y){
+					Vector2 areamin=new Vector2(generator.transform.FindChild("Area"+a).position.x-generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+a).position.y-generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.y/2);
+					Vector2 areamax=new Vector2(generator.transform.FindChild("Area"+a).position.x+generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+a).position.y+generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.y/2);
+					if(GameObject.Find("Player").transform.position.x>=areamin.x&&GameObject.Find("Player").transform.position.x<=areamax.x&&GameObject.Find("Player").transform.position.y>=areamin.y&&GameObject.Find("Player").transform.position.y<=areamax.y){
 						gitemindex=a;
 					}
 				}
@@ -427,13 +427,13 @@ public class CMainOpenScene : MonoBehaviour {
 				bool dora=true;
 				if(gitemindex>=0){
 					
-					Vector2 v=new Vector2(generator.transform.FindChild("Area"+gitemindex).position.x-generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+gitemindex).position.y-generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.y/2);
-					Vector2 v2=new Vector2(generator.transform.FindChild("Area"+gitemindex).position.x+generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+gitemindex).position.y+generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.y/2);
+					Vector2 areamin=new Vector2(generator.transform.FindChild("Area"+gitemindex).position.x-generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+gitemindex).position.y-generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.y/2);
+					Vector2 areamax=new Vector2(generator.transform.FindChild("Area"+gitemindex).position.x+generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+gitemindex).position.y+generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.y/2);
 					// If the area starts to the right of the player, the next area is used
 					// instead.
-					if(v.x>GameObject.Find("Player").transform.position.x)
+					if(areamin.x>GameObject.Find("Player").transform.position.x)
 						gitemindex+=1;
-					if(GameObject.Find("Player").transform.position.x>=v.x&&GameObject.Find("Player").transform.position.x<=v2.x&&GameObject.Find("Player").transform.position.y>=v.y&&GameObject.Find("Player").transform.position.y<=v2.y){
+					if(GameObject.Find("Player").transform.position.x>=areamin.x&&GameObject.Find("Player").transform.position.x<=areamax.x&&GameObject.Find("Player").transform.position.y>=areamin.y&&GameObject.Find("Player").transform.position.y<=areamax.y){
 						// With an empty belt the timer is cleared, so the next item arrives at
 						// once instead of waiting out the interval.
 						if(conveyorbelt.Count<=0){
@@ -605,16 +605,16 @@ public class CMainOpenScene : MonoBehaviour {
 					}
 					prevplayerpos=GameObject.Find("Player").transform.position.y;
 				}else if(GameObject.Find("Player").GetComponent<CCharacterController>().centercamera){
-					Vector3 vv=new Vector3(GameObject.Find("Player").transform.position.x,GameObject.Find("Player").GetComponent<CCharacterController>().fixcamy+CNetWork.Instance.camtoplayer,transform.position.z);
+					Vector3 centertarget=new Vector3(GameObject.Find("Player").transform.position.x,GameObject.Find("Player").GetComponent<CCharacterController>().fixcamy+CNetWork.Instance.camtoplayer,transform.position.z);
 					// The centred camera glides 0.3 units per frame toward the target in x and y.
 					// Within 1 unit it snaps to the target.
-					if(Vector3.Distance(vv,transform.position)>1){
-						centerdir=vv-transform.position;
+					if(Vector3.Distance(centertarget,transform.position)>1){
+						centerdir=centertarget-transform.position;
 						centerdir.Normalize();
 						centerdir.z=0;
 						camera.transform.position+=centerdir*0.3f;
 					}else{
-						camera.transform.position=vv;
+						camera.transform.position=centertarget;
 					}
 					
 					prevplayerpos=GameObject.Find("Player").transform.position.y;
