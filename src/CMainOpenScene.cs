@@ -479,20 +479,20 @@ public class CMainOpenScene : MonoBehaviour {
 									generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().items.Remove(generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().items[0]);
 								}
 							}else{
-								int ramval=0;
-								int chance;
+								int totalchance=0;
+								int roll;
 								// This is a weighted random pick. For weights 3 and 5 the total is
 								// 8 and the roll is 0 to 7. A roll of 0 to 2 picks index 0 and 3
 								// to 7 picks index 1.
 								for(int x=0;x<generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset.Count;x++){
-									ramval+=generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x];
+									totalchance+=generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x];
 								}
-								chance=UnityEngine.Random.Range(0,ramval);
-								ramval=0;
+								roll=UnityEngine.Random.Range(0,totalchance);
+								totalchance=0;
 								GameObject g=null;
 								for(int x=0;x<generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset.Count;x++){
 									
-									if(chance>=ramval&&chance<ramval+generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x]){
+									if(roll>=totalchance&&roll<totalchance+generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x]){
 										nextitem=x;
 										if(waitnextitem==null){
 											GameObject	gs=null;
@@ -512,7 +512,7 @@ public class CMainOpenScene : MonoBehaviour {
 										waitnextitem=new CItemControll(x,g);
 										
 									}
-									ramval+=generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x];
+									totalchance+=generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x];
 								}
 							}
 							// After any spawn attempt the next one is at least 1800 ms away.
