@@ -29,7 +29,7 @@ public class CMainOpenScene : MonoBehaviour {
 	double moveytime;
 	double delaytime;
 	double cameradelayyime=0;
-	int usecon=10;
+	int uselimit=10;
 	double genertaortimer=0;
 	GameObject spot;
 	public int scaleswitch=1;
@@ -115,7 +115,7 @@ public class CMainOpenScene : MonoBehaviour {
 			CNetWork.Instance.pusseboost.luckybox=false;
 			// This doubles the number of belt picks allowed before the lock engages (see usecount
 			// further down).
-			usecon=20;
+			uselimit=20;
 		}
 		if(CNetWork.Instance.pusseboost.startslot&&selected.isenableslot){
 			CNetWork.Instance.pusseboost.startslot=false;
@@ -764,9 +764,9 @@ public class CMainOpenScene : MonoBehaviour {
 								}
 								prevx=GetWorldMousePosition().x;
 								usecount++;
-								// After usecon+1 belt picks (11, or 21 with the boost), picks lock
+								// After uselimit+1 belt picks (11, or 21 with the boost), picks lock
 								// for 2000 ms and the lock display is shown.
-								if(usecount>usecon){
+								if(usecount>uselimit){
 									usecount=0;
 									tdelay=2000;
 									lockcontrol.Active();
