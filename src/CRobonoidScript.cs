@@ -86,7 +86,7 @@ public class CRobonoidScript : MonoBehaviour {
 			isblind = true;
 			remaintimer = System.DateTime.Now.Ticks/10000 + differencetimer;
 		}else{
-			if(!((AnimationClip)animation.clip).name.Equals("PowerOn")){
+			if(!animation.clip.name.Equals("PowerOn")){
 				differencetimer = remaintimer - System.DateTime.Now.Ticks/10000;
 			}
 			
@@ -147,7 +147,7 @@ public class CRobonoidScript : MonoBehaviour {
 					// A new skill starts only when attacklenght is at most 0, that is, no attack
 					// is still travelling.
 					if(hit.transform.name.Equals("skill") && attacklenght <= 0){
-						if(!((AnimationClip)animation.clip).name.Equals("Attack")){
+						if(!animation.clip.name.Equals("Attack")){
 							animation.clip = attack;
 							animation.Play();
 							audioclips[1].Stop();
@@ -180,13 +180,13 @@ public class CRobonoidScript : MonoBehaviour {
 				}
 			}
 			
-			if(!animation.isPlaying && ((AnimationClip)animation.clip).name.Equals("PowerOn")){
+			if(!animation.isPlaying && animation.clip.name.Equals("PowerOn")){
 				animation.clip = run;
 				animation.Play();
 				rigidbody.isKinematic = false;
 				remaintimer = System.DateTime.Now.Ticks/10000 + delaytimer;
 			}
-			if(((AnimationClip)animation.clip).name.Equals("Run")){
+			if(animation.clip.name.Equals("Run")){
 				if(!CReloadScripts.Instance.isendstage){
 					// Movement scales with the ms since the last frame; after the stage ends a
 					// fixed 35 ms step is used instead.
@@ -195,7 +195,7 @@ public class CRobonoidScript : MonoBehaviour {
 					transform.position += (dir* speed * -0.0021f) * 35; //remodeling
 				}
 					
-			}else if(((AnimationClip)animation.clip).name.Equals("Attack")){
+			}else if(animation.clip.name.Equals("Attack")){
 				transform.position += (dir* speed * -0.0021f) * (float)((System.DateTime.Now.Ticks/10000) - movetimer); //remodeling
 				// attacklenght adds up the distance covered during Attack and is set to 0 when Run
 				// resumes.
@@ -221,15 +221,15 @@ public class CRobonoidScript : MonoBehaviour {
 
 	void OnCollisionEnter(Collision coll){
 		
-		if(((AnimationClip)animation.clip).name.Equals("Run") && !audioclips[1].isPlaying){ //remodeling
+		if(animation.clip.name.Equals("Run") && !audioclips[1].isPlaying){ //remodeling
 			audioclips[1].Play();
 		}
-		if(((AnimationClip)animation.clip).name.Equals("Attack") && coll.transform.tag.Equals("Enemy")){
+		if(animation.clip.name.Equals("Attack") && coll.transform.tag.Equals("Enemy")){
 			coll.transform.root.GetComponent<CEnemyParents>().bounceout();
 		}
 		// During PowerOn, heavy non-kinematic background boxes (mass 95 or more) are pushed along
 		// Z with X position locked.
-		if(((AnimationClip)animation.clip).name.Equals("PowerOn") && coll.rigidbody && coll.transform.tag.Equals("BackgoundBox") && !coll.rigidbody.isKinematic && coll.rigidbody.mass >= 95){
+		if(animation.clip.name.Equals("PowerOn") && coll.rigidbody && coll.transform.tag.Equals("BackgoundBox") && !coll.rigidbody.isKinematic && coll.rigidbody.mass >= 95){
 			
 			coll.rigidbody.useGravity = true;
 			coll.rigidbody.constraints = RigidbodyConstraints.FreezePositionX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ;
