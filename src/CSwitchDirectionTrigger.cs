@@ -24,14 +24,14 @@ public class CSwitchDirectionTrigger : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		bool i = false;
+		bool ispaused = false;
 		// Timers freeze while CUVAni is not done; starttime is still refreshed below so the paused
 		// time is not counted later.
 		if(!CUVAni.Instance.isdone)
 		{
-			i = true;
+			ispaused = true;
 		}
-		if(!i)
+		if(!ispaused)
 		{
 
 	        if (isactive)
