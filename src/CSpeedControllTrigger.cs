@@ -9,18 +9,18 @@ public class CSpeedControllTrigger : MonoBehaviour {
 	public float enemyspeed=0.02f;
 	public float chaserspeed=0.02f;
 	public float timescale=1;
-	private CEnemyA2Controller[] e;
+	private CEnemyA2Controller[] enemies;
 	private bool isinit;
 	// Use this for initialization
 	void Start () {
-		e = FindObjectsOfType (typeof(CEnemyA2Controller)) as CEnemyA2Controller[];
+		enemies = FindObjectsOfType (typeof(CEnemyA2Controller)) as CEnemyA2Controller[];
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		// If no enemies were found at Start it searches once more, then stops searching.
-		if (e.Length <= 0 && !isinit) {
-			e = FindObjectsOfType (typeof(CEnemyA2Controller)) as CEnemyA2Controller[];
+		if (enemies.Length <= 0 && !isinit) {
+			enemies = FindObjectsOfType (typeof(CEnemyA2Controller)) as CEnemyA2Controller[];
 			isinit=true;
 		}
 	
@@ -29,12 +29,12 @@ public class CSpeedControllTrigger : MonoBehaviour {
 	void OnTriggerEnter(Collider coll){
 		if (coll.tag.Equals ("Player")) {
 			coll.transform.root.GetComponent<CCharacterController>().setSpeed(speed);
-			for(int i=0;i<e.Length;i++)
+			for(int i=0;i<enemies.Length;i++)
 			{
 				// Only enemies active at the moment of entry get the new speed.
-				if(e[i].isactive)
+				if(enemies[i].isactive)
 				{
-					e[i].speed=enemyspeed;
+					enemies[i].speed=enemyspeed;
 				}
 			}
 			GameObject.Find("Chaster").GetComponent<CChaserScripts>().basespeed=chaserspeed;
