@@ -983,13 +983,13 @@ public class CCharacterController : MonoBehaviour {
 		// is missing from the scene.
 		if (coll.transform.name.Equals("Item_Recall_Robonoid")) {
 			
-			GameObject newballoom = (GameObject)GameObject.Instantiate(GameObject.Find("FeverRobo"));
-			GameObject newballoom2 = (GameObject)GameObject.Instantiate(GameObject.Find("Robonoid"));
-			newballoom2.name = "Robonoid";
-			newballoom.transform.position = new Vector3(transform.position.x, transform.position.y + 5, 6);
-			newballoom2.transform.position = new Vector3(transform.position.x - (6 * gamedir), transform.position.y + 5, 6);
-			newballoom.transform.GetChild(0).rigidbody.isKinematic = false;
-			newballoom2.rigidbody.isKinematic = false;
+			GameObject newfeverrobo = (GameObject)GameObject.Instantiate(GameObject.Find("FeverRobo"));
+			GameObject newrobonoid = (GameObject)GameObject.Instantiate(GameObject.Find("Robonoid"));
+			newrobonoid.name = "Robonoid";
+			newfeverrobo.transform.position = new Vector3(transform.position.x, transform.position.y + 5, 6);
+			newrobonoid.transform.position = new Vector3(transform.position.x - (6 * gamedir), transform.position.y + 5, 6);
+			newfeverrobo.transform.GetChild(0).rigidbody.isKinematic = false;
+			newrobonoid.rigidbody.isKinematic = false;
 			audioclips[5].Play();
 			coll.transform.GetComponent<BoxCollider>().enabled = false;
 			Destroy(coll.gameObject);
