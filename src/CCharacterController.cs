@@ -62,8 +62,8 @@ public class CCharacterController : MonoBehaviour {
 	private double fallofftimer;
 	
 	/// <summary>
-	/// Flight props in setFly order: 0 balloon, 1 propeller, 2 jetpack. setFly picks index i-1 for
-	/// fly type i.
+	/// Flight props in setFly order: 0 balloon, 1 propeller, 2 jetpack. setFly picks index
+	/// flytype-1.
 	/// </summary>
 	private GameObject[] extraobject = new GameObject[3];
 	
@@ -737,11 +737,11 @@ public class CCharacterController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// i selects balloon (1), propeller (2) or jetpack (3). Higher types are faster, last a shorter
+	/// flytype selects balloon (1), propeller (2) or jetpack (3). Higher types are faster, last a shorter
 	/// time and fly lower: 0.5×/5 s/5, 1.5×/4 s/4, 2×/3 s/3. Other values still stop the player and
 	/// disable gravity but leave flystate at 0.
 	/// </summary>
-	public void setFly(int i) {
+	public void setFly(int flytype) {
 		isboosting = false;
 		GameObject newitemeffect = (GameObject)GameObject.Instantiate(transform.FindChild("Fx_CG_Itemtake").gameObject);
 		newitemeffect.transform.parent = transform;
@@ -760,21 +760,21 @@ public class CCharacterController : MonoBehaviour {
 			extraobject[s].SetActive(false);
 		}
 		audioclips[4].Play();
-		if (i == 1) {
+		if (flytype == 1) {
 			extraobject[0].SetActive(true);
 			playerspeed = speed*0.5f;
 			flystate = 1;
 			flytimer = System.DateTime.Now.Ticks/10000 + 5000;
 			limit_fly_y = 5;
 			audioclips[0].Play();
-		} else if (i == 2) {
+		} else if (flytype == 2) {
 			extraobject[1].SetActive(true);
 			playerspeed = speed*1.5f;
 			flystate = 2;
 			flytimer = System.DateTime.Now.Ticks/10000 + 4000;
 			limit_fly_y = 4;
 			audioclips[1].Play();
-		} else if (i == 3) {
+		} else if (flytype == 3) {
 			extraobject[2].SetActive(true);
 			playerspeed = speed*2.0f;
 			flystate = 3;
