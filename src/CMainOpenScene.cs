@@ -29,7 +29,7 @@ public class CMainOpenScene : MonoBehaviour {
 	double moveytime;
 	double delaytime;
 	double cameradelayyime=0;
-	int usecon=10;
+	int uselimit=10;
 	double genertaortimer=0;
 	GameObject spot;
 	public int scaleswitch=1;
@@ -115,7 +115,7 @@ public class CMainOpenScene : MonoBehaviour {
 			CNetWork.Instance.pusseboost.luckybox=false;
 			// This doubles the number of belt picks allowed before the lock engages (see usecount
 			// further down).
-			usecon=20;
+			uselimit=20;
 		}
 		if(CNetWork.Instance.pusseboost.startslot&&selected.isenableslot){
 			CNetWork.Instance.pusseboost.startslot=false;
@@ -131,14 +131,14 @@ public class CMainOpenScene : MonoBehaviour {
 	float framealpha=0;
 	int usecount=0;
 	long tdelay=0;
-	CLockControll cl;
+	CLockControll lockcontrol;
 	bool issetting=false;
 	Vector3 centerdir;
 
 	void Update () {
-		if(cl==null){
+		if(lockcontrol==null){
 			if( GameObject.Find("UI")!=null){
-				cl=GameObject.Find("UI").transform.FindChild("Hud").FindChild("nonefever").FindChild("locked").GetComponent<CLockControll>();
+				lockcontrol=GameObject.Find("UI").transform.FindChild("Hud").FindChild("nonefever").FindChild("locked").GetComponent<CLockControll>();
 			}
 		}
 		// This block runs once. It clears startslotitem to -1 at the end, so the quick slot is
@@ -414,9 +414,9 @@ public class CMainOpenScene : MonoBehaviour {
 				// Area0, Area1 and so on, each with a BoxCollider2D. If several areas match, the
 				// last one wins.
 				for(int a=0;a<generator.transform.childCount;a++){
-					Vector2 v=new Vector2(generator.transform.FindChild("Area"+a).position.x-generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+a).position.y-generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.y/2);
-					Vector2 v2=new Vector2(generator.transform.FindChild("Area"+a).position.x+generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+a).position.y+generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.y/2);
-					if(GameObject.Find("Player").transform.position.x>=v.x&&GameObject.Find("Player").transform.position.x<=v2.x&&GameObject.Find("Player").transform.position.y>=v.y&&GameObject.Find("Player").transform.position.y<=v2.y){
+					Vector2 areamin=new Vector2(generator.transform.FindChild("Area"+a).position.x-generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+a).position.y-generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.y/2);
+					Vector2 areamax=new Vector2(generator.transform.FindChild("Area"+a).position.x+generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+a).position.y+generator.transform.FindChild("Area"+a).GetComponent<BoxCollider2D>().size.y/2);
+					if(GameObject.Find("Player").transform.position.x>=areamin.x&&GameObject.Find("Player").transform.position.x<=areamax.x&&GameObject.Find("Player").transform.position.y>=areamin.y&&GameObject.Find("Player").transform.position.y<=areamax.y){
 						gitemindex=a;
 					}
 				}
@@ -427,13 +427,13 @@ public class CMainOpenScene : MonoBehaviour {
 				bool dora=true;
 				if(gitemindex>=0){
 					
-					Vector2 v=new Vector2(generator.transform.FindChild("Area"+gitemindex).position.x-generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+gitemindex).position.y-generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.y/2);
-					Vector2 v2=new Vector2(generator.transform.FindChild("Area"+gitemindex).position.x+generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+gitemindex).position.y+generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.y/2);
+					Vector2 areamin=new Vector2(generator.transform.FindChild("Area"+gitemindex).position.x-generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+gitemindex).position.y-generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.y/2);
+					Vector2 areamax=new Vector2(generator.transform.FindChild("Area"+gitemindex).position.x+generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.x/2,generator.transform.FindChild("Area"+gitemindex).position.y+generator.transform.FindChild("Area"+gitemindex).GetComponent<BoxCollider2D>().size.y/2);
 					// If the area starts to the right of the player, the next area is used
 					// instead.
-					if(v.x>GameObject.Find("Player").transform.position.x)
+					if(areamin.x>GameObject.Find("Player").transform.position.x)
 						gitemindex+=1;
-					if(GameObject.Find("Player").transform.position.x>=v.x&&GameObject.Find("Player").transform.position.x<=v2.x&&GameObject.Find("Player").transform.position.y>=v.y&&GameObject.Find("Player").transform.position.y<=v2.y){
+					if(GameObject.Find("Player").transform.position.x>=areamin.x&&GameObject.Find("Player").transform.position.x<=areamax.x&&GameObject.Find("Player").transform.position.y>=areamin.y&&GameObject.Find("Player").transform.position.y<=areamax.y){
 						// With an empty belt the timer is cleared, so the next item arrives at
 						// once instead of waiting out the interval.
 						if(conveyorbelt.Count<=0){
@@ -479,20 +479,20 @@ public class CMainOpenScene : MonoBehaviour {
 									generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().items.Remove(generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().items[0]);
 								}
 							}else{
-								int ramval=0;
-								int chance;
+								int totalchance=0;
+								int roll;
 								// This is a weighted random pick. For weights 3 and 5 the total is
 								// 8 and the roll is 0 to 7. A roll of 0 to 2 picks index 0 and 3
 								// to 7 picks index 1.
 								for(int x=0;x<generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset.Count;x++){
-									ramval+=generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x];
+									totalchance+=generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x];
 								}
-								chance=UnityEngine.Random.Range(0,ramval);
-								ramval=0;
+								roll=UnityEngine.Random.Range(0,totalchance);
+								totalchance=0;
 								GameObject g=null;
 								for(int x=0;x<generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset.Count;x++){
 									
-									if(chance>=ramval&&chance<ramval+generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x]){
+									if(roll>=totalchance&&roll<totalchance+generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x]){
 										nextitem=x;
 										if(waitnextitem==null){
 											GameObject	gs=null;
@@ -512,7 +512,7 @@ public class CMainOpenScene : MonoBehaviour {
 										waitnextitem=new CItemControll(x,g);
 										
 									}
-									ramval+=generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x];
+									totalchance+=generator.transform.FindChild("Area"+gitemindex).GetComponent<CItemGenArea>().chanceoffset[x];
 								}
 							}
 							// After any spawn attempt the next one is at least 1800 ms away.
@@ -605,16 +605,16 @@ public class CMainOpenScene : MonoBehaviour {
 					}
 					prevplayerpos=GameObject.Find("Player").transform.position.y;
 				}else if(GameObject.Find("Player").GetComponent<CCharacterController>().centercamera){
-					Vector3 vv=new Vector3(GameObject.Find("Player").transform.position.x,GameObject.Find("Player").GetComponent<CCharacterController>().fixcamy+CNetWork.Instance.camtoplayer,transform.position.z);
+					Vector3 centertarget=new Vector3(GameObject.Find("Player").transform.position.x,GameObject.Find("Player").GetComponent<CCharacterController>().fixcamy+CNetWork.Instance.camtoplayer,transform.position.z);
 					// The centred camera glides 0.3 units per frame toward the target in x and y.
 					// Within 1 unit it snaps to the target.
-					if(Vector3.Distance(vv,transform.position)>1){
-						centerdir=vv-transform.position;
+					if(Vector3.Distance(centertarget,transform.position)>1){
+						centerdir=centertarget-transform.position;
 						centerdir.Normalize();
 						centerdir.z=0;
 						camera.transform.position+=centerdir*0.3f;
 					}else{
-						camera.transform.position=vv;
+						camera.transform.position=centertarget;
 					}
 					
 					prevplayerpos=GameObject.Find("Player").transform.position.y;
@@ -764,12 +764,12 @@ public class CMainOpenScene : MonoBehaviour {
 								}
 								prevx=GetWorldMousePosition().x;
 								usecount++;
-								// After usecon+1 belt picks (11, or 21 with the boost), picks lock
+								// After uselimit+1 belt picks (11, or 21 with the boost), picks lock
 								// for 2000 ms and the lock display is shown.
-								if(usecount>usecon){
+								if(usecount>uselimit){
 									usecount=0;
 									tdelay=2000;
-									cl.Active();
+									lockcontrol.Active();
 								}
 							}
 						}
@@ -830,8 +830,8 @@ public class CMainOpenScene : MonoBehaviour {
 				tdelay-=DateTime.Now.Ticks/10000-(long)movetimer;
 				
 			}else{
-				if(cl.isActive())
-					cl.DeActive();
+				if(lockcontrol.isActive())
+					lockcontrol.DeActive();
 			}
 			
 		}
