@@ -10,13 +10,13 @@ public class CBeltUV : MonoBehaviour {
 
 	void Update()
 	{
-		bool isact=false;
+		bool ispause=false;
 		// The belt only scrolls once CUVAni reports isdone; until then the offset stays put.
 		if(!CUVAni.Instance.isdone)
 		{
-			isact=true;
+			ispause=true;
 		}
-		if (isact==false)
+		if (ispause==false)
 		{
 			// Advances 0.003 UV units per frame, so speed depends on frame rate; at 60 fps one
 			// full texture wrap takes about 5.6 seconds.

@@ -16,12 +16,12 @@ public class CCalculatorShadow : MonoBehaviour {
 	/// viewport (0..1 on x and y); off screen the shadow keeps its last position.
 	/// </summary>
 	void Update () {
-        bool ismove = false;
+        bool ispause = false;
         if (!CUVAni.Instance.isdone)
         {
-            ismove = true;
+            ispause = true;
         }
-        if (!ismove)
+        if (!ispause)
         {
             if (Camera.main.WorldToViewportPoint(roottransform.position).x > 0f)
             {

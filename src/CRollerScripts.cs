@@ -21,16 +21,16 @@ public class CRollerScripts : CTriggerConstruct {
 	
 	// Update is called once per frame
 	void Update () {
-		bool works = false;
+		bool ispause = false;
 		// Rotation is skipped while CUVAni.isdone is false, and always in scene index 1.
 		if (!CUVAni.Instance.isdone)
 		{
-			works = true;
+			ispause = true;
 		}
 		if (Application.loadedLevel == 1) {
-			works=false;
+			ispause=false;
 		}
-		if (!works) {
+		if (!ispause) {
 				if (ismoving) {
 					// Angle scales with milliseconds since the last frame, e.g. speed 0.1 over 16
 					// ms turns 1.6 degrees.

@@ -29,12 +29,12 @@ public class CTickTickTickController : CTriggerConstruct
 	// Update is called once per frame
 	void Update ()
 	{
-		bool i = false;
+		bool ispause = false;
 		if(!CUVAni.Instance.isdone)
 		{
-			i = true;
+			ispause = true;
 		}
-		if(!i)
+		if(!ispause)
 		{
 			if(active)
 			{

@@ -19,10 +19,10 @@ public class CTimeoutScripts : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		bool i = false;
+		bool ispause = false;
 		if(!CUVAni.Instance.isdone)
 		{
-			i = true;
+			ispause = true;
 		}
 		else if(isactive && remaintime <= 0)
 		{
@@ -30,7 +30,7 @@ public class CTimeoutScripts : MonoBehaviour
 			// out.
 			Destroy(this.gameObject);
 		}
-		if(!i)
+		if(!ispause)
 		{
 			if(isactive)
 			{
