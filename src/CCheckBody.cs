@@ -32,14 +32,14 @@ public class CCheckBody : MonoBehaviour {
 			ismin=false;
 		}
 	}
-	public void move(float f){
-		float movef = f;
+	public void move(float step){
+		float movef = step;
 			// Only the step heading into a touched limit is blocked, so it can still move back
 			// away.
-			if (ismax && f>0){
+			if (ismax && step>0){
 				movef =0;
 			}
-			if (ismin && f<0){
+			if (ismin && step<0){
 				movef =0;
 			}
 			transform.position += direction*movef;
