@@ -81,10 +81,10 @@ public class CAdvanceRobot : MonoBehaviour
                         isactive = false;
                         this.transform.root.FindChild("Body").GetComponent<CArcadeBottom>().wait();
 
-                        BoxCollider[] bs = this.GetComponentsInChildren<BoxCollider>();
-                        for (int i = 0; i < bs.Length; i++)
+                        BoxCollider[] colliders = this.GetComponentsInChildren<BoxCollider>();
+                        for (int i = 0; i < colliders.Length; i++)
                         {
-                            bs[i].enabled = false;
+                            colliders[i].enabled = false;
                         }
 
                         attackcount = 0;
@@ -99,10 +99,10 @@ public class CAdvanceRobot : MonoBehaviour
         animationstate = poweronstate;
         state = 0;
 
-        BoxCollider[] bs = this.GetComponentsInChildren<BoxCollider>();
-        for (int i = 0; i < bs.Length; i++)
+        BoxCollider[] colliders = this.GetComponentsInChildren<BoxCollider>();
+        for (int i = 0; i < colliders.Length; i++)
         {
-            bs[i].enabled = true;
+            colliders[i].enabled = true;
         }
     }
     public bool getactive()
@@ -126,10 +126,10 @@ public class CAdvanceRobot : MonoBehaviour
             isactive = false;
             this.transform.root.FindChild("Body").GetComponent<CArcadeBottom>().wait();
 
-            BoxCollider[] bs = this.GetComponentsInChildren<BoxCollider>();
-            for (int i = 0; i < bs.Length; i++)
+            BoxCollider[] colliders = this.GetComponentsInChildren<BoxCollider>();
+            for (int i = 0; i < colliders.Length; i++)
             {
-                bs[i].enabled = false;
+                colliders[i].enabled = false;
             }
 
             attackcount = 0;
