@@ -10,7 +10,6 @@ public class CEmoticonTrigger : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool isend = false;
 	}
 	/// <summary>
 	/// First player entry shows the emoticon; the next player entry hides it and destroys this

@@ -73,7 +73,6 @@ public class CScrollScripts : MonoBehaviour {
 	private Vector3 GetWorldMousePosition()
 	{
 		Vector3 pos=GetMousePosition();
-		Vector3 originpos = this.transform.position;
 		// Depth 50 places the point on a fixed plane in front of the UI camera.
 		return GameObject.Find ("Uicam").camera.ScreenToWorldPoint (new Vector3 (pos.x, pos.y, 50));
 	}
