@@ -71,22 +71,22 @@ public class CChaserScripts : MonoBehaviour {
 		// starts at -10.
 		chasterdistance = prevdist + Mathf.Abs (checkpoint - transform.position.x);
 		
-		bool ismove = false;
+		bool ispause = false;
 		if (!CUVAni.Instance.isdone) {
-			ismove = true;
+			ispause = true;
 			// While CUVAni is not done, starttime is refreshed every frame so no elapsed time
 			// builds up for the first moving frame.
 			starttime = System.DateTime.Now.Ticks / 10000;
 		}
 		if (CReloadScripts.Instance.isendstage) {
-			ismove = true;
+			ispause = true;
 		}
 		// delayyimer holds a stun end time in milliseconds; Fly restarts only once it has passed
 		// and neither Fly nor Attack is playing.
 		if (delayyimer < System.DateTime.Now.Ticks / 10000&&!animation["Fly"].enabled&&!animation["Attack"].enabled) {
 			animation.Play ("Fly");
 		}
-		if (!ismove) {
+		if (!ispause) {
 			if (delayyimer < System.DateTime.Now.Ticks / 10000) {
 				if (!player.GetComponent<CCharacterController> ().isfeaver) {
 					if(!istarget){

@@ -24,11 +24,11 @@ public class CChasterScripts : MonoBehaviour {
 	
 	void Update () {
 
-		bool ismove = false;
+		bool ispause = false;
 		if (!CUVAni.Instance.isdone) {
-			ismove = true;
+			ispause = true;
 		}
-		if (!ismove) {
+		if (!ispause) {
 			if(GameObject.Find("Player").GetComponent<CCharacterController>().reset){
 				reset ();
 			}

@@ -22,13 +22,13 @@ public class CDeadorAllive : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		bool start = false;
+		bool ispause = false;
 
 		if(!CUVAni.Instance.isdone){
-			start =true;
+			ispause =true;
 		}
 
-		if(!start){
+		if(!ispause){
 			
 		}
 	}

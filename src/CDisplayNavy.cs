@@ -22,7 +22,7 @@ public class CDisplayNavy : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		bool start = false;
+		bool isstop = false;
 		// Only a change of more than one unit in the shared start position is taken up.
 		if(Mathf.Abs(startpos - CUVAni.Instance.startposx) > 1){
 			startpos = CUVAni.Instance.startposx;
@@ -36,13 +36,13 @@ public class CDisplayNavy : MonoBehaviour {
 				// Markers linked through targetLink are removed once their target is gone.
 				Destroy (gameObject);
 			}
-			start = true;
+			isstop = true;
 		}
 		if(!CUVAni.Instance.isdone){
-			start = true;
+			isstop = true;
 		}
 
-		if (!start) {
+		if (!isstop) {
 			// range is the fraction covered times 14; halfway along gives 7, so x is 0.
 			float range = (startpos - targetlink.transform.position.x)/(startpos - endpos)*percent;
 			if (-7 + range > 7) {

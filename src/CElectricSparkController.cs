@@ -26,12 +26,12 @@ public class CElectricSparkController : CTriggerConstruct {
 	
 	// Update is called once per frame
 	void Update () {
-		bool start = false;
+		bool ispause = false;
 		if(!CUVAni.Instance.isdone){
-			start =true;
+			ispause =true;
 		}
 		
-		if(!start){
+		if(!ispause){
 			if (repeatc > 0 && isactive) {
 				if (settimer <= 0) {
 					// The first spark comes only after gentime has run out, since the timer starts

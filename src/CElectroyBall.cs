@@ -19,11 +19,11 @@ public class CElectroyBall : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool isend = false;
+		bool ispause = false;
 		if(!CUVAni.Instance.isdone){
-			isend=true;
+			ispause=true;
 		}
-		if(!isend){
+		if(!ispause){
 			if(isactive){
 				// Floats the ball up to 2 units above the height where it was hit, then zeroes
 				// vertical and depth velocity.

@@ -16,16 +16,16 @@ public class CEmotion : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool isend = false;
+		bool ispause = false;
 		// While paused, timer is shifted so the remaining time saved in remain is kept; e.g.
 		// remain 3000 at pause means 3000 ms still left on resume.
 		if(!CUVAni.Instance.isdone){
-			isend=true;
+			ispause=true;
 			timer = remain-8000+System.DateTime.Now.Ticks/10000;
 		}else{
 			remain = (timer+8000-System.DateTime.Now.Ticks/10000);
 		}
-		if(!isend){
+		if(!ispause){
 			if(target==null){
 				if(this.gameObject.activeInHierarchy){
 					if(System.DateTime.Now.Ticks/10000 > timer+8000){

@@ -25,11 +25,11 @@ public class CEnemy : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool isend = false;
+		bool ispause = false;
 		if(!CUVAni.Instance.isdone){
-			isend=true;
+			ispause=true;
 		}
-		if(!isend){
+		if(!ispause){
 		
 			if(GameObject.Find("Player").GetComponent<CCharacterController>().reset){
 				reset();

@@ -107,7 +107,7 @@ public class CEnemyA2Controller : CEnemyParents {
 
     /// <summary>
     /// Every frame does these steps in order: fly/land handling, shadow placement, pause checks,
-    /// then movement. Any pause sets d, which skips movement but still refreshes starttime.
+    /// then movement. Any pause sets isstop, which skips movement but still refreshes starttime.
     /// </summary>
     void Update () {
         // Keeps the first non-zero speed so a landing after a jump can restore it; it turns with
@@ -193,18 +193,18 @@ public class CEnemyA2Controller : CEnemyParents {
             }
         }
         //아이템 먹을동안멈춤
-        bool d= false;
+        bool isstop= false;
         // While the item effect is still running, the enemy pauses. Resetting starttime here stops
         // it from jumping forward by the paused time once it resumes.
         if (!CUVAni.Instance.isdone) {
-            d = true;
+            isstop = true;
             AudioSource[] audiolist = GetComponents<AudioSource>();
             audiolist[0].Stop();
             starttime = System.DateTime.Now.Ticks/10000;
         }
         //세이브 끝나면 멈춤
         if (CReloadScripts.Instance.isendstage) {
-            d = true;
+            isstop = true;
             AudioSource[] audiolist = GetComponents<AudioSource>();
             audiolist[0].Stop();
         }
@@ -220,32 +220,32 @@ public class CEnemyA2Controller : CEnemyParents {
             else {
                 transform.position += outvector;
             }
-            d = true;
+            isstop = true;
         }
         // It stays still until the knock-down clip ends, then goes back to running once no pause
         // above holds it.
-        bool paused = d;
+        bool paused = isstop;
         if (anistate.name.Equals("Flopdown")) {
-            d = true;
+            isstop = true;
             transform.FindChild("Fx_CG_TraceDust").gameObject.SetActive(false);
             if (!paused && !animation.isPlaying) {
                 animation.Play("Run");
                 AudioSource[] audiolist = GetComponents<AudioSource>();
                 audiolist[0].Play();
                 anistate = ani[2];
-                d = false;
+                isstop = false;
             }
         }
         // After the attack clip, the pelvis bone rotation is reset by hand to (270, 90, 0) before
         // running again.
         if (anistate.name.Equals("Attack")) {
-            d = true;
+            isstop = true;
             if (!paused && !animation.isPlaying) {
                 animation.Play("Run");
                 AudioSource[] audiolist = GetComponents<AudioSource>();
                 audiolist[0].Play();
                 anistate = ani[2];
-                d = false;
+                isstop = false;
                 Quaternion quat;
                 quat = new Quaternion();
                 quat.eulerAngles = new Vector3(270f, 90f, 0f);
@@ -253,7 +253,7 @@ public class CEnemyA2Controller : CEnemyParents {
             }
         }
 
-        if (!d) {
+        if (!isstop) {
             
             if (anistate.name.Equals("Run"))
             {

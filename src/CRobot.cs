@@ -59,11 +59,11 @@ public class CRobot : CTriggerRobot {
 		if(GameObject.Find("Player").GetComponent<CCharacterController>().reset){
 			reset();
 		}
-		bool isblind = false;
+		bool ispause = false;
 		if(!CUVAni.Instance.isdone){
-			isblind = true;
+			ispause = true;
 		}
-		if(!isblind){
+		if(!ispause){
 			if(ispicked){
 				
 				// The player is held under the claw until the animation passes 75%, then let go

@@ -12,12 +12,12 @@ public class CRunaway : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool works = false;
+		bool ispause = false;
 		if (!CUVAni.Instance.isdone)
 		{
-			works = true;
+			ispause = true;
 		}
-		if (!works) {
+		if (!ispause) {
 				// Moves 0.006 units per elapsed millisecond, e.g. 0.1 units over about 16.7 ms,
 				// and only while CUVAni.isdone is true.
 				transform.position += this.transform.forward * 1.5f * 0.004f * (float)(System.DateTime.Now.Ticks / 10000 - starttime);

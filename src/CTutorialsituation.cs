@@ -23,13 +23,13 @@ public class CTutorialsituation : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		bool cango = false;
+		bool ispause = false;
 		if(!CUVAni.Instance.isdone)
 		{
-			cango = true;
+			ispause = true;
 		}
 		
-		if(!cango)
+		if(!ispause)
 		{
 
 			if(ispicked){
