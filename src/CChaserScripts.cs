@@ -10,7 +10,7 @@ public class CChaserScripts : MonoBehaviour {
 	public float chasterdistance;
 	public float prevdist;
 	public float checkpoint;
-	double delayyimer;
+	double delaytimer;
 	bool istarget;
 	public int dir=1;
 	public float basespeed = 0.016f;
@@ -81,13 +81,13 @@ public class CChaserScripts : MonoBehaviour {
 		if (CReloadScripts.Instance.isendstage) {
 			ispause = true;
 		}
-		// delayyimer holds a stun end time in milliseconds; Fly restarts only once it has passed
+		// delaytimer holds a stun end time in milliseconds; Fly restarts only once it has passed
 		// and neither Fly nor Attack is playing.
-		if (delayyimer < System.DateTime.Now.Ticks / 10000&&!animation["Fly"].enabled&&!animation["Attack"].enabled) {
+		if (delaytimer < System.DateTime.Now.Ticks / 10000&&!animation["Fly"].enabled&&!animation["Attack"].enabled) {
 			animation.Play ("Fly");
 		}
 		if (!ispause) {
-			if (delayyimer < System.DateTime.Now.Ticks / 10000) {
+			if (delaytimer < System.DateTime.Now.Ticks / 10000) {
 				if (!player.GetComponent<CCharacterController> ().isfeaver) {
 					if(!istarget){
 						// Step is basespeed * speedoffset * elapsed ms * (0.07 + 0.03 * level); at
@@ -145,24 +145,24 @@ public class CChaserScripts : MonoBehaviour {
 				// Only a non-kinematic body landing from above stuns it; bodies under 5.5 mass
 				// give a 1000 ms halt, heavier ones stun for stundelay seconds.
 				if (coll.transform.position.y > transform.position.y) {
-					if(delayyimer < System.DateTime.Now.Ticks / 10000){
-						GameObject inmp = Instantiate (GameObject.Find ("GameEffectCommon").transform.FindChild ("FX_CG_ItemDropHit_Spark").gameObject) as GameObject;
-						inmp.transform.parent = transform;
-						inmp.SetActive (true);
-						inmp.transform.localPosition = new Vector3 (0.35f, 1.25f, 0.6F);
-						inmp.AddComponent<CDestroyTimer>();
+					if(delaytimer < System.DateTime.Now.Ticks / 10000){
+						GameObject spark = Instantiate (GameObject.Find ("GameEffectCommon").transform.FindChild ("FX_CG_ItemDropHit_Spark").gameObject) as GameObject;
+						spark.transform.parent = transform;
+						spark.SetActive (true);
+						spark.transform.localPosition = new Vector3 (0.35f, 1.25f, 0.6F);
+						spark.AddComponent<CDestroyTimer>();
 						
-						GameObject inmp2 = Instantiate (GameObject.Find ("GameEffectCommon").transform.FindChild ("Fx_CG_Dizziness").gameObject) as GameObject;
-						inmp2.transform.parent = transform;
-						inmp2.SetActive (true);
-						inmp2.transform.localPosition = new Vector3 (0f, 1.35f, 0.45f);
-						inmp2.AddComponent<CDestroyTimer>();
+						GameObject dizziness = Instantiate (GameObject.Find ("GameEffectCommon").transform.FindChild ("Fx_CG_Dizziness").gameObject) as GameObject;
+						dizziness.transform.parent = transform;
+						dizziness.SetActive (true);
+						dizziness.transform.localPosition = new Vector3 (0f, 1.35f, 0.45f);
+						dizziness.AddComponent<CDestroyTimer>();
 						
 						if (coll.rigidbody.mass < 5.5) {
-							delayyimer=System.DateTime.Now.Ticks / 10000+1000;
+							delaytimer=System.DateTime.Now.Ticks / 10000+1000;
 							animation.Play ("Halting");
 						} else {
-							delayyimer=System.DateTime.Now.Ticks / 10000+stundelay*1000d;
+							delaytimer=System.DateTime.Now.Ticks / 10000+stundelay*1000d;
 							animation.Play ("Stun");
 							
 						}
