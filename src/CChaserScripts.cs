@@ -30,17 +30,17 @@ public class CChaserScripts : MonoBehaviour {
 		navy.transform.parent = GameObject.Find ("UI").transform;
 		navy.GetComponent<CDisplayNavy> ().targetLink(gameObject);
 		navy.SetActive (true);
-		CSaveDisplay[] sldp = FindObjectsOfType (typeof(CSaveDisplay)) as CSaveDisplay[];
+		CSaveDisplay[] savedisplays = FindObjectsOfType (typeof(CSaveDisplay)) as CSaveDisplay[];
 		float minx = player.transform.position.x;
-		int mmdidx = -1;
+		int saveindex = -1;
 		float dis = 0;
-		for (int i = 0; i < sldp.Length; i++) {
-			if (sldp[i].saveNumber == CNetWork.Instance.savenumber+1) {
-				mmdidx = i;
+		for (int i = 0; i < savedisplays.Length; i++) {
+			if (savedisplays[i].saveNumber == CNetWork.Instance.savenumber+1) {
+				saveindex = i;
 			}
 		}
-		CGameEndPoint gep = FindObjectOfType (typeof(CGameEndPoint)) as CGameEndPoint;
-		dis = gep.transform.position.x;
+		CGameEndPoint endpoint = FindObjectOfType (typeof(CGameEndPoint)) as CGameEndPoint;
+		dis = endpoint.transform.position.x;
 		// The marker spans from the stage start x to the end point x; Start fails if no
 		// CGameEndPoint exists.
 		navy.GetComponent<CDisplayNavy> ().setdistance (CUVAni.Instance.startposx, dis);
@@ -53,17 +53,17 @@ public class CChaserScripts : MonoBehaviour {
 			navy.transform.parent = GameObject.Find ("UI").transform;
 			navy.GetComponent<CDisplayNavy> ().targetLink (gameObject);
 			navy.SetActive (true);
-			CSaveDisplay[] sldp = FindObjectsOfType (typeof(CSaveDisplay)) as CSaveDisplay[];
+			CSaveDisplay[] savedisplays = FindObjectsOfType (typeof(CSaveDisplay)) as CSaveDisplay[];
 			float minx = player.transform.position.x;
-			int mmdidx = -1;
+			int saveindex = -1;
 			float dis = 0;
-			for (int i = 0; i < sldp.Length; i++) {
-				if (sldp [i].saveNumber == CNetWork.Instance.savenumber + 1) {
-					mmdidx = i;
+			for (int i = 0; i < savedisplays.Length; i++) {
+				if (savedisplays [i].saveNumber == CNetWork.Instance.savenumber + 1) {
+					saveindex = i;
 				}
 			}
-			CGameEndPoint gep = FindObjectOfType (typeof(CGameEndPoint)) as CGameEndPoint;
-			dis = gep.transform.position.x;
+			CGameEndPoint endpoint = FindObjectOfType (typeof(CGameEndPoint)) as CGameEndPoint;
+			dis = endpoint.transform.position.x;
 			navy.GetComponent<CDisplayNavy> ().setdistance (CUVAni.Instance.startposx, dis);
 			navy.GetComponent<CDisplayNavy> ().setActive ();
 		}
@@ -104,8 +104,8 @@ public class CChaserScripts : MonoBehaviour {
 					} else if (Mathf.Abs (transform.position.x - player.transform.position.x) <= 0.5f) {
 						istarget=true;
 						if(Vector3.Distance(transform.position,player.transform.position)>=0.05f){
-							Vector3 dir=Vector3.Normalize(player.transform.position-transform.position);
-							transform.position+=dir*basespeed*speedoffset * (float)(System.DateTime.Now.Ticks / 10000 - starttime);
+							Vector3 toplayer=Vector3.Normalize(player.transform.position-transform.position);
+							transform.position+=toplayer*basespeed*speedoffset * (float)(System.DateTime.Now.Ticks / 10000 - starttime);
 						}
 					}
 
