@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CChasterScripts : MonoBehaviour {
 	double starttime;
-	int dist;
+	int dir;
 	GameObject player;
 	int state=-1;
 	double speedtime;
@@ -47,11 +47,11 @@ public class CChasterScripts : MonoBehaviour {
 				transform.position = new Vector3 (player.transform.position.x + 6, 6, 6);
 
 				if (transform.position.x > player.transform.position.x) {
-					dist = 1;
+					dir = 1;
 					transform.rotation = new Quaternion ();
 					transform.Rotate (0, -90, 0);
 				} else if (transform.position.x < player.transform.position.x) {
-					dist = -1;
+					dir = -1;
 					transform.rotation = new Quaternion ();
 					transform.Rotate (0, 90, 0);
 				}
@@ -66,7 +66,7 @@ public class CChasterScripts : MonoBehaviour {
 					speed+=0.0001f;
 					speedtime=System.DateTime.Now.Ticks/10000;
 				}
-				transform.position += (Vector3.left) * speed * (float)(System.DateTime.Now.Ticks/10000 - starttime)*(0.075f+CLevelScripts.Instance.level*0.03f)*dist;
+				transform.position += (Vector3.left) * speed * (float)(System.DateTime.Now.Ticks/10000 - starttime)*(0.075f+CLevelScripts.Instance.level*0.03f)*dir;
 				if (Mathf.Abs (player.transform.position.x - transform.position.x) > 10) {
 					state = -1;
 				} 

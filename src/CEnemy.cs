@@ -11,7 +11,7 @@ public class CEnemy : MonoBehaviour {
 	public System.Collections.Generic.List<float> appearpoint = new System.Collections.Generic.List<float>();
 	public System.Collections.Generic.List<float> spotpoint = new System.Collections.Generic.List<float>();
 	public float speed=0.015f;
-	int dist;
+	int dir;
 	public int pointindex;
 	double starttime;
 	// Use this for initialization
@@ -49,11 +49,11 @@ public class CEnemy : MonoBehaviour {
 					rigidbody.useGravity=true;
 					isactive=true;
 					if(transform.position.x>player.transform.position.x){
-						dist=1;
+						dir=1;
 						transform.rotation = new Quaternion();
 						transform.Rotate(0,-90,0);
 					}else if(transform.position.x<player.transform.position.x){
-						dist=-1;
+						dir=-1;
 						transform.rotation = new Quaternion();
 						transform.Rotate(0,90,0);
 					}
@@ -62,9 +62,9 @@ public class CEnemy : MonoBehaviour {
 				}
 			}
 			if(isactive){
-				// Movement scales with the milliseconds since last frame; dist 1 moves left and -1
+				// Movement scales with the milliseconds since last frame; dir 1 moves left and -1
 				// right, toward the player's side at drop time.
-				transform.position+=Vector3.left*speed*(float)(System.DateTime.Now.Ticks/10000-starttime)*(0.075f+CLevelScripts.Instance.level*0.03f)*dist;
+				transform.position+=Vector3.left*speed*(float)(System.DateTime.Now.Ticks/10000-starttime)*(0.075f+CLevelScripts.Instance.level*0.03f)*dir;
 				// At height 0 or below the enemy stops moving and stops using gravity.
 				if(transform.position.y <= 0){
 					isactive=false;
