@@ -7,7 +7,7 @@ public class CCokeScripts : MonoBehaviour {
 	bool isexpolsion;
 	List<CEnemyA2Controller> checks= new List<CEnemyA2Controller>();
 	bool isexpcheck;
-	bool ischeck=true;
+	bool canhitboss=true;
 	void Start () {
 		transform.FindChild("FX_CG_CommonReadyB01").gameObject.SetActive(true);
 		transform.FindChild("mesh").FindChild("Trail").gameObject.SetActive(true);
@@ -106,9 +106,9 @@ public class CCokeScripts : MonoBehaviour {
 				if(other.name.Equals("Bip01 Head")){
 					// The boss takes one hit from this bomb at most, and only if the bomb is at z
 					// 5 or less.
-					if(transform.position.z<=5&&ischeck){
+					if(transform.position.z<=5&&canhitboss){
 						GameObject.Find("Boss_Robot").GetComponent<CBossCharacter>().decreaseHP();
-						ischeck=false;
+						canhitboss=false;
 					}
 						
 				}
