@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CDisplayNavy : MonoBehaviour {
 
-	private const float percent = 14f;
+	private const float barwidth = 14f;
 	public string target;
 	GameObject targetlink;
 	bool isactive;
@@ -44,7 +44,7 @@ public class CDisplayNavy : MonoBehaviour {
 
 		if (!isstop) {
 			// range is the fraction covered times 14; halfway along gives 7, so x is 0.
-			float range = (startpos - targetlink.transform.position.x)/(startpos - endpos)*percent;
+			float range = (startpos - targetlink.transform.position.x)/(startpos - endpos)*barwidth;
 			if (-7 + range > 7) {
 				// Past either end the marker is clamped at about ±7.1 and drawn at z 10 instead of
 				// 7.888.
@@ -58,9 +58,9 @@ public class CDisplayNavy : MonoBehaviour {
 			}
 		} 
 	}
-	public void setdistance(float s,float e){
-		startpos = s;
-		endpos = e;
+	public void setdistance(float startx,float endx){
+		startpos = startx;
+		endpos = endx;
 	}
 
 	public void targetLink(GameObject g){
