@@ -78,13 +78,13 @@ public class CEnemyA2Controller : CEnemyParents {
         navy.GetComponent<CDisplayNavy>().targetLink(gameObject);
         navy.SetActive(true);
         //저장 위치를 가져옴
-        CSaveDisplay[] d = (CSaveDisplay[])FindObjectsOfType(typeof(CSaveDisplay));
+        CSaveDisplay[] savedisplays = (CSaveDisplay[])FindObjectsOfType(typeof(CSaveDisplay));
         float sp = player.transform.position.x;
         int savenumber = -1;
         float ep = 0;
         // If several displays match, the last one wins. The result is not passed on to the bar.
-        for (int i = 0; i < d.Length; i++) {
-            if (d[i].saveNumber == CNetWork.Instance.savenumber + 1) {
+        for (int i = 0; i < savedisplays.Length; i++) {
+            if (savedisplays[i].saveNumber == CNetWork.Instance.savenumber + 1) {
                 savenumber = i;
             }
         }
@@ -93,14 +93,14 @@ public class CEnemyA2Controller : CEnemyParents {
         ep = endpoint.transform.position.x;
         navy.GetComponent<CDisplayNavy>().setdistance(CUVAni.Instance.startposx,ep);
 
-        AudioSource[] audio = GetComponents<AudioSource>();
+        AudioSource[] audios = GetComponents<AudioSource>();
         // When sound is off, every AudioSource on this object is muted once here. Later Play calls
         // stay silent.
         if (!CNetWork.Instance.sound)
         {
-            for (int i = 0; i < audio.Length; i++)
+            for (int i = 0; i < audios.Length; i++)
             {
-                audio[i].mute = true;
+                audios[i].mute = true;
             }
         }
     }
