@@ -32,10 +32,10 @@ public class CAttackEffects : MonoBehaviour
                     temp.transform.localEulerAngles = new Vector3(-86.13608f, 144.0823f, -37.58392f);
                     temp.SetActive(true);
                 }
-            AudioSource[] s = this.transform.root.GetComponents<AudioSource>();
-            if(!s[3].isPlaying)
+            AudioSource[] audios = this.transform.root.GetComponents<AudioSource>();
+            if(!audios[3].isPlaying)
             {
-                s[3].Play();
+                audios[3].Play();
             }
         }
         else if (!attackstate.enabled && this.transform.childCount > 0)

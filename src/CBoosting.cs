@@ -40,9 +40,9 @@ public class CBoosting : MonoBehaviour {
 
 		     	if(!GameObject.Find("Player").GetComponent<CCharacterController>().isboosting)
 				{
-					AudioSource[] a = GameObject.Find("Player").GetComponents<AudioSource>();
+					AudioSource[] audios = GameObject.Find("Player").GetComponents<AudioSource>();
 					// Uses the player's fifth AudioSource, so the player needs at least five.
-					a[4].Play();
+					audios[4].Play();
 					GameObject.Find("Player").GetComponent<CCharacterController>().isboosting = true;
 
 					// boosttimer is in milliseconds (ticks / 10000). A fresh boost starts at now +
