@@ -44,19 +44,19 @@ public class CEmotion : MonoBehaviour {
 			}
 		}
 	}
-	public void init(int i){
-		// Picks a frame from a horizontal strip of maxcount frames; e.g. i=8, maxcount 6 gives
+	public void init(int emoticon){
+		// Picks a frame from a horizontal strip of maxcount frames; e.g. emoticon 8, maxcount 6 gives
 		// frame 2, offset 2/6.
-		currentcount=i%maxcount;
+		currentcount=emoticon%maxcount;
 		uv.x = currentcount * (1.0f/maxcount);
 		GetComponent<MeshRenderer>().material.mainTextureOffset = uv;
 		timer = System.DateTime.Now.Ticks/10000;
 	}
-	public void init(int i,GameObject g){
-		currentcount=i%maxcount;
+	public void init(int emoticon,GameObject follow){
+		currentcount=emoticon%maxcount;
 		uv.x = currentcount * (1.0f/maxcount);
 		GetComponent<MeshRenderer>().material.mainTextureOffset = uv;
 		timer = System.DateTime.Now.Ticks/10000;
-		target = g;
+		target = follow;
 	}
 }
