@@ -10,7 +10,7 @@ public class CChaserScripts : MonoBehaviour {
 	public float chasterdistance;
 	public float prevdist;
 	public float checkpoint;
-	double delayyimer;
+	double delaytimer;
 	bool istarget;
 	public int dir=1;
 	public float basespeed = 0.016f;
@@ -30,17 +30,17 @@ public class CChaserScripts : MonoBehaviour {
 		navy.transform.parent = GameObject.Find ("UI").transform;
 		navy.GetComponent<CDisplayNavy> ().targetLink(gameObject);
 		navy.SetActive (true);
-		CSaveDisplay[] sldp = FindObjectsOfType (typeof(CSaveDisplay)) as CSaveDisplay[];
+		CSaveDisplay[] savedisplays = FindObjectsOfType (typeof(CSaveDisplay)) as CSaveDisplay[];
 		float minx = player.transform.position.x;
-		int mmdidx = -1;
+		int saveindex = -1;
 		float dis = 0;
-		for (int i = 0; i < sldp.Length; i++) {
-			if (sldp[i].saveNumber == CNetWork.Instance.savenumber+1) {
-				mmdidx = i;
+		for (int i = 0; i < savedisplays.Length; i++) {
+			if (savedisplays[i].saveNumber == CNetWork.Instance.savenumber+1) {
+				saveindex = i;
 			}
 		}
-		CGameEndPoint gep = FindObjectOfType (typeof(CGameEndPoint)) as CGameEndPoint;
-		dis = gep.transform.position.x;
+		CGameEndPoint endpoint = FindObjectOfType (typeof(CGameEndPoint)) as CGameEndPoint;
+		dis = endpoint.transform.position.x;
 		// The marker spans from the stage start x to the end point x; Start fails if no
 		// CGameEndPoint exists.
 		navy.GetComponent<CDisplayNavy> ().setdistance (CUVAni.Instance.startposx, dis);
@@ -53,17 +53,17 @@ public class CChaserScripts : MonoBehaviour {
 			navy.transform.parent = GameObject.Find ("UI").transform;
 			navy.GetComponent<CDisplayNavy> ().targetLink (gameObject);
 			navy.SetActive (true);
-			CSaveDisplay[] sldp = FindObjectsOfType (typeof(CSaveDisplay)) as CSaveDisplay[];
+			CSaveDisplay[] savedisplays = FindObjectsOfType (typeof(CSaveDisplay)) as CSaveDisplay[];
 			float minx = player.transform.position.x;
-			int mmdidx = -1;
+			int saveindex = -1;
 			float dis = 0;
-			for (int i = 0; i < sldp.Length; i++) {
-				if (sldp [i].saveNumber == CNetWork.Instance.savenumber + 1) {
-					mmdidx = i;
+			for (int i = 0; i < savedisplays.Length; i++) {
+				if (savedisplays [i].saveNumber == CNetWork.Instance.savenumber + 1) {
+					saveindex = i;
 				}
 			}
-			CGameEndPoint gep = FindObjectOfType (typeof(CGameEndPoint)) as CGameEndPoint;
-			dis = gep.transform.position.x;
+			CGameEndPoint endpoint = FindObjectOfType (typeof(CGameEndPoint)) as CGameEndPoint;
+			dis = endpoint.transform.position.x;
 			navy.GetComponent<CDisplayNavy> ().setdistance (CUVAni.Instance.startposx, dis);
 			navy.GetComponent<CDisplayNavy> ().setActive ();
 		}
@@ -71,23 +71,23 @@ public class CChaserScripts : MonoBehaviour {
 		// starts at -10.
 		chasterdistance = prevdist + Mathf.Abs (checkpoint - transform.position.x);
 		
-		bool ismove = false;
+		bool ispause = false;
 		if (!CUVAni.Instance.isdone) {
-			ismove = true;
+			ispause = true;
 			// While CUVAni is not done, starttime is refreshed every frame so no elapsed time
 			// builds up for the first moving frame.
 			starttime = System.DateTime.Now.Ticks / 10000;
 		}
 		if (CReloadScripts.Instance.isendstage) {
-			ismove = true;
+			ispause = true;
 		}
-		// delayyimer holds a stun end time in milliseconds; Fly restarts only once it has passed
+		// delaytimer holds a stun end time in milliseconds; Fly restarts only once it has passed
 		// and neither Fly nor Attack is playing.
-		if (delayyimer < System.DateTime.Now.Ticks / 10000&&!animation["Fly"].enabled&&!animation["Attack"].enabled) {
+		if (delaytimer < System.DateTime.Now.Ticks / 10000&&!animation["Fly"].enabled&&!animation["Attack"].enabled) {
 			animation.Play ("Fly");
 		}
-		if (!ismove) {
-			if (delayyimer < System.DateTime.Now.Ticks / 10000) {
+		if (!ispause) {
+			if (delaytimer < System.DateTime.Now.Ticks / 10000) {
 				if (!player.GetComponent<CCharacterController> ().isfeaver) {
 					if(!istarget){
 						// Step is basespeed * speedoffset * elapsed ms * (0.07 + 0.03 * level); at
@@ -104,8 +104,8 @@ public class CChaserScripts : MonoBehaviour {
 					} else if (Mathf.Abs (transform.position.x - player.transform.position.x) <= 0.5f) {
 						istarget=true;
 						if(Vector3.Distance(transform.position,player.transform.position)>=0.05f){
-							Vector3 dir=Vector3.Normalize(player.transform.position-transform.position);
-							transform.position+=dir*basespeed*speedoffset * (float)(System.DateTime.Now.Ticks / 10000 - starttime);
+							Vector3 toplayer=Vector3.Normalize(player.transform.position-transform.position);
+							transform.position+=toplayer*basespeed*speedoffset * (float)(System.DateTime.Now.Ticks / 10000 - starttime);
 						}
 					}
 
@@ -145,24 +145,24 @@ public class CChaserScripts : MonoBehaviour {
 				// Only a non-kinematic body landing from above stuns it; bodies under 5.5 mass
 				// give a 1000 ms halt, heavier ones stun for stundelay seconds.
 				if (coll.transform.position.y > transform.position.y) {
-					if(delayyimer < System.DateTime.Now.Ticks / 10000){
-						GameObject inmp = Instantiate (GameObject.Find ("GameEffectCommon").transform.FindChild ("FX_CG_ItemDropHit_Spark").gameObject) as GameObject;
-						inmp.transform.parent = transform;
-						inmp.SetActive (true);
-						inmp.transform.localPosition = new Vector3 (0.35f, 1.25f, 0.6F);
-						inmp.AddComponent<CDestroyTimer>();
+					if(delaytimer < System.DateTime.Now.Ticks / 10000){
+						GameObject spark = Instantiate (GameObject.Find ("GameEffectCommon").transform.FindChild ("FX_CG_ItemDropHit_Spark").gameObject) as GameObject;
+						spark.transform.parent = transform;
+						spark.SetActive (true);
+						spark.transform.localPosition = new Vector3 (0.35f, 1.25f, 0.6F);
+						spark.AddComponent<CDestroyTimer>();
 						
-						GameObject inmp2 = Instantiate (GameObject.Find ("GameEffectCommon").transform.FindChild ("Fx_CG_Dizziness").gameObject) as GameObject;
-						inmp2.transform.parent = transform;
-						inmp2.SetActive (true);
-						inmp2.transform.localPosition = new Vector3 (0f, 1.35f, 0.45f);
-						inmp2.AddComponent<CDestroyTimer>();
+						GameObject dizziness = Instantiate (GameObject.Find ("GameEffectCommon").transform.FindChild ("Fx_CG_Dizziness").gameObject) as GameObject;
+						dizziness.transform.parent = transform;
+						dizziness.SetActive (true);
+						dizziness.transform.localPosition = new Vector3 (0f, 1.35f, 0.45f);
+						dizziness.AddComponent<CDestroyTimer>();
 						
 						if (coll.rigidbody.mass < 5.5) {
-							delayyimer=System.DateTime.Now.Ticks / 10000+1000;
+							delaytimer=System.DateTime.Now.Ticks / 10000+1000;
 							animation.Play ("Halting");
 						} else {
-							delayyimer=System.DateTime.Now.Ticks / 10000+stundelay*1000d;
+							delaytimer=System.DateTime.Now.Ticks / 10000+stundelay*1000d;
 							animation.Play ("Stun");
 							
 						}

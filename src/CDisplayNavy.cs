@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class CDisplayNavy : MonoBehaviour {
 
-	private const float percent = 14f;
+	private const float barwidth = 14f;
 	public string target;
 	GameObject targetlink;
 	bool isactive;
@@ -22,7 +22,7 @@ public class CDisplayNavy : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		bool start = false;
+		bool isstop = false;
 		// Only a change of more than one unit in the shared start position is taken up.
 		if(Mathf.Abs(startpos - CUVAni.Instance.startposx) > 1){
 			startpos = CUVAni.Instance.startposx;
@@ -36,15 +36,15 @@ public class CDisplayNavy : MonoBehaviour {
 				// Markers linked through targetLink are removed once their target is gone.
 				Destroy (gameObject);
 			}
-			start = true;
+			isstop = true;
 		}
 		if(!CUVAni.Instance.isdone){
-			start = true;
+			isstop = true;
 		}
 
-		if (!start) {
+		if (!isstop) {
 			// range is the fraction covered times 14; halfway along gives 7, so x is 0.
-			float range = (startpos - targetlink.transform.position.x)/(startpos - endpos)*percent;
+			float range = (startpos - targetlink.transform.position.x)/(startpos - endpos)*barwidth;
 			if (-7 + range > 7) {
 				// Past either end the marker is clamped at about ±7.1 and drawn at z 10 instead of
 				// 7.888.
@@ -58,9 +58,9 @@ public class CDisplayNavy : MonoBehaviour {
 			}
 		} 
 	}
-	public void setdistance(float s,float e){
-		startpos = s;
-		endpos = e;
+	public void setdistance(float startx,float endx){
+		startpos = startx;
+		endpos = endx;
 	}
 
 	public void targetLink(GameObject g){
