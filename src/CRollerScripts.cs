@@ -22,7 +22,7 @@ public class CRollerScripts : CTriggerConstruct {
 	// Update is called once per frame
 	void Update () {
 		bool ispause = false;
-		// Rotation is skipped while CUVAni.isdone is false, and always in scene index 1.
+		// Rotation is skipped while CUVAni.isdone is false, except in scene index 1.
 		if (!CUVAni.Instance.isdone)
 		{
 			ispause = true;
