@@ -1,4 +1,4 @@
-// Carriers (issue 8, jobs C1-C7): lifts, moving floors, elevators, platforms, cranes and magnets,
+// Carriers: lifts, moving floors, elevators, platforms, cranes and magnets,
 // built as their scripts look them up and run in the host loop with switch calls and contacts.
 using System;
 using UnityEngine;
@@ -12,7 +12,7 @@ public class CarrierTests : IDisposable
 	{
 		Scene.Reset();
 		// The runner as the carriers read it: tag, collider, body, clips and sounds. Its own run is
-		// the runner issue's job, so its controller stays disabled and only holds the fields.
+		// tested in RunnerTests, so its controller stays disabled and only holds the fields.
 		GameObject player = Scene.Box("Player", new Vector3(0, 0, 6), Vector3.one);
 		player.tag = "Player";
 		player.AddComponent<Rigidbody>();

@@ -3,8 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Enemies and hazards (E1-E14). The runner is the Player body whose flags and speeds they
-/// read and write; its own loop is left off (the runner's jobs are another area's).</summary>
+/// <summary>Enemies and hazards. The runner is the Player body whose flags and speeds they
+/// read and write; its own loop is left off (RunnerTests runs it).</summary>
 public class EnemyTests : IDisposable
 {
 	readonly GameObject player;

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The runner (CCharacterController on "Player") in a stage built the way its Start and
-/// the main camera's CMainOpenScene look it up; jobs R1-R5.</summary>
+/// the main camera's CMainOpenScene look it up.</summary>
 public class RunnerTests : IDisposable
 {
 	CCharacterController runner;
