@@ -23,8 +23,8 @@ public class CCraneScripts : CTriggerConstruct {
 		uprelease = animation ["CraneUprelease"];
 		ads = GetComponents<AudioSource> ();
 		ads [0].Play ();
-		// az holds the last frame time in milliseconds and is used as the movement delta.
-		az = (System.DateTime.Now).Ticks / 10000;
+		// timestamp holds the last frame time in milliseconds and is used as the movement delta.
+		timestamp = (System.DateTime.Now).Ticks / 10000;
 		dir = direction;
 
 		ismoving = isauto;
@@ -65,11 +65,11 @@ public class CCraneScripts : CTriggerConstruct {
 			}
 			if(ismoving){
 				// The step scales with elapsed milliseconds, so speed is in units per millisecond.
-				transform.position += dir * speed * (float)((System.DateTime.Now).Ticks / 10000 - az );
+				transform.position += dir * speed * (float)((System.DateTime.Now).Ticks / 10000 - timestamp );
 			}
 		}
-		// az is refreshed even while the intro runs, so motion does not jump once it finishes.
-		az = (System.DateTime.Now).Ticks / 10000;
+		// timestamp is refreshed even while the intro runs, so motion does not jump once it finishes.
+		timestamp = (System.DateTime.Now).Ticks / 10000;
 	}
 	void OnTriggerEnter(Collider coll){
 		if(coll.tag.Equals("TriggerCheckPoint") && coll.name.Equals("endpoint")){

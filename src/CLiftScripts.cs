@@ -20,7 +20,7 @@ private bool isonplayer, ismoving, ridingplayer, isarcadeend;
 	void Start () {
 		// Ticks / 10000 gives wall-clock milliseconds; every timer in this class compares against
 		// that scale.
-		az = System.DateTime.Now.Ticks / 10000;
+		timestamp = System.DateTime.Now.Ticks / 10000;
 		// Checkpoint turns are ignored for the first 100 ms, and again for 100 ms after each turn
 		// and its pause.
 		checktimer = System.DateTime.Now.Ticks / 10000 + 100;
@@ -73,7 +73,7 @@ private bool isonplayer, ismoving, ridingplayer, isarcadeend;
 			}
 		}
 		
-		az = System.DateTime.Now.Ticks / 10000;
+		timestamp = System.DateTime.Now.Ticks / 10000;
 	}
 	
 	void LateUpdate () {

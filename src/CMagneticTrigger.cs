@@ -17,7 +17,7 @@ public class CMagneticTrigger : CTriggerConstruct {
 	void Start () {
 		// Milliseconds from the last frame; movement below scales by the elapsed ms, unlike the
 		// lift.
-		az = System.DateTime.Now.Ticks / 10000;
+		timestamp = System.DateTime.Now.Ticks / 10000;
 		dir = direction;
 		ismoving = isauto;
 	}
@@ -84,15 +84,15 @@ public class CMagneticTrigger : CTriggerConstruct {
 		if (ismoving) {
 				// Elapsed ms times speed: 16 ms at speed 0.001 moves 0.016 units; carried targets
 				// get the same shift.
-				transform.position += dir * speed * (System.DateTime.Now.Ticks / 10000 - az);
+				transform.position += dir * speed * (System.DateTime.Now.Ticks / 10000 - timestamp);
 				if (targets.Count > 0) {
 						for (int j=0; j<targets.Count; j++) {
-								targets [j].transform.position += dir * speed * (System.DateTime.Now.Ticks / 10000 - az);
+								targets [j].transform.position += dir * speed * (System.DateTime.Now.Ticks / 10000 - timestamp);
 						}
 				}
 		} 
 		}
-		az = System.DateTime.Now.Ticks / 10000;
+		timestamp = System.DateTime.Now.Ticks / 10000;
 	}
 	/// <summary>
 	/// The crane reports on while it holds anything or is still marked picking.

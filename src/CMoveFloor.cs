@@ -17,9 +17,9 @@ public class CMoveFloor : CTriggerConstruct {
 	AudioSource[] pads;
 	// Use this for initialization
 	void Start () {
-		// az holds the time of the last frame in milliseconds; movement is scaled by the
+		// timestamp holds the time of the last frame in milliseconds; movement is scaled by the
 		// milliseconds elapsed since then.
-		az  = DateTime.Now.Ticks/10000L;
+		timestamp  = DateTime.Now.Ticks/10000L;
 		// Checkpoints are ignored for the first 100 ms, and again for 100 ms after each one.
 		checktimer = DateTime.Now.Ticks/10000L+100;
 		dir = direction;
@@ -50,17 +50,17 @@ public class CMoveFloor : CTriggerConstruct {
 					ads[0].Play();
 
 				}
-				transform.position += dir * speed *(DateTime.Now.Ticks/10000L-az);
+				transform.position += dir * speed *(DateTime.Now.Ticks/10000L-timestamp);
 				if (isonplayer) {
 					// A player who stands on the floor is moved by the same offset so it is
 					// carried along.
-					GameObject.Find ("Player").transform.position += dir * speed *(DateTime.Now.Ticks/10000L-az);
+					GameObject.Find ("Player").transform.position += dir * speed *(DateTime.Now.Ticks/10000L-timestamp);
 				}
 			}
 			}
 		}
 		// This is updated even while paused, so no large step builds up when movement resumes.
-		az  = DateTime.Now.Ticks/10000L;
+		timestamp  = DateTime.Now.Ticks/10000L;
 	}
 	public override bool isOn ()
 	{

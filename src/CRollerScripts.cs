@@ -34,11 +34,11 @@ public class CRollerScripts : CTriggerConstruct {
 				if (ismoving) {
 					// Angle scales with milliseconds since the last frame, e.g. speed 0.1 over 16
 					// ms turns 1.6 degrees.
-					transform.Rotate (dir, speed * (float)(System.DateTime.Now.Ticks / 10000 - az));
+					transform.Rotate (dir, speed * (float)(System.DateTime.Now.Ticks / 10000 - timestamp));
 				}
 		}
 		// Refreshed every frame even when paused, so no time builds up across a pause.
-		az = System.DateTime.Now.Ticks / 10000;
+		timestamp = System.DateTime.Now.Ticks / 10000;
 	}
 
 	void reset(){

@@ -16,9 +16,9 @@ public class CTiggerCrane : CTriggerConstruct
 	{
 		ison = isauto;
 		wire = this.transform.FindChild ("Bone_Wire").gameObject;
-		// az is a millisecond cooldown; on and off are ignored until it passes, giving one change
+		// timestamp is a millisecond cooldown; on and off are ignored until it passes, giving one change
 		// per second.
-		az = System.DateTime.Now.Ticks/10000;
+		timestamp = System.DateTime.Now.Ticks/10000;
 		repeatc = repeatcount;
 	}
 	
@@ -50,7 +50,7 @@ public class CTiggerCrane : CTriggerConstruct
 	private void reset ()
 	{
 		ison = isauto;
-		az = System.DateTime.Now.Ticks / 10000;
+		timestamp = System.DateTime.Now.Ticks / 10000;
 		repeatc = repeatcount;
 		this.transform.parent.FindChild ("Switch_UI").gameObject.SetActive (false);
 	}
@@ -64,9 +64,9 @@ public class CTiggerCrane : CTriggerConstruct
 	public override void on (string s)
 	{
 		if (s.Equals ("Blue")) {	
-			if (System.DateTime.Now.Ticks / 10000 > az && repeatc > 0) {
+			if (System.DateTime.Now.Ticks / 10000 > timestamp && repeatc > 0) {
 				wire.GetComponent<CVibeWire> ().isactive = true;
-				az = System.DateTime.Now.Ticks / 10000 + 1000;
+				timestamp = System.DateTime.Now.Ticks / 10000 + 1000;
 			}
 		}
 	}
@@ -74,9 +74,9 @@ public class CTiggerCrane : CTriggerConstruct
 	public override void off (string s)
 	{
 		if (s.Equals ("Blue")) {
-			if (System.DateTime.Now.Ticks / 10000 > az) {
+			if (System.DateTime.Now.Ticks / 10000 > timestamp) {
 				wire.GetComponent<CVibeWire> ().isactive = false;
-				az = System.DateTime.Now.Ticks / 10000 + 1000;
+				timestamp = System.DateTime.Now.Ticks / 10000 + 1000;
 
 			}
 		}

@@ -35,7 +35,7 @@ public class CTiggerGate : CTriggerConstruct
 		{
 			// World-space rise here, while closing restores the local start position.
 			this.transform.position += Vector3.up * 4;
-			az = System.DateTime.Now.Ticks/10000;
+			timestamp = System.DateTime.Now.Ticks/10000;
 		}
 
 		if (GameObject.Find ("Player").GetComponent<CCharacterController> ().reset) {
@@ -67,7 +67,7 @@ public class CTiggerGate : CTriggerConstruct
 					ison = false;
 					this.transform.localPosition = (Vector3)startpostion;
 					// Closing starts the same one second cooldown as a manual switch.
-					az = System.DateTime.Now.Ticks/10000 + 1000;
+					timestamp = System.DateTime.Now.Ticks/10000 + 1000;
 					this.audio.Play();
 				}
 			}
@@ -88,7 +88,7 @@ public class CTiggerGate : CTriggerConstruct
 	public override void on (string s)
 	{
 		if (s.Equals ("Blue")) {	
-			if (System.DateTime.Now.Ticks / 10000 > az) {
+			if (System.DateTime.Now.Ticks / 10000 > timestamp) {
 				ison = true;
 				this.transform.position += Vector3.up * 4;
 				if(closetimer > 0)
@@ -100,7 +100,7 @@ public class CTiggerGate : CTriggerConstruct
 					timer = 9999999999999999;
 				}
 				
-				az = System.DateTime.Now.Ticks / 10000 + 1000;
+				timestamp = System.DateTime.Now.Ticks / 10000 + 1000;
 				this.audio.Play ();
 			}
 		}
@@ -109,11 +109,11 @@ public class CTiggerGate : CTriggerConstruct
 	public override void off (string s)
 	{
 		if (s.Equals ("Blue")) {
-			if (System.DateTime.Now.Ticks / 10000 > az) {
+			if (System.DateTime.Now.Ticks / 10000 > timestamp) {
 				ison = false;
 				this.audio.Play ();
 				this.transform.localPosition = (Vector3)startpostion;
-				az = System.DateTime.Now.Ticks / 10000 + 1000;
+				timestamp = System.DateTime.Now.Ticks / 10000 + 1000;
 			}
 		}
 	}

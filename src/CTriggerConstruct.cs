@@ -7,7 +7,7 @@ using UnityEngine;
 public abstract class CTriggerConstruct : MonoBehaviour
 {
     
-	protected long 	az;
+	protected long 	timestamp;
 	public float		speed;
 	public Vector2		startpostion;
 	public Vector3		direction;

@@ -25,7 +25,7 @@ public class CTriggerConveyer : CTriggerConstruct
 		repeatc = repeatcount;
 		uv = GetComponent<MeshFilter>().mesh.uv;
 		// Millisecond timestamp, since a tick is 100 ns and 10000 ticks make 1 ms.
-		az = System.DateTime.Now.Ticks/10000;
+		timestamp = System.DateTime.Now.Ticks/10000;
 	}
 	// Update is called once per frame
 	void Update ()
@@ -54,7 +54,7 @@ public class CTriggerConveyer : CTriggerConstruct
 	}
 	private void reset()
 	{
-		az = System.DateTime.Now.Ticks/10000;
+		timestamp = System.DateTime.Now.Ticks/10000;
 		transform.parent.FindChild("Switch_UI").gameObject.SetActive(false);
 		ison = isauto;
 		dir = direction;

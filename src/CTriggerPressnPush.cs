@@ -23,7 +23,7 @@ public class CTriggerPressnPush : CTriggerConstruct
     // Use this for initialization
     void Start()
     {
-        az = System.DateTime.Now.Ticks / 10000;
+        timestamp = System.DateTime.Now.Ticks / 10000;
         ison = isauto;
         dir = direction;
         repeatc = repeatcount;
@@ -47,7 +47,7 @@ public class CTriggerPressnPush : CTriggerConstruct
             {
                 // Starts the next drop once the press has rested more than 3000 ms at the top, and
                 // only while cycles remain.
-                if (System.DateTime.Now.Ticks / 10000 - az > 3000 && (dir.y == 0) && repeatc > 0)
+                if (System.DateTime.Now.Ticks / 10000 - timestamp > 3000 && (dir.y == 0) && repeatc > 0)
                 {
                     dir.y = -1;
                 }
@@ -78,7 +78,7 @@ public class CTriggerPressnPush : CTriggerConstruct
     {
         transform.localPosition = new Vector3(startpostion.x, startpostion.y, 0);
         transform.parent.FindChild("Switch_UI").gameObject.SetActive(false);
-        az = System.DateTime.Now.Ticks / 10000;
+        timestamp = System.DateTime.Now.Ticks / 10000;
         ison = isauto;
         dir = direction;
         repeatc = repeatcount;
@@ -178,7 +178,7 @@ public class CTriggerPressnPush : CTriggerConstruct
         {
             // Reaching the bottom reverses the press: it restarts the rest timer, sets it rising,
             // and clears the gravity build-up.
-            az = System.DateTime.Now.Ticks / 10000;
+            timestamp = System.DateTime.Now.Ticks / 10000;
             dir.y = 1;
             gravity = 0;
 
@@ -245,7 +245,7 @@ public class CTriggerPressnPush : CTriggerConstruct
         if (coll.name.Equals("startpoint"))
         {
             dir.y = 0;
-            az = System.DateTime.Now.Ticks / 10000;
+            timestamp = System.DateTime.Now.Ticks / 10000;
             if (isdirecting)
             {
                 isdirecting = false;

@@ -8,8 +8,8 @@ public class CTriggerUpDown : CTriggerConstruct {
 	float starty,y;
 	// Use this for initialization
 	void Start () {
-		// az holds wall-clock milliseconds; movement starts only waittime seconds after this mark.
-		az = System.DateTime.Now .Ticks/10000;
+		// timestamp holds wall-clock milliseconds; movement starts only waittime seconds after this mark.
+		timestamp = System.DateTime.Now .Ticks/10000;
 		dir = direction;
 		starty = transform.localPosition.y;
 	
@@ -28,7 +28,7 @@ public class CTriggerUpDown : CTriggerConstruct {
 
 			if(ison){
 
-				if(System.DateTime.Now .Ticks/10000 - az > waittime*1000){
+				if(System.DateTime.Now .Ticks/10000 - timestamp > waittime*1000){
 					transform.position += dir*0.01f*speed;
 					
 				}
@@ -51,7 +51,7 @@ public class CTriggerUpDown : CTriggerConstruct {
 			ison = true;
 	
 			
-			az = System.DateTime.Now .Ticks/10000;
+			timestamp = System.DateTime.Now .Ticks/10000;
 		}
 	}
 	public override void off(string s){
@@ -72,7 +72,7 @@ public class CTriggerUpDown : CTriggerConstruct {
 			dir.x *= -1;
 			dir.y *= -1;
 			dir.z *= -1;
-			az = System.DateTime.Now .Ticks/10000;
+			timestamp = System.DateTime.Now .Ticks/10000;
 
 		}
 	}
