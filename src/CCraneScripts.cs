@@ -101,8 +101,8 @@ public class CCraneScripts : CTriggerConstruct {
 		return ispick;
 	}
 
-	public override void on(string s){
-		if (s.Equals ("Blue")) {
+	public override void on(string switchcolor){
+		if (switchcolor.Equals ("Blue")) {
 			ismoving = false;
 			ads [1].Play ();
 			animation.Play ("CraneDown");
@@ -110,13 +110,13 @@ public class CCraneScripts : CTriggerConstruct {
 		}
 		// Yellow and Green both turn the crane around and start it moving, whether switched on or
 		// off.
-		if (s.Equals ("Yellow") || s.Equals ("Green")) {
+		if (switchcolor.Equals ("Yellow") || switchcolor.Equals ("Green")) {
 			ismoving = true;
 			dir.x *= -1;
 		}
 	}
-	public override void off(string s){
-		if (s.Equals ("Blue")) {
+	public override void off(string switchcolor){
+		if (switchcolor.Equals ("Blue")) {
 			ismoving = false;
 			ispick = false;
 			animation.Play ("CraneUprelease");
@@ -124,7 +124,7 @@ public class CCraneScripts : CTriggerConstruct {
 			transform.FindChild("Dummy01").FindChild("Bone_Wire").FindChild("Dummy02").GetComponent<CCraneTrigger>().release();
 			transform.root.FindChild("endpoint").gameObject.SetActive(false);
 		}
-		if (s.Equals ("Yellow") || s.Equals ("Green")) {
+		if (switchcolor.Equals ("Yellow") || switchcolor.Equals ("Green")) {
 			ismoving = true;
 			dir.x *= -1;
 		}

@@ -55,13 +55,13 @@ public class CElectricSparkController : CTriggerConstruct {
 		return isactive;
 	}
 	
-	public override void on(string s){
-		if (s.Equals ("Blue")) {
+	public override void on(string switchcolor){
+		if (switchcolor.Equals ("Blue")) {
 			isactive = true;
 		}
 	}
-	public override void off(string s){
-		if (s.Equals ("Blue")) {
+	public override void off(string switchcolor){
+		if (switchcolor.Equals ("Blue")) {
 			isactive = false;
 		}
 	}

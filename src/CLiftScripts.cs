@@ -98,43 +98,43 @@ private bool isonplayer, ismoving, ridingplayer, isarcadeend;
 		
 	}
 	public override bool isOn(){return ismoving;}
-	public override void on(string s){
+	public override void on(string switchcolor){
 		
 				// Yellow and Green flip an axis on both on and off, so every press reverses that
 				// axis; Green is locked after the arcade end.
-				if (s.Equals ("Yellow")) {
+				if (switchcolor.Equals ("Yellow")) {
 						ismoving = true;
 						dir.x *= -1;
 				}
-				if (s.Equals ("Green") && !isarcadeend) {
+				if (switchcolor.Equals ("Green") && !isarcadeend) {
 						ismoving = true;
 						dir.y *= -1;
 				}
-				if (s.Equals ("Blue")){
+				if (switchcolor.Equals ("Blue")){
 						ismoving = true;
 				}
-				if (s.Equals ("Red")){
+				if (switchcolor.Equals ("Red")){
 						ismoving = false;
 				}
 	}
 	/// <summary>
 	/// Blue starts the lift on "on" and stops it on "off"; Red stops it on both.
 	/// </summary>
-	public override void off(string s){
-				if (s.Equals ("Yellow")) {
+	public override void off(string switchcolor){
+				if (switchcolor.Equals ("Yellow")) {
 						ismoving = true;
 						dir.x *= -1;
 				}
-				if (s.Equals ("Green") && !isarcadeend) {
+				if (switchcolor.Equals ("Green") && !isarcadeend) {
 						ismoving = true;
 						dir.y *= -1;
 				}
-				if (s.Equals ("Blue")){
+				if (switchcolor.Equals ("Blue")){
 					
 						ismoving = false;
 					
 				}
-				if (s.Equals ("Red")){
+				if (switchcolor.Equals ("Red")){
 						ismoving = false;
 				}
 	}

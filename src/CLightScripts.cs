@@ -36,15 +36,15 @@ public class CLightScripts : CTriggerConstruct {
 		}
 	}
 	public override bool isOn(){return isturnon;}
-	public override void on(string s){
-		if (s.Equals ("Blue")&&leftcount>0) {
+	public override void on(string switchcolor){
+		if (switchcolor.Equals ("Blue")&&leftcount>0) {
 			isturnon = true;
 			light.enabled = isturnon;
 			leftcount--;
 		}
 	}
-	public override void off(string s){
-		if (s.Equals ("Blue")&&leftcount>0) {
+	public override void off(string switchcolor){
+		if (switchcolor.Equals ("Blue")&&leftcount>0) {
 			isturnon = false;
 			light.enabled = isturnon;
 			leftcount--;

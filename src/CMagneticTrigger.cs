@@ -104,14 +104,14 @@ public class CMagneticTrigger : CTriggerConstruct {
 						return ispick;
 				}
 		}
-	public override void on(string s){
-		if (s.Equals ("Blue")) {
+	public override void on(string switchcolor){
+		if (switchcolor.Equals ("Blue")) {
 			ismoving = false;
 			cranestate = 1;
 			// Blue opens a grab window of waittimer seconds, counted in ms.
 			waittime = (System.DateTime.Now.Ticks/10000)+(waittimer * 1000d);
 		}
-		if (s.Equals ("Yellow") || s.Equals ("Green")) {
+		if (switchcolor.Equals ("Yellow") || switchcolor.Equals ("Green")) {
 			ismoving = true;
 			dir.x = dir.x * -1;
 		}
@@ -120,8 +120,8 @@ public class CMagneticTrigger : CTriggerConstruct {
 	/// Releasing Blue drops every target: physics is restored, the player regains its speed and
 	/// enemies get startspeed back.
 	/// </summary>
-	public override void off(string s){
-			if (s.Equals ("Blue")) {
+	public override void off(string switchcolor){
+			if (switchcolor.Equals ("Blue")) {
 						ismoving = false;
 						ispick = false;
 						cranestate = 0;
@@ -145,7 +145,7 @@ public class CMagneticTrigger : CTriggerConstruct {
 				transform.root.FindChild("endpoint").gameObject.SetActive(false);
 				}
 
-				if (s.Equals ("Yellow") || s.Equals ("Green")) {
+				if (switchcolor.Equals ("Yellow") || switchcolor.Equals ("Green")) {
 						ismoving = true;
 						dir.x = dir.x * -1;
 				}

@@ -158,9 +158,9 @@ public class CMiddleBossHammer : CTriggerConstruct {
 	/// <summary>
 	/// Only the "Blue" switch wakes the boss; it also hides the chaser.
 	/// </summary>
-	public override void on (string s)
+	public override void on (string switchcolor)
 	{
-		if(s.Equals("Blue"))
+		if(switchcolor.Equals("Blue"))
 		{
 			animation.Play();
 			active = true;
@@ -169,9 +169,9 @@ public class CMiddleBossHammer : CTriggerConstruct {
 		}
 	}
 	
-	public override void off (string s)
+	public override void off (string switchcolor)
 	{
-		if(s.Equals("Blue"))
+		if(switchcolor.Equals("Blue"))
 		{
 			active = false;
 		}

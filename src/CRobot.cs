@@ -164,10 +164,10 @@ public class CRobot : CTriggerRobot {
 		}
 		return ison;
 	}
-	public override void on(string s){
+	public override void on(string switchcolor){
 		// Green and Yellow keep ison as it is; only Blue sets it, so only Blue starts the attack
 		// loop in state 2.
-		if(s.Equals("Green")){
+		if(switchcolor.Equals("Green")){
 			if(state == 0){
 				animationstate = animation["PowerOn"];
 				animation.clip = poweron;
@@ -175,7 +175,7 @@ public class CRobot : CTriggerRobot {
 			}
 			state = 2;
 		}
-		if(s.Equals("Blue")){
+		if(switchcolor.Equals("Blue")){
 			if(state == 0){
 				animationstate = animation["PowerOn"];
 				animation.clip = poweron;
@@ -188,7 +188,7 @@ public class CRobot : CTriggerRobot {
 			}
 		}
 		
-		if(s.Equals("Yellow")){
+		if(switchcolor.Equals("Yellow")){
 			if(state == 0){
 				animationstate = animation["PowerOn"];
 				animation.clip = poweron;
@@ -197,7 +197,7 @@ public class CRobot : CTriggerRobot {
 			state = 2;
 		}
 		// Red always powers off, whatever the current state.
-		if(s.Equals("Red")){
+		if(switchcolor.Equals("Red")){
 			animationstate = animation["PowerOff"];
 			animation.clip = poweroff;
 			animation.Play();
@@ -207,24 +207,24 @@ public class CRobot : CTriggerRobot {
 	/// <summary>
 	/// Each colour returns to idle only from state 2; Blue also clears ison.
 	/// </summary>
-	public override void off(string s){
-		if(s.Equals("Green") && state == 2){
+	public override void off(string switchcolor){
+		if(switchcolor.Equals("Green") && state == 2){
 			animation.CrossFade("Idle");
 			animationstate = idlestate;
 			state = 1;
 		}
-		if(s.Equals("Blue") && state == 2){
+		if(switchcolor.Equals("Blue") && state == 2){
 			animation.CrossFade("Idle");
 			animationstate = idlestate;
 			state = 1;
 			ison = false;
 		}
-		if(s.Equals("Yellow") && state == 2){
+		if(switchcolor.Equals("Yellow") && state == 2){
 			animation.CrossFade("Idle");
 			animationstate = idlestate;
 			state = 1;
 		}
-		if(s.Equals("Red") && state == 2){
+		if(switchcolor.Equals("Red") && state == 2){
 			animation.CrossFade("Idle");
 			animationstate = idlestate;
 			state = 1;

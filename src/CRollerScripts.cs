@@ -56,47 +56,47 @@ public class CRollerScripts : CTriggerConstruct {
 		return ismoving;
 	}
 
-	public override void on (string s)
+	public override void on (string switchcolor)
 	{
 		// Yellow and Green both start the roller and flip its direction, in on and off alike.
-		if (s.Equals("Yellow")) {
+		if (switchcolor.Equals("Yellow")) {
 			ismoving = true;
 			dir.x*=-1;
 			dir.y*=-1;
 			dir.z*=-1;
 		}
-		if (s.Equals("Green")) {
+		if (switchcolor.Equals("Green")) {
 			ismoving = true;
 			dir.x*=-1;
 			dir.y*=-1;
 			dir.z*=-1;
 		}
-		if (s.Equals("Blue")) {
+		if (switchcolor.Equals("Blue")) {
 			ismoving = true;
 		}
-		if (s.Equals("Red")) {
+		if (switchcolor.Equals("Red")) {
 			ismoving = false;
 		}
 	}
 
-	public override void off (string s)
+	public override void off (string switchcolor)
 	{
-		if (s.Equals("Yellow")) {
+		if (switchcolor.Equals("Yellow")) {
 			ismoving = true;
 			dir.x*=-1;
 			dir.y*=-1;
 			dir.z*=-1;
 		}
-		if (s.Equals("Green")) {
+		if (switchcolor.Equals("Green")) {
 			ismoving = true;
 			dir.x*=-1;
 			dir.y*=-1;
 			dir.z*=-1;
 		}
-		if (s.Equals("Blue")) {
+		if (switchcolor.Equals("Blue")) {
 			ismoving = false;
 		}
-		if (s.Equals("Red")) {
+		if (switchcolor.Equals("Red")) {
 			ismoving = false;
 		}
 

@@ -111,15 +111,15 @@ public class CTickTickTickController : CTriggerConstruct
 	/// <summary>
 	/// Responds only to the "Blue" signal.
 	/// </summary>
-	public override void on(string s) {
-		if(s.Equals("Blue"))
+	public override void on(string switchcolor) {
+		if(switchcolor.Equals("Blue"))
 		{
 			active = true;
 		}
 	}
 	
-	public override void off(string s) {
-		if(s.Equals("Blue"))
+	public override void off(string switchcolor) {
+		if(switchcolor.Equals("Blue"))
 		{
 			active = false;
 		}

@@ -61,9 +61,9 @@ public class CTiggerCrane : CTriggerConstruct
 	
 	}
 	
-	public override void on (string s)
+	public override void on (string switchcolor)
 	{
-		if (s.Equals ("Blue")) {	
+		if (switchcolor.Equals ("Blue")) {	
 			if (System.DateTime.Now.Ticks / 10000 > timestamp && repeatc > 0) {
 				wire.GetComponent<CVibeWire> ().isactive = true;
 				timestamp = System.DateTime.Now.Ticks / 10000 + 1000;
@@ -71,9 +71,9 @@ public class CTiggerCrane : CTriggerConstruct
 		}
 	}
 	
-	public override void off (string s)
+	public override void off (string switchcolor)
 	{
-		if (s.Equals ("Blue")) {
+		if (switchcolor.Equals ("Blue")) {
 			if (System.DateTime.Now.Ticks / 10000 > timestamp) {
 				wire.GetComponent<CVibeWire> ().isactive = false;
 				timestamp = System.DateTime.Now.Ticks / 10000 + 1000;

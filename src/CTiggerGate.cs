@@ -85,9 +85,9 @@ public class CTiggerGate : CTriggerConstruct
 	
 	}
 	
-	public override void on (string s)
+	public override void on (string switchcolor)
 	{
-		if (s.Equals ("Blue")) {	
+		if (switchcolor.Equals ("Blue")) {	
 			if (System.DateTime.Now.Ticks / 10000 > timestamp) {
 				ison = true;
 				this.transform.position += Vector3.up * 4;
@@ -106,9 +106,9 @@ public class CTiggerGate : CTriggerConstruct
 		}
 	}
 	
-	public override void off (string s)
+	public override void off (string switchcolor)
 	{
-		if (s.Equals ("Blue")) {
+		if (switchcolor.Equals ("Blue")) {
 			if (System.DateTime.Now.Ticks / 10000 > timestamp) {
 				ison = false;
 				this.audio.Play ();

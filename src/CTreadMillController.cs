@@ -70,9 +70,9 @@ public class CTreadMillController : CTriggerConstruct
 	/// <summary>
 	/// Only "Blue" has any effect; other colours are ignored.
 	/// </summary>
-	public override void on (string s)
+	public override void on (string switchcolor)
 	{
-		if(s.Equals("Blue"))
+		if(switchcolor.Equals("Blue"))
 		{
 			if(triple)
 			{
@@ -194,9 +194,9 @@ public class CTreadMillController : CTriggerConstruct
 	/// Does the same as on, so turning the switch on or off advances the rotation by one step
 	/// either way.
 	/// </summary>
-	public override void off (string s)
+	public override void off (string switchcolor)
 	{
-		if(s.Equals("Blue"))
+		if(switchcolor.Equals("Blue"))
 		{
 			if(triple)
 			{

@@ -25,7 +25,7 @@ public abstract class CTriggerConstruct : MonoBehaviour
 	
 
 	}
-	public abstract void on (string s);
-	public abstract void off (string s);
+	public abstract void on (string switchcolor);
+	public abstract void off (string switchcolor);
 	public abstract bool isOn ();
 }

@@ -64,34 +64,34 @@ public class CTriggerConveyer : CTriggerConstruct
 	{
 		return ison;
 	}
-	public override void on (string s)
+	public override void on (string switchcolor)
 	{
 		
-		if(s.Equals("Blue"))
+		if(switchcolor.Equals("Blue"))
 		{
 			ison = true;
 		}
 		// Yellow reverses the belt on both on and off, so each toggle flips the direction.
-		if(s.Equals("Yellow"))
+		if(switchcolor.Equals("Yellow"))
 		{
 			dir.x *= -1;
 		}
-		if(s.Equals("Red"))
+		if(switchcolor.Equals("Red"))
 		{
 			ison = false;
 		}
 	}
-	public override void off (string s)
+	public override void off (string switchcolor)
 	{
-		if(s.Equals("Blue"))
+		if(switchcolor.Equals("Blue"))
 		{
 			ison = false;
 		}
-		if(s.Equals("Yellow"))
+		if(switchcolor.Equals("Yellow"))
 		{
 			dir.x *= -1;
 		}
-		if(s.Equals("Red"))
+		if(switchcolor.Equals("Red"))
 		{
 			ison = false;
 		}

@@ -263,9 +263,9 @@ public class CTriggerFan : CTriggerConstruct
 	{
 		return isactive;
 	}
-	public override void on (string s)
+	public override void on (string switchcolor)
 	{
-		if(s.Equals("Blue"))
+		if(switchcolor.Equals("Blue"))
 		{
 			transform.FindChild("Item").GetComponent<NcRotation>().enabled = true;
 			transform.root.FindChild("Actived").gameObject.SetActive(true);
@@ -275,9 +275,9 @@ public class CTriggerFan : CTriggerConstruct
 	/// <summary>
 	/// Clears the tracked objects so they are not pushed again when the fan is switched back on.
 	/// </summary>
-	public override void off (string s)
+	public override void off (string switchcolor)
 	{
-		if(s.Equals("Blue"))
+		if(switchcolor.Equals("Blue"))
 		{
 			transform.FindChild("Item").GetComponent<NcRotation>().enabled = false;
 			isactive = false;

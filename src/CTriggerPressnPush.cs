@@ -87,29 +87,29 @@ public class CTriggerPressnPush : CTriggerConstruct
     {
         return ison;
     }
-    public override void on(string s)
+    public override void on(string switchcolor)
     {
         // Switch commands are ignored while the press is moving; dir.y is 0 only while it rests at
         // the top.
         if (dir.y == 0)
         {
-            if (s.Equals("Blue"))
+            if (switchcolor.Equals("Blue"))
             {
                 ison = true;
             }
-            if (s.Equals("Red"))
+            if (switchcolor.Equals("Red"))
             {
                 ison = false;
             }
         }
     }
-    public override void off(string s)
+    public override void off(string switchcolor)
     {
-        if (s.Equals("Blue"))
+        if (switchcolor.Equals("Blue"))
         {
             ison = false;
         }
-        if (s.Equals("Red"))
+        if (switchcolor.Equals("Red"))
         {
             ison = false;
         }

@@ -42,7 +42,7 @@ public abstract class CTriggerRobot : MonoBehaviour
     void Update()
     {
     }
-    public abstract void on(string s);
-    public abstract void off(string s);
+    public abstract void on(string switchcolor);
+    public abstract void off(string switchcolor);
     public abstract bool isOn();
 }

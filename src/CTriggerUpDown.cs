@@ -46,16 +46,16 @@ public class CTriggerUpDown : CTriggerConstruct {
 	/// <summary>
 	/// Only the "Blue" switch affects this platform; other colours are ignored.
 	/// </summary>
-	public override void on(string s){
-		if(s.Equals("Blue")){
+	public override void on(string switchcolor){
+		if(switchcolor.Equals("Blue")){
 			ison = true;
 	
 			
 			timestamp = System.DateTime.Now .Ticks/10000;
 		}
 	}
-	public override void off(string s){
-		if(s.Equals("Blue")){
+	public override void off(string switchcolor){
+		if(switchcolor.Equals("Blue")){
 			ison = false;
 	
 		}
