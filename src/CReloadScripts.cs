@@ -35,53 +35,53 @@ public class CReloadScripts : MonoBehaviour {
 	}
 	
 	public void playBGM(){
-		AudioSource[] s = GetComponents<AudioSource>();
-		// The first call makes both music sources; later code indexes s[0] and s[1], so both must
-		// exist.
-		if(s.Length <= 0){
+		AudioSource[] audios = GetComponents<AudioSource>();
+		// The first call makes both music sources; later code indexes audios[0] and audios[1], so
+		// both must exist.
+		if(audios.Length <= 0){
 			gameObject.AddComponent<AudioSource>();
 			gameObject.AddComponent<AudioSource>();
-			s = GetComponents<AudioSource>();
-			s[0].clip = Resources.Load("Sound/Stage1") as AudioClip;
-			s[1].clip = Resources.Load("Sound/Stage2") as AudioClip;
+			audios = GetComponents<AudioSource>();
+			audios[0].clip = Resources.Load("Sound/Stage1") as AudioClip;
+			audios[1].clip = Resources.Load("Sound/Stage2") as AudioClip;
 			int roll = Random.Range(0, 100);
-			s[0].Stop();
-			s[1].Stop();
+			audios[0].Stop();
+			audios[1].Stop();
 			// Either track has an even 50/50 chance.
 			if(roll < 50){
-				s[0].loop = true;
-				s[0].Play();
+				audios[0].loop = true;
+				audios[0].Play();
 			}else{
-				s[1].loop = true;
-				s[1].Play();
+				audios[1].loop = true;
+				audios[1].Play();
 			}
 		}else{
 			// A new track is picked only when neither is playing.
-			if(!s[0].isPlaying && !s[1].isPlaying){
+			if(!audios[0].isPlaying && !audios[1].isPlaying){
 				int roll = Random.Range(0, 100);
-				s[0].Stop();
-				s[1].Stop();
+				audios[0].Stop();
+				audios[1].Stop();
 				if(roll < 50){
-					s[0].loop = true;
-					s[0].Play();
+					audios[0].loop = true;
+					audios[0].Play();
 				}else{
-					s[1].loop = true;
-					s[1].Play();
+					audios[1].loop = true;
+					audios[1].Play();
 				}
 			}
 		}
 
-		s[0].volume = CNetWork.Instance.volume;
-		s[1].volume = CNetWork.Instance.volume;
+		audios[0].volume = CNetWork.Instance.volume;
+		audios[1].volume = CNetWork.Instance.volume;
 
 		t = System.DateTime.Now.Ticks/10000;
 		// Restarts the box-hiding pass in Update after a 1.2 s delay.
 		isinit = false;
 	}
 	public void stopBGM(){
-		AudioSource[] s = GetComponents<AudioSource>();
-		s[0].Stop();
-		s[1].Stop();
+		AudioSource[] audios = GetComponents<AudioSource>();
+		audios[0].Stop();
+		audios[1].Stop();
 	}
 	// Update is called once per frame
 	void Update () {
@@ -128,19 +128,19 @@ public class CReloadScripts : MonoBehaviour {
 		}
 	}
 	public void mute(){
-		AudioSource[] s = GetComponents<AudioSource>();
-		if(s.Length > 0){
-			s[0].volume = 0;
-			s[1].volume = 0;
+		AudioSource[] audios = GetComponents<AudioSource>();
+		if(audios.Length > 0){
+			audios[0].volume = 0;
+			audios[1].volume = 0;
 		}
 		CNetWork.Instance.volume = 0f;
 
 	}
 	public void on(){
-		AudioSource[] s = GetComponents<AudioSource>();
-		if(s.Length > 0){
-			s[0].volume = 1f;
-			s[1].volume = 1f;
+		AudioSource[] audios = GetComponents<AudioSource>();
+		if(audios.Length > 0){
+			audios[0].volume = 1f;
+			audios[1].volume = 1f;
 		}
 		CNetWork.Instance.volume = 1f;
 	}
