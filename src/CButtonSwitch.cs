@@ -22,13 +22,7 @@ public class CButtonSwitch : CSwitchScripts {
 	}
 	void OnTriggerStay(Collider coll){
 		if(coll.tag.Equals("Player")){
-			for (int i = 0; i < transform.childCount; i++) {
-				GameObject.Find("UI_Switch").transform.GetChild(i).gameObject.SetActive(transform.GetChild(i).gameObject.activeInHierarchy);
-			}
-			GameObject.Find("UI_Switch").GetComponent<UISwitch>().toggle = switchtoggle;
-			GameObject.Find("UI_Switch").GetComponent<UISwitch>().toggledir = toggledir;
-			GameObject.Find("UI_Switch").GetComponent<UISwitch>().state = 1;
-			GameObject.Find("UI_Switch").GetComponent<UISwitch>().switchobject = gameObject;
+			showswitchui();
 		}
 	}
 }

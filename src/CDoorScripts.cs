@@ -26,13 +26,7 @@ public class CDoorScripts : CSwitchScripts {
 		if (coll.tag.Equals ("Player")) {
 			// The switch UI mirrors which child buttons are active on this door, so both need the
 			// same child order.
-			for(int i=0;i<transform.childCount;i++){
-				GameObject.Find("UI_Switch").transform.GetChild(i).gameObject.SetActive(transform.GetChild(i).gameObject.activeInHierarchy);
-			}
-			GameObject.Find("UI_Switch").GetComponent<UISwitch>().toggle = switchtoggle;
-			GameObject.Find("UI_Switch").GetComponent<UISwitch>().toggledir = toggledir;
-			GameObject.Find("UI_Switch").GetComponent<UISwitch>().state = 1;
-			GameObject.Find("UI_Switch").GetComponent<UISwitch>().switchobject = gameObject;
+			showswitchui();
 		}
 	}
 }

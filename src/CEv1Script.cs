@@ -28,14 +28,7 @@ public class CEv1Script : CSwitchScripts {
     /// </summary>
     void OnTriggerEnter(Collider coll) {
         if (coll.tag.Equals("Player")) {
-            for (int i = 0; i < transform.childCount; i++) {
-                GameObject.Find("UI_Switch").transform.GetChild(i).gameObject.SetActive(transform.GetChild(i).gameObject.activeInHierarchy);
-                
-            }
-            GameObject.Find("UI_Switch").GetComponent<UISwitch>().toggle = switchtoggle;
-            GameObject.Find("UI_Switch").GetComponent<UISwitch>().toggledir = toggledir;
-            GameObject.Find("UI_Switch").GetComponent<UISwitch>().state = 1;
-            GameObject.Find("UI_Switch").GetComponent<UISwitch>().switchobject = gameObject;
+            showswitchui();
         }
     }
 }

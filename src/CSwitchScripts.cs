@@ -28,6 +28,21 @@ public abstract class CSwitchScripts : MonoBehaviour {
 	{
 	}
 
+	/// <summary>
+	/// Mirrors this switch's active children onto the UI_Switch buttons by index, so both need the
+	/// same child order, and links the UI back to this switch.
+	/// </summary>
+	protected void showswitchui()
+	{
+		for (int i = 0; i < transform.childCount; i++) {
+			GameObject.Find("UI_Switch").transform.GetChild(i).gameObject.SetActive(transform.GetChild(i).gameObject.activeInHierarchy);
+		}
+		GameObject.Find("UI_Switch").GetComponent<UISwitch>().toggle = switchtoggle;
+		GameObject.Find("UI_Switch").GetComponent<UISwitch>().toggledir = toggledir;
+		GameObject.Find("UI_Switch").GetComponent<UISwitch>().state = 1;
+		GameObject.Find("UI_Switch").GetComponent<UISwitch>().switchobject = gameObject;
+	}
+
 	public static CSwitchScripts Instance
 	{
 		get
